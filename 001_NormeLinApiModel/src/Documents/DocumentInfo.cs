@@ -1,0 +1,43 @@
+using System;
+using System.Web;
+
+namespace NormeLin.ApiModel.Documents
+{
+	/// <summary>
+	/// Equality compares only ID, so two infos with different descriptions but the same ID are
+	/// equal.
+	/// </summary>
+	public class DocumentInfo: IEquatable<DocumentInfo>
+	{
+        public int ID { get; set; }
+
+        public string Description { get; set; }
+
+        public int EmployeeID  { get; set; }
+
+        public string EmployeeName { get; set; }
+
+        public DateTime CreatedDate { get; set; }
+
+        public int DocumentTypeID { get; set; }
+
+        public int? ContextYear { get; set; }
+
+        public int? ContextMonth { get; set; }
+
+		/// <summary>
+		/// Returns false for null, true for the same reference, otherwise compares IDs; GetHashCode
+		/// is not overridden here.
+		/// </summary>
+		public bool Equals(DocumentInfo other)
+		{
+			if (other is null)
+				return false;
+
+			if (object.ReferenceEquals(this, other))
+				return true;
+
+			return this.ID == other.ID;
+		}
+	}
+}

@@ -1,0 +1,157 @@
+using Newtonsoft.Json;
+using System;
+using System.ComponentModel;
+
+namespace NormeLin.Net.Common.Contract.DataClasses
+{
+    /// <summary>
+    /// Datenklasse für ein Feld um das konvertieren von und nach String und die dirty erkennung zu ermöglichen
+    /// </summary>
+	public class FieldData<T> : FieldDataBase
+    {
+        #region Ctors
+        public FieldData(string fieldName) : this(fieldName, false)
+        {
+        }
+        public FieldData(string fieldName, T value) : this(fieldName, false, value)
+        {
+        }
+        public FieldData(string fieldName, string value) : this(fieldName, false, value)
+        { 
+        }
+        public FieldData(string fieldName, bool requiered) : base(fieldName, requiered)
+        {
+        }
+        public FieldData(string fieldName, bool requiered, T value) : base(fieldName, requiered)
+        {
+            Value = value;
+        }
+        public FieldData(string fieldName, bool requiered, string value) : base(fieldName, requiered)
+        {
+            SetValue(value);
+        }
+        #endregion
+        /// <summary>
+        /// Value Property. Setzt und liest die readonly Property _Value.
+        /// Array Felder werden mit ';' verbunden, Klassen (Typen ohne passenden TypeConverter) werden in der Property _Value mit JSON.net befüllt
+        /// </summary>
+        public T Value
+        {
+            get
+            {
+                // An empty or missing text for an array type yields an empty array of the element
+                // type instead of null.
+                if ((string.IsNullOrEmpty(_Value) || _Value == null) && GetValueType().IsArray)
+                    return (T)Convert.ChangeType(Array.CreateInstance(GetValueType().GetElementType(), 0), GetValueType());
+
+                if (GetValueType().Equals(typeof(FileLoad)))
+                    return (T)(object)new FileLoad(_Value);
+                // Only converters declared outside System.ComponentModel are used here; the
+                // framework's own converters, including those for primitives, fall through to
+                // JSON.
+                if (TypeDescriptor.GetConverter(typeof(T)).GetType().Namespace != "System.ComponentModel" && TypeDescriptor.GetConverter(typeof(T)).CanConvertFrom(typeof(string)))
+                    return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromString(_Value);
+                else
+                {
+                    return JsonConvert.DeserializeObject<T>(_Value);
+                }
+            }
+            set
+            {
+                string msg = "";
+                string previousvalue = _Value;
+                if (value == null) //das Feld wird geleert
+                    msg = null;
+                else if (GetValueType().IsArray) //Array von Werten
+                {
+                    // Copying into object[] lets string.Join format value-type arrays too, e.g.
+                    // {1,2,3} becomes "1;2;3".
+                    object[] arr = Array.CreateInstance(typeof(object), ((Array)(object)value).Length) as object[];
+                    Array.Copy((Array)(object)value, arr, arr.Length);
+                    _Value = string.Join(";", arr);
+                    // Assigning through Value always requests dirty marking, unlike SetValue.
+                    CheckAndSetDirty(true, _Value, previousvalue);
+                    return;
+                }
+                if (TypeDescriptor.GetConverter(typeof(T)).GetType().Namespace != "System.ComponentModel" && TypeDescriptor.GetConverter(typeof(T)).CanConvertTo(typeof(T)))
+                {
+                    _Value = TypeDescriptor.GetConverter(GetValueType()).ConvertToString(value);
+                    CheckAndSetDirty(true, _Value, previousvalue);
+                    return;
+                }
+                else //versuch das value zu Serializieren
+                {
+                    _Value = JsonConvert.SerializeObject(value);
+                    CheckAndSetDirty(true, _Value, previousvalue);
+                    return;
+                }
+
+            }
+        }
+
+        /// <summary>
+        /// Setzt die readonly Property _Value.
+        /// Die _Value Property wird in das entsprechende .net Object umgewandelt und danach auf den Wert zurückgesetzt, 
+        /// so soll der Konvertierungsfehler beim setzen ausgelöst werden
+        /// </summary>
+        /// <param name="value">String der Konvertiert und gesetzt werden soll</param>
+        /// <param name="setdirty">Soll die IsDirty Property auf true gesetzt werden wenn sich beim setzen etwas ändert? Default false</param>
+        public override void SetValue(string value, bool setdirty = false)
+        {
+            string msg = "";
+            string previousvalue = _Value;
+            // Null or empty text clears the stored value.
+            if (string.IsNullOrEmpty(value))
+            {
+                _Value = null;
+            }
+            else
+                try
+                {
+                    // Value types are parsed and formatted back, so bad input throws here and the
+                    // stored text is normalized; Convert uses the current culture for both steps.
+                    Type T = GetValueType();
+                    TypeConverter c = TypeDescriptor.GetConverter(T);
+                    if (GetValueType() == typeof(FileLoad))
+                        _Value = new FileLoad(value).ToString();
+                    else if (GetValueType().IsValueType)
+                        _Value = Convert.ChangeType(value, GetValueType()).ToString();
+                    else if (c != null && c.CanConvertFrom(value.GetType()))
+                        _Value = c.ConvertFrom(value).ToString();
+                    else
+                        _Value = value;
+                }
+                catch (InvalidCastException ex)
+                {
+                    // Only cast failures are logged before being rethrown; other conversion errors
+                    // propagate unlogged.
+                    Logging.NLogLogger l = new Logging.NLogLogger();
+                    l.Log(Logging.Contract.Enums.LogLevel.Error, ex.Message);
+                    throw ex;
+                }
+            
+                msg = _Value;
+            // The stored text changes regardless of setdirty; the flag only controls marking.
+            CheckAndSetDirty(setdirty, msg, previousvalue);
+        }
+
+        /// <summary>
+        /// Only ever sets the flag, never clears it. Null, "", "[]" and "{}" never count as a
+        /// change; otherwise any difference counts, e.g. "5" to "6", but "5" to "5" does not.
+        /// </summary>
+        protected void CheckAndSetDirty(bool setdirty, string currentvalue, string previousvalue)
+        {
+            if (setdirty && currentvalue != null && !currentvalue.Equals("") && !currentvalue.Equals("[]") && !currentvalue.Equals("{}"))
+                if (previousvalue == null && currentvalue != null || (previousvalue != null && currentvalue != null && !previousvalue.Equals(currentvalue)))
+                    _IsDirty = true;
+        }
+
+        /// <summary>
+        /// Gibt den Type T dieser Class zurück z.B. der selbe Type für den das Value gemacht ist. Diese Methode muss aufgrund der unmöglichkeit auf Typinstanzen (T) zu zugreifen überschrieben werden
+        /// </summary>
+        public override Type GetValueType()
+		{
+			return typeof(T);
+		}
+    }
+}

@@ -1,0 +1,59 @@
+namespace NormeLin.Net.Security.Contract.Enums
+{
+	/// <summary>
+	/// Also converted to keys by name. The same rules apply as for FunctionAreaKey: keep names and
+	/// order stable.
+	/// </summary>
+	public enum MAPControlsKey
+	{
+		OTHERS,
+		MAP,
+		MAP_AREA,
+		MAP_AREA_EMP,
+		MAP_AREA_MYD,
+		MAP_AREA_OTH,
+		MAP_AREA_STRT,
+		MAP_AREA_SYS,
+		MAP_PAGE,
+		MAP_PAGE_ACX,
+		MAP_PAGE_ABBN,
+		MAP_PAGE_ADM,
+		MAP_PAGE_ADM_RG,
+		MAP_PAGE_ADM_RG_DEP,
+		MAP_PAGE_ADM_RG_GEN,
+		MAP_PAGE_ADM_SET,
+		MAP_PAGE_APP,
+		MAP_PAGE_BL_EMPL_CUR,
+		MAP_PAGE_BL_EMPL_CUR_PA,
+		MAP_PAGE_BL_EMPL_CUR_PZ,
+		MAP_PAGE_BL_EMPL_MON,
+		MAP_PAGE_CAL_EMP,
+		MAP_PAGE_CAL_PERS,
+		MAP_PAGE_CORR,
+		MAP_PAGE_DASH,
+		MAP_PAGE_DOC_EMP,
+		MAP_PAGE_MD,
+		MAP_PAGE_MD_EMP,
+		MAP_PAGE_MD_EMP_BD,
+		MAP_PAGE_MD_EMP_AN,
+		MAP_PAGE_MD_EMP_DTL,
+		MAP_PAGE_MD_EMP_TBL,
+		MAP_PAGE_NEWS,
+		MAP_PAGE_OVRTM,
+		MAP_PAGE_USDWK,
+		MAP_PAGE_PREF,
+		MAP_PAGE_SP,
+		MAP_PAGE_SP_LOC,
+		MAP_PAGE_SUB,
+		MAP_PAGE_TASK,
+		MAP_PAGE_TM,
+		MAP_PAGE_TM_ED,
+		MAP_PAGE_TM_PL,
+		MAP_PAGE_TM_PR,
+		MAP_PAGE_TM_TYP,
+		MAP_PAGE_TM_TYP_EMPL,
+		MAP_PAGE_TM_TYP_COST,
+		MAP_PAGE_TR,
+		MAP_PAGE_WGTP
+	}
+}

@@ -1,0 +1,18 @@
+namespace ZenreRex.Core.Pages.Workflow.Item
+{
+	using Extensions;
+	using Resx;
+	using SQL.SimpleStorage;
+	using Services.Web;
+
+	/// <summary>
+	/// Adds nothing to WFItemBasePage; all content and behaviour come from the base page.
+	/// </summary>
+	public class WFItemNotificationOfIllnessPage: WFItemBasePage
+	{
+		public WFItemNotificationOfIllnessPage()
+		{
+		}
+
+	}
+}

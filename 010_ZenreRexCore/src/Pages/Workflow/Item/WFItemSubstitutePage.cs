@@ -1,0 +1,17 @@
+namespace ZenreRex.Core.Pages.Workflow.Item
+{
+    using Extensions;
+    using Resx;
+    using SQL.SimpleStorage;
+
+    /// <summary>
+    /// Adds nothing to WFItemBasePage; all content and behaviour come from the base page.
+    /// </summary>
+    class WFItemSubstitutePage:WFItemBasePage
+    {
+        public WFItemSubstitutePage()
+        {
+            
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace NormeLin.Net.Workflow.Contract.Interfaces
+{
+  public interface ICloneable<T>
+  {
+    T Clone(IWorkflowElement CloneTo, bool setdirty = false);
+  }
+}

@@ -1,0 +1,9 @@
+namespace NormeLin.Net.Workflow.Contract.Interfaces
+{
+  public interface ITemplateItem : IWorkflowElementBase
+  {
+    int TemplateID { get; }
+    int? SubTemplateID { get; }
+    bool IsUserDefined { get; }
+  }
+}
