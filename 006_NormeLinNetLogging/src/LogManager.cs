@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Security.Claims;
-using NormeLin.Net.Common.Contract;
 using NormeLin.Net.Logging.Contract;
 using NormeLin.Net.Logging.Contract.DataClasses;
 using NormeLin.Net.Logging.Contract.Enums;
@@ -169,9 +168,9 @@ namespace NormeLin.Net.Logging
                 switch (_System)
                 {
                     case LogSystem.NLog:
-                        // A logger type not registered through AddLogger is mapped to None, which
+                        // A logger type not registered through AddLogger is mapped to Null, which
                         // gives an NLog null logger that drops everything.
-                        return new NLogLogger(usingType, TypeList.Contains(loggertype)? loggertype: LoggerType.None, _HeaderData);
+                        return new NLogLogger(usingType, TypeList.Contains(loggertype)? loggertype: LoggerType.Null, _HeaderData);
                     case LogSystem.Log4Net:
                     default:
                         return new DebugLogger();

@@ -74,11 +74,11 @@ namespace NormeLin.Net.Logging
         {
             if (_DefaultLog == null)
                 _DefaultLog = NLog.LogManager.GetLogger(@"Default");
-            // None yields a null logger that discards output; any other type uses its enum name as
+            // Null yields a null logger that discards output; any other type uses its enum name as
             // the NLog logger name.
-            if (loggerType == LoggerType.Default)
+            if (loggerType == LoggerType.Standard)
                 _Log = _DefaultLog;
-            else if (loggerType == LoggerType.None)
+            else if (loggerType == LoggerType.Null)
                 _Log = NLog.LogManager.CreateNullLogger();
             else
                 _Log = NLog.LogManager.GetLogger(loggerType.ToString());
@@ -134,9 +134,7 @@ namespace NormeLin.Net.Logging
         {
             var par = new LogParams(exception) { CurrentLevel = level, CurrentMessage = $"{message}" };
             OnBeforeLogged(new LogEventArgs(par));
-            // Always writes at Error level whatever the requested level, and a handler's changes
-            // to CurrentLevel are ignored here.
-            _Log.Error(exception, par.CurrentMessage ?? "");
+            _Log.Log(TransformLevel(par.CurrentLevel), exception, par.CurrentMessage ?? "");
             OnAfterLogged(new LogEventArgs(par));
         }
 
@@ -188,11 +186,11 @@ namespace NormeLin.Net.Logging
             {
                 // Notice and All have no NLog counterpart and report disabled, yet Log still
                 // writes them at Debug through TransformLevel.
-                case LogLevel.Fatal: return _Log.IsFatalEnabled;
+                case LogLevel.Critical: return _Log.IsFatalEnabled;
                 case LogLevel.Debug: return _Log.IsDebugEnabled;
                 case LogLevel.Error: return _Log.IsErrorEnabled;
                 case LogLevel.Info: return _Log.IsInfoEnabled;
-                case LogLevel.Warn: return _Log.IsWarnEnabled;
+                case LogLevel.Warning: return _Log.IsWarnEnabled;
                 case LogLevel.Notice:
                 case LogLevel.All:
                 default: 
@@ -234,11 +232,11 @@ namespace NormeLin.Net.Logging
         {
             switch (applicationLogLevel)
             {
-                case LogLevel.Fatal: return NLogLevel.Fatal;
+                case LogLevel.Critical: return NLogLevel.Fatal;
                 case LogLevel.Debug: return NLogLevel.Debug;
                 case LogLevel.Error: return NLogLevel.Error;
                 case LogLevel.Info: return NLogLevel.Info;
-                case LogLevel.Warn: return NLogLevel.Warn;
+                case LogLevel.Warning: return NLogLevel.Warn;
                 case LogLevel.Notice:
                 case LogLevel.All:
                 // Notice, All and unknown values all map to Debug, so whether they appear depends

@@ -85,7 +85,7 @@ namespace NormeLin.Net.Logging.StopWatch
             if (milliSeconds < _MSInfo)
                 return LogLevel.Info;
             if (milliSeconds < _MSWarning)
-                return LogLevel.Warn;
+                return LogLevel.Warning;
             if (milliSeconds < _MSCritical)
                 return LogLevel.Error;
 

@@ -9,6 +9,6 @@ namespace NormeLin.Net.Logging.Contract.Enums
         /// The gaps between values leave room for levels in between. A higher number means more
         /// severe, so thresholds can compare numerically.
         /// </summary>
-        Debug = 1, Info = 3, Warning = 5, Error = 10, Critical = 15
+        All = 0, Debug = 1, Info = 3, Notice = 4, Warning = 5, Error = 10, Critical = 15
     }
 }
