@@ -2,7 +2,6 @@ using FreshMvvm;
 using NormeLin.ApiModel.Common;
 using NormeLin.Net.Common.Contract.Enums;
 
-using ZenreRex.Core.Exceptions;
 using ZenreRex.Core.Resx;
 using ZenreRex.Core.SQL;
 

@@ -937,7 +937,7 @@ namespace ZenreRex.Core
         /// <summary>
         /// Gets or sets the Planinformation
         /// </summary>
-        public IEnumerable<PlanInfoModel> PlanInfo { get; set; }
+        public IEnumerable<NormeLin.ApiModel.Recording.PlanInfoModel> PlanInfo { get; set; }
 
     }
 
@@ -961,7 +961,7 @@ namespace ZenreRex.Core
         /// <summary>
         /// Gets or sets the Contacts
         /// </summary>
-        public IEnumerable<ContactModel> Contacts { get; set; }
+        public IEnumerable<Models.Presence.ContactModel> Contacts { get; set; }
 
     }
 

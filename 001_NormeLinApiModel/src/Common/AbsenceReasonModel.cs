@@ -12,5 +12,10 @@ namespace NormeLin.ApiModel.Common
         /// Der Grund darf auch für halbe Tage beantragt werden.
         /// </summary>
         public bool IsHalberTag { get; set; }
+
+        public override string ToString()
+        {
+            return Title;
+        }
     }
 }

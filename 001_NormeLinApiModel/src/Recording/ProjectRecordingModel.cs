@@ -8,7 +8,7 @@ namespace NormeLin.ApiModel.Recording
         /// <summary>
         /// Marks whether a project booking opens or closes a booked period.
         /// </summary>
-        public enum Typ { Start, End };
+        public enum Typ { Start, End, Normal };
 
         /// <summary>
         /// Eindeutige ID des Datensatzes

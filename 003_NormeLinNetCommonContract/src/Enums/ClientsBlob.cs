@@ -8,5 +8,6 @@ public enum ClientsBlob 	{
 	Neutral = 0,
 	MP = 1,
 	MO = 2, 
-	DPS = 3, 
+	DPS = 3,
+	DeviceImage = 4, 
 }

@@ -31,4 +31,12 @@ public enum EintragsTyp {
 	KalenderAufgabe,
 	KalenderTagArbeitsfrei,
 	UrlaubOhneSollzeit,
+	Urlaub,
+	Fehlzeit,
+	Arbeitszeit,
+	Feiertag,
+	FehlzeitAntrag,
+	Dienstplan,
+	AntragDienstreise,
+	NachtragArbeitszeit,
 }

@@ -9,4 +9,5 @@ public enum FeldKontakt {
 	Ansprechpartner,
 	Berufsschule = 1,
 	Notfallkontakt = 3,
+	MA_EXTERN = 4,
 }

@@ -10,7 +10,7 @@ namespace ZenreRex.Core.Extensions
         /// A default fontColor means no color was chosen and falls back to the theme text color, so
         /// an explicitly transparent black cannot be requested.
         /// </summary>
-        public static MR.Gestures.Label Label(string title, double fontSize, FontAttributes fontAttributes = FontAttributes.None, Color fontColor = default(Color))
+        public static MR.Gestures.Label Label(string title, double fontSize = 14, FontAttributes fontAttributes = FontAttributes.None, Color fontColor = default(Color))
         {
             MR.Gestures.Label label = new MR.Gestures.Label()
             {

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Plugin.Geolocator;
 using Plugin.Geolocator.Abstractions;
 using Plugin.Messaging.Abstractions;

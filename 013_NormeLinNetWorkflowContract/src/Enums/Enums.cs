@@ -74,7 +74,23 @@ namespace NormeLin.Net.Workflow.Contract.Enums
     /// may not used for other Item-types, only as Itemtype of Container Items in order to indicate which subitem was injected by the ItemEditor
     /// </summary>
     FromElementEditor = 702,
-    SystemHinweis = 99999
+    SystemHinweis = 99999,
+    DeleteApplication = 800,
+    ApplicationSubstitute = 801,
+    NotificationOfIllness = 802,
+    HomeOfficeApplication = 803,
+    ApplicationLeavePerson = 804,
+    ApplicationLeaveTimeAccount = 805,
+    ApplicationLeavePause = 806,
+    MasterDataRequestDisplay = 807,
+    MasterDataRequestEdit = 808,
+    EmployeeAdjustment = 809,
+    AddGeneral = 810,
+    AddGroupEmployee = 811,
+    AddWT_Edit = 812,
+    AddWT_Readonly = 813,
+    AddProbation = 814,
+    AddEmployeePersonalEvent = 815,
   }
   public enum StaticTemplates
   {

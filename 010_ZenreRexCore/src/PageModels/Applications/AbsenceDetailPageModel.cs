@@ -207,7 +207,7 @@ namespace ZenreRex.Core.PageModels.Applications
                     else
                     {
                         //if the server is not reachable offer to send in offline modus or to save the application offline
-                        if (SimpleStorage.CurrentApi >= Api.V2
+                        if (SimpleStorage.CurrentApi >= SUPPORTED_API.V2
                             && (result.StatusCode == ApiStatusCode.Offline || result.StatusCode == ApiStatusCode.NotFound || result.StatusCode == ApiStatusCode.ServiceUnavailable || result.StatusCode == ApiStatusCode.TimeOut)
                             && DataType.IsAllowed(SimpleStorage.Access, new AccessModel(((NormeLin.Net.Security.Contract.Enums.FunctionAreaKey)63).ToString(), new AccessFlag { Create = true })))
                         {
@@ -272,7 +272,7 @@ namespace ZenreRex.Core.PageModels.Applications
         /// </summary>
         private async void LoadWorkFlows()
         {
-            var response = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).GetWorkFlowTemplates(NormeLin.Net.Application.Contract.Enums.AntragTyp.ESS_Abwesenheit, DataModel.EmployeeID, DataModel.Absence.ID);
+            var response = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).GetWorkFlowTemplates(NormeLin.Net.Application.Contract.Enums.AntragTyp.FehlzeitZeitWF, DataModel.EmployeeID, DataModel.Absence.ID);
             HUD.DisplayServerResponse(response, false);
             if (response.StatusCode == ApiStatusCode.Ok)
             {

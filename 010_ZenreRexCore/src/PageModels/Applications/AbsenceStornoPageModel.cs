@@ -5,7 +5,6 @@ using System.Windows.Input;
 using FreshMvvm;
 using NormeLin.ApiModel.Application;
 using NormeLin.ApiModel.Common;
-using NormeLin.ApiModel.Models.eOffice.Common;
 using NormeLin.ApiModel.Recording;
 using NormeLin.ApiModel.Workflow;
 using NormeLin.Net.Application.Contract.Enums;
@@ -105,7 +104,7 @@ namespace ZenreRex.Core.PageModels.Applications
         private async void LoadWorkFlows()
         {
             var response = await FreshIOC.Container.Resolve<IApi>().GetWorkFlowTemplates(
-                AntragTyp.Abwesenheit_stornieren, DataModel.EmployeeID, SelectedAbsenceRecord.Reason.ID);
+                AntragTyp.FehlzeitStorno, DataModel.EmployeeID, SelectedAbsenceRecord.Reason.ID);
             HUD.DisplayServerResponse(response, false);
 
             if (response.StatusCode == ApiStatusCode.Ok)

@@ -6,7 +6,6 @@ namespace ZenreRex.Core.PageModels.Applications
     using System.ComponentModel;
     using System.Linq;
     using System.Windows.Input;
-    using Common.Contract.Diagnostics;
     using Dependencies;
     using Extensions;
     using FreshMvvm;
@@ -351,7 +350,7 @@ namespace ZenreRex.Core.PageModels.Applications
         private async void LoadWorkFlows()
         {
             var result = await FreshIOC.Container.Resolve<IApi>()
-                            .GetWorkFlowTemplates(NormeLin.Net.Application.Contract.Enums.AntragTyp.Reisezeit, DataModel.EmployeeID, SelectedAbsenceRecord.Reason.ID);
+                            .GetWorkFlowTemplates(NormeLin.Net.Application.Contract.Enums.AntragTyp.DienstreiseAntragZeit, DataModel.EmployeeID, SelectedAbsenceRecord.Reason.ID);
 
             HUD.DisplayServerResponse(result, false);
 

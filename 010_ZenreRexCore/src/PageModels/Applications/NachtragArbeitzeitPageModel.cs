@@ -6,7 +6,6 @@ namespace ZenreRex.Core.PageModels.Applications
     using System.ComponentModel;
     using System.Linq;
     using System.Windows.Input;
-    using Common.Contract.Diagnostics;
     using Dependencies;
     using Extensions;
     using FreshMvvm;
@@ -285,7 +284,7 @@ namespace ZenreRex.Core.PageModels.Applications
         private async void LoadWorkFlows()
         {
             var result = await FreshIOC.Container.Resolve<IApi>()
-                            .GetWorkFlowTemplates(NormeLin.Net.Application.Contract.Enums.AntragTyp.NachtragArbeitszeit, DataModel.EmployeeID, null);
+                            .GetWorkFlowTemplates(NormeLin.Net.Application.Contract.Enums.AntragTyp.NachbuchungAnwesenheit, DataModel.EmployeeID, null);
 
             HUD.DisplayServerResponse(result, false);
 

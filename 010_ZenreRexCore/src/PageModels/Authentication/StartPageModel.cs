@@ -124,7 +124,7 @@ namespace ZenreRex.Core.PageModels.Authentication
             while (true)
             {
                 //if no server is set push the server page
-                if (SimpleStorage.CurrentApi == Api.None)
+                if (SimpleStorage.CurrentApi == SUPPORTED_API.Unkonwn)
                 {
                     await CoreMethods.PushPageModel<ServerPageModel>(false).ContinueWith(ErrorHandling.ContinuationAction);
                     return;
@@ -146,7 +146,7 @@ namespace ZenreRex.Core.PageModels.Authentication
                 }
 
                 //if no server is set push the server page
-                if (SimpleStorage.CurrentApi == Api.None)
+                if (SimpleStorage.CurrentApi == SUPPORTED_API.Unkonwn)
                 {
                     await CoreMethods.PushPageModel<ServerPageModel>(false).ContinueWith(ErrorHandling.ContinuationAction);
                     return;

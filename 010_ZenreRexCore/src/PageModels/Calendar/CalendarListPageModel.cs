@@ -1,3 +1,4 @@
+using CalendarModel = ZenreRex.Core.Models.Calendar.CalendarModel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -8,13 +9,10 @@ using System.Windows.Input;
 using FreshMvvm;
 using Plugin.Connectivity;
 using NormeLin.ApiModel;
-using NormeLin.ApiModel.ApplyForLeave;
 using NormeLin.ApiModel.Calendar;
 using NormeLin.Net.Common.Contract.Enums;
-using NormeLin.Net.Common.Contract.Enums.ApplyForLeave;
 using ZenreRex.Core.Dependencies;
 using ZenreRex.Core.Models.Calendar;
-using ZenreRex.Core.Models.Day;
 using ZenreRex.Core.Resx;
 using ZenreRex.Core.SQL;
 using Xamarin.Forms;

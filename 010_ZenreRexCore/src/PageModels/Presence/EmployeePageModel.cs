@@ -1,4 +1,4 @@
-using ZenreRex.Core.Commands.Presence;
+using Access = NormeLin.ApiModel.Access;
 using ZenreRex.Core.Models.Presence;
 using ZenreRex.Core.PageModels.Calendar;
 using System;

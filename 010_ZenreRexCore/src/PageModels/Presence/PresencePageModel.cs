@@ -21,7 +21,6 @@ using Plugin.Connectivity;
 using Xamarin.Forms;
 using HUD = ZenreRex.Core.Dependencies.HUD;
 using ZenreRex.Core.PageModels.Calendar;
-using ZenreRex.Core.PageModels.Admin;
 
 namespace ZenreRex.Core.PageModels.Presence
 {

@@ -18,7 +18,6 @@ using ZenreRex.Core.SQL.Models;
 using Xamarin.Forms;
 using FreshMvvm;
 using Plugin.Connectivity;
-using ZenreRex.Core.Controls.Popups;
 using ProjectModel = ZenreRex.Core.Models.Project.ProjectModel;
 
 namespace ZenreRex.Core.PageModels.Projects
@@ -103,7 +102,7 @@ namespace ZenreRex.Core.PageModels.Projects
                     // Unlike a normal booking, any status other than Ok leads to the offline
                     // choice here. This happens only on API version 2 or later; older APIs just
                     // show the response.
-                    if (SimpleStorage.CurrentApi >= ApiVersion.V2 && response.StatusCode != ApiStatusCode.Ok)
+                    if (SimpleStorage.CurrentApi >= SUPPORTED_API.V2 && response.StatusCode != ApiStatusCode.Ok)
                     {
                         if (SimpleStorage.Access.IsAllowed(new AccessModel(FunctionAreaKey.Zeiterfassung.ToString(), new AccessFlag { Create = true })))
                         {
@@ -201,7 +200,7 @@ namespace ZenreRex.Core.PageModels.Projects
                                 BookingTyp = ProjectRecordingModel.Typ.Normal
                             };
                             var result = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).PostProjectRecord(model, false);
-                            if (SimpleStorage.CurrentApi >= ApiVersion.V2)
+                            if (SimpleStorage.CurrentApi >= SUPPORTED_API.V2)
                             {
                                 // Only these statuses are treated as an unreachable server and
                                 // offer the offline path. Other errors, such as a validation

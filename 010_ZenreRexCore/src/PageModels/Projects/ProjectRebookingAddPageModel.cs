@@ -12,13 +12,11 @@ using NormeLin.ApiModel.Recording;
 using ZenreRex.Core;
 using ZenreRex.Core.Dependencies;
 using ZenreRex.Core.Extensions;
-using ZenreRex.Core.Models.Recording;
 using ZenreRex.Core.PageModels.Base;
 using ZenreRex.Core.Resx;
 using ZenreRex.Core.SQL;
 using Xamarin.Forms;
 using FreshMvvm;
-using ZenreRex.Core.Controls.Popups;
 using Plugin.Connectivity;
 using ZenreRex.Core.SQL.Models;
 

@@ -7,14 +7,11 @@ using Plugin.Permissions.Abstractions;
 using ZenreRex.Core.Dependencies;
 using ZenreRex.Core.Extensions;
 using ZenreRex.Core.PageModels.Base;
-using ZenreRex.Core.PageModels.Overview;
 using ZenreRex.Core.Resx;
 using ZenreRex.Core.SQL;
 using ZenreRex.Core.SQL.Models;
 using NormeLin.ApiModel.Access;
-using NormeLin.ApiModel.Employee;
 using NormeLin.ApiModel.Projects;
-using NormeLin.ApiModel.Substitute;
 using NormeLin.Net.Security.Contract.Enums;
 using Xamarin.Forms;
 

@@ -1,13 +1,9 @@
 using FreshMvvm;
 using Plugin.Connectivity;
-using NormeLin.ApiModel.Server;
-using NormeLin.ApiModel.Substitute;
 using ZenreRex.Core.Dependencies;
 using ZenreRex.Core.Extensions;
 using ZenreRex.Core.NavigationContainer;
 using ZenreRex.Core.PageModels.Base;
-using ZenreRex.Core.PageModels.Reports;
-using ZenreRex.Core.PageModels.Substitute;
 using ZenreRex.Core.Resx;
 using ZenreRex.Core.SQL;
 using ZenreRex.Core.PageModels.Authentication;

@@ -2,7 +2,6 @@ using System;
 using FreshMvvm;
 using Xamarin.Forms;
 using System.IO;
-using NormeLin.Net.Common.Contract.RequestResults;
 using ZenreRex.Core.SQL;
 using ZenreRex.Core.PageModels.Base;
 

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System;
-using Application.Contract;
-using Application.Contract.Messages;
-using NormeLin.ApiModel.ApplicationsApiResults;
 using NormeLin.ApiModel.Workflow;
 using ZenreRex.Core.Dependencies;
 using ZenreRex.Core.PageModels.Base;

@@ -2,9 +2,8 @@ using ZenreRex.Core.Controls;
 using ZenreRex.Core.Extensions;
 using ZenreRex.Core.Pages.Base;
 using ZenreRex.Core.Resx;
-using ZenreRex.Core.ViewModels.Applications;
 using FreshMvvm;
-using ZenreRex.Core.SQL.SimpleStorage;
+using static ZenreRex.Core.SQL.SimpleStorage;
 using Xamarin.Forms;
 
 namespace ZenreRex.Core.Pages.Applications

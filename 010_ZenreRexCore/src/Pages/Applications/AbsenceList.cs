@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using ZenreRex.Core.Resx;
-using ZenreRex.Core.SQL.SimpleStorage;
-using Application.Contract;
+using static ZenreRex.Core.SQL.SimpleStorage;
 
 namespace ZenreRex.Core.Pages.Applications
 {

@@ -1,8 +1,9 @@
+using ViewModel = ZenreRex.Core.PageModels.Applications.AbsenceStornoPageModel;
 using ZenreRex.Core.Controls;
 using ZenreRex.Core.Extensions;
 using ZenreRex.Core.Pages.Base;
 using ZenreRex.Core.Resx;
-using ZenreRex.Core.SQL.SimpleStorage;
+using static ZenreRex.Core.SQL.SimpleStorage;
 using Xamarin.Forms;
 
 namespace ZenreRex.Core.Pages.Applications
@@ -39,7 +40,7 @@ namespace ZenreRex.Core.Pages.Applications
 
             ExtendedPicker pickerAbsenceType = new ExtendedPicker
             {
-                DisplayProperty = nameof(NormeLin.ApiModel.Absences.AbsenceRecord.Reason),
+                DisplayProperty = nameof(NormeLin.ApiModel.Recording.AbsenceRecordingModel.Reason),
                 BackgroundColor = ColorSet.Field,
                 HorizontalOptions = LayoutOptions.Fill
             };

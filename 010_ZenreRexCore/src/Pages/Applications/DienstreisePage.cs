@@ -1,8 +1,9 @@
+using ViewModel = ZenreRex.Core.PageModels.Applications.DienstreisePageModel;
 using ZenreRex.Core.Controls;
 using ZenreRex.Core.Extensions;
 using ZenreRex.Core.Pages.Base;
 using ZenreRex.Core.Resx;
-using ZenreRex.Core.SQL.SimpleStorage;
+using static ZenreRex.Core.SQL.SimpleStorage;
 using System;
 using Xamarin.Forms;
 
@@ -32,7 +33,7 @@ namespace ZenreRex.Core.Pages.Applications
 
             ExtendedPicker pickerAbsenceType = new ExtendedPicker
             {
-                DisplayProperty = nameof(NormeLin.ApiModel.Absences.AbsenceRecord.Reason),
+                DisplayProperty = nameof(NormeLin.ApiModel.Recording.AbsenceRecordingModel.Reason),
                 BackgroundColor = ColorSet.Field,
                 HorizontalOptions = LayoutOptions.Fill
             };

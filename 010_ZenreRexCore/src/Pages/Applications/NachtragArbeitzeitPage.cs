@@ -1,8 +1,9 @@
+using ViewModel = ZenreRex.Core.PageModels.Applications.NachtragArbeitzeitPageModel;
 using ZenreRex.Core.Controls;
 using ZenreRex.Core.Extensions;
 using ZenreRex.Core.Pages.Base;
 using ZenreRex.Core.Resx;
-using ZenreRex.Core.SQL.SimpleStorage;
+using static ZenreRex.Core.SQL.SimpleStorage;
 using System;
 using Xamarin.Forms;
 

@@ -1,7 +1,7 @@
 using ZenreRex.Core.Extensions;
 using ZenreRex.Core.Pages.Base;
 using ZenreRex.Core.Resx;
-using ZenreRex.Core.SQL.SimpleStorage;
+using static ZenreRex.Core.SQL.SimpleStorage;
 using Syncfusion.Licensing;
 using Xamarin.Forms;
 using ZenreRex.Core.Controls;

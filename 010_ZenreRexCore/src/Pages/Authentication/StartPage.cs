@@ -1,8 +1,7 @@
 using ZenreRex.Core.Controls;
 using ZenreRex.Core.Extensions;
 using ZenreRex.Core.SQL;
-using ZenreRex.Core.SQL.SimpleStorage;
-using ZenreRex.Core.ViewModels.Authentication;
+using static ZenreRex.Core.SQL.SimpleStorage;
 using Xamarin.Forms;
 using FreshMvvm;
 
@@ -35,7 +34,7 @@ namespace ZenreRex.Core.Pages.Authentication
             ContentView v = new ContentView { BackgroundColor = ColorSet.Background }; 
 
             StackLayout sl = new StackLayout() { VerticalOptions = LayoutOptions.CenterAndExpand,};
-            sl.Add(SPMStart.WithPadding(10,0,10,0,LayoutOptions.Center));
+            sl.Add(SPMStart.WithPadding(10,0,10,0,horizontalOptions: LayoutOptions.Center));
             // The spinner is started here and nothing on this page stops it, so it runs for as
             // long as the page is shown.
             sl.Add(new ActivityIndicator { Color = ColorSet.Highlight, IsEnabled = true, IsVisible = true, IsRunning=true, HorizontalOptions = LayoutOptions.Center });

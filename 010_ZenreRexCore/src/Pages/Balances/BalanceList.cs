@@ -1,4 +1,3 @@
-using ZenreRex.Core.ModelView;
 using ZenreRex.Core.SQL;
 using Xamarin.Forms;
 

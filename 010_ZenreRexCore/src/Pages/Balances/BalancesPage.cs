@@ -1,12 +1,10 @@
 using FreshMvvm;
 using MR.Gestures;
 using ZenreRex.Core.Extensions;
-using ZenreRex.Core.ModelView;
 using ZenreRex.Core.Pages.Base;
 using ZenreRex.Core.Resx;
 using ZenreRex.Core.SQL;
 using NormeLin.ApiModel.Access;
-using NormeLin.ApiModel.Attendance;
 using NormeLin.Net.Security.Contract.Enums;
 using Xamarin.Forms;
 

@@ -3,9 +3,8 @@ using ZenreRex.Core.Extensions;
 using MR.Gestures;
 using Xamarin.Forms;
 using ZenreRex.Core.Models;
-using Syncfusion.SfListView.XForms;
-using ZenreRex.Core.SQL.SimpleStorage;
-using ZenreRex.Core.User;
+using Syncfusion.ListView.XForms;
+using static ZenreRex.Core.SQL.SimpleStorage;
 using ZenreRex.Core.Controls;
 using ZenreRex.Core.PageModels.Calendar;
 
@@ -29,10 +28,10 @@ namespace ZenreRex.Core.Pages.Calendar
             IsPullToRefreshEnabled = true;
             // Binding paths are plain strings resolved on the page model; a misspelt name fails
             // silently and the spinner or items never update.
-            SetBinding(IsRefreshingProperty, "IsCalendarRefreshingProperty");
-            SetBinding(ItemsSourceProperty, "CalendarItemsSource");
+            this.SetBinding(IsRefreshingProperty, "IsCalendarRefreshingProperty");
+            this.SetBinding(ItemsSourceProperty, "CalendarItemsSource");
 
-            SetBinding(RefreshCommandProperty, "CalendarRefreshCommand");
+            this.SetBinding(RefreshCommandProperty, "CalendarRefreshCommand");
         }
 
         private Xamarin.Forms.DataTemplate SetupListTemplate()

@@ -3,7 +3,7 @@ using ZenreRex.Core.Behaviors;
 
 using Xamarin.Forms;
 
-using ZenreRex.Core.SQL.SimpleStorage;
+using static ZenreRex.Core.SQL.SimpleStorage;
 using ZenreRex.Core.Converter;
 
 namespace ZenreRex.Core.Pages.Calendar

@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using NormeLin.ApiModel.CalendarList;
 using ZenreRex.Core.Controls;
 using ZenreRex.Core.Converter;
 using ZenreRex.Core.Extensions;

@@ -3,7 +3,6 @@ using ZenreRex.Core.Extensions;
 using ZenreRex.Core.Pages.Base;
 using ZenreRex.Core.Resx;
 using static ZenreRex.Core.SQL.SimpleStorage;
-using ZenreRex.Core.StatusHandling;
 
 namespace ZenreRex.Core.Pages.Calendar
 {

@@ -1,6 +1,5 @@
 using ZenreRex.Core.Controls;
 using ZenreRex.Core.Pages.Base;
-using ZenreRex.Core.ViewModels;
 using Xamarin.Forms;
 namespace ZenreRex.Core.Pages.Presence
 {

@@ -1,7 +1,6 @@
 using ZenreRex.Core.Controls;
 using ZenreRex.Core.Converter;
 using ZenreRex.Core.Resx;
-using ZenreRex.Core.ViewModels.Employees;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -200,7 +199,7 @@ namespace ZenreRex.Core.Pages.Presence
             substitutesList.SetBinding(SfListView.TapCommandProperty, "SubstitutesListItemTapped");
             Grid.SetRow(substitutesList, 10);
             Grid.SetColumnSpan(substitutesList, 3);
-            substitutesList.ItemTemplate = new DataTemplate(LoadSubstituteItemTemplate);
+            substitutesList.ItemTemplate = CreateSubstitutesListItemTemplate();
             detailsGrid.Children.Add(substitutesList);
 
             // emergency contacts
@@ -222,7 +221,7 @@ namespace ZenreRex.Core.Pages.Presence
             contactList.SetBinding(SfListView.TapCommandProperty, "ContactsListItemTapped");
             Grid.SetRow(contactList, 13);
             Grid.SetColumnSpan(contactList, 3);
-            contactList.ItemTemplate = new DataTemplate(LoadContactItemTemplate);
+            contactList.ItemTemplate = CreateContactListItemTemplate();
             detailsGrid.Children.Add(contactList);
 
             var detailsStack = new StackLayout();

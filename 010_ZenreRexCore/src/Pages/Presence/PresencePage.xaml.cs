@@ -4,18 +4,12 @@ using FreshMvvm;
 
 using ZenreRex.Core.Pages.Base;
 
-using ZenreRex.Core.Helpers;
 
 using ZenreRex.Core.Controls;
 using ZenreRex.Core.Resx;
 using Plugin.Messaging;
-using ZenreRex.Core.Services;
-using ZenreRex.Core.Services.Interfaces;
-using ZenreRex.Core.Enums;
 using Plugin.Connectivity;
 using ZenreRex.Core.PageModels.Presence;
-using ZenreRex.Core.Effects;
-using ZenreRex.Core.Logic;
 
 namespace ZenreRex.Core.Pages.Presence
 {

@@ -3,7 +3,7 @@ using NormeLin.ApiModel.Projects;
 using ZenreRex.Core.Extensions;
 using ZenreRex.Core.Pages.Base;
 using ZenreRex.Core.Resx;
-using ZenreRex.Core.SQL.SimpleStorage;
+using static ZenreRex.Core.SQL.SimpleStorage;
 using Xamarin.Forms;
 
 namespace ZenreRex.Core.Pages.Projects

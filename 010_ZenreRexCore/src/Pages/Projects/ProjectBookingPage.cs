@@ -6,7 +6,7 @@ using Xamarin.Forms;
 using ZenreRex.Core.Controls;
 using ZenreRex.Core.Extensions;
 using ZenreRex.Core.Pages.Base;
-using ZenreRex.Core.SQL.SimpleStorage;
+using static ZenreRex.Core.SQL.SimpleStorage;
 namespace ZenreRex.Core.Pages.Projects
 {
 	class FavoriteProjectList : ListView

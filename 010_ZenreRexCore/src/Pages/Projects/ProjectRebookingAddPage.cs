@@ -2,9 +2,8 @@ using Xamarin.Forms;
 
 using ZenreRex.Core.Resx;
 using ZenreRex.Core.Controls;
-using ZenreRex.Core.ViewModels;
 using ZenreRex.Core.Extensions;
-using ZenreRex.Core.SQL.SimpleStorage;
+using static ZenreRex.Core.SQL.SimpleStorage;
 
 namespace ZenreRex.Core.Pages.Projects
 {

@@ -2,9 +2,8 @@ using Xamarin.Forms;
 
 using ZenreRex.Core.Resx;
 using ZenreRex.Core.Controls;
-using ZenreRex.Core.ViewModels;
 using ZenreRex.Core.Extensions;
-using ZenreRex.Core.SQL.SimpleStorage;
+using static ZenreRex.Core.SQL.SimpleStorage;
 using ZenreRex.Core.Converter;
 
 namespace ZenreRex.Core.Pages.Projects
@@ -107,8 +106,9 @@ namespace ZenreRex.Core.Pages.Projects
     /// </summary>
     class ProjectRebookingPage : Base.MasterDetailBasePage
     {
-        public ProjectRebookingPage() : base(withCreateButton: false)
+        public ProjectRebookingPage() : base()
         {
+            ToolbarItems.Clear();
             var datePicker = new DatePicker
             {
                 Format = "dd.MM.yyyy",

@@ -21,12 +21,12 @@ namespace ZenreRex.Core.Pages.Settings
             // content.
             HeightRequest = 1000;
             ItemTemplate = SetupListTemplate();
-            SetBinding(ItemsSourceProperty, "ItemsSource");
+            this.SetBinding(ItemsSourceProperty, "ItemsSource");
             IsPullToRefreshEnabled = true;
             // Binds to a source property literally named "IsRefreshingProperty", so the view model
             // must expose that exact name for the pull-to-refresh spinner to stop.
-            SetBinding(IsRefreshingProperty, "IsRefreshingProperty");
-            SetBinding(RefreshCommandProperty, "RefreshCommand");
+            this.SetBinding(IsRefreshingProperty, "IsRefreshingProperty");
+            this.SetBinding(RefreshCommandProperty, "RefreshCommand");
             // Clears the selection after each tap so the row does not stay highlighted and tapping
             // the same row again still raises the event.
             ItemTapped += (s, e) => { SelectedItem = null; };

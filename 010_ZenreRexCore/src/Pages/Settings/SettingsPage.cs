@@ -1,10 +1,8 @@
 using ZenreRex.Core.Extensions;
-using ZenreRex.Core.Pages.Breaks;
 using ZenreRex.Core.Resx;
 using ZenreRex.Core.SQL;
 using Xamarin.Forms;
 using ZenreRex.Core.Controls;
-using System.Diagnostics;
 
 namespace ZenreRex.Core.Pages.Settings
 {
@@ -70,7 +68,7 @@ namespace ZenreRex.Core.Pages.Settings
                 FormLayout.Children.Add(Form.FormRow(imageWifilabel, imageWifiSwitch, StackOrientation.Horizontal));
                 // Calendar day settings are only offered when the server API is at least
                 // Version_1.
-                if (SimpleStorage.CurrentApi >= SimpleStorage.Api.Version_1)
+                if (SimpleStorage.CurrentApi >= SUPPORTED_API.V1)
                 {
                     //Calendar
                     FormLayout.Children.Add(Form.FormRow(imageDayslabel, StackOrientation.Horizontal));

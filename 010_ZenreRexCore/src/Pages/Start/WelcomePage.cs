@@ -3,7 +3,7 @@ namespace ZenreRex.Core.Pages.Start
     using Base;
     using Xamarin.Forms;
     using Extensions;
-    using SQL.SimpleStorage;
+    using static SQL.SimpleStorage;
     using Resx;
 
     public class WelcomePage : MasterDetailBasePage
@@ -28,9 +28,9 @@ namespace ZenreRex.Core.Pages.Start
             // toward the middle.
             this.FormLayout.Children.Add(Form.WithPadding(Form.Label(AppResources.HELLO + CurrentUser.UserName, 17),
                                                           10, (App.ScreenHeight / 4) - 10, 10, 0,
-                                                          horizontal: LayoutOptions.Center));
+                                                          horizontalOptions: LayoutOptions.Center));
 
-            this.FormLayout.Children.Add(Form.WithPadding(logoso, 10, 0, 10, 0, horizontal: LayoutOptions.Center));
+            this.FormLayout.Children.Add(Form.WithPadding(logoso, 10, 0, 10, 0, horizontalOptions: LayoutOptions.Center));
         }
     }
 }

@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using ZenreRex.Core.SQL.SimpleStorage;
+using static ZenreRex.Core.SQL.SimpleStorage;
 using ZenreRex.Core.Resx;
 using ZenreRex.Core.Converter;
 

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using NormeLin.ApiModel.Application;
 using NormeLin.ApiModel.Calendar;
 using NormeLin.ApiModel.Common;
-using NormeLin.ApiModel.Profile;
 using ZenreRex.Core.Models.Booking;
 using ZenreRex.Core.Resx;
 using SQLite;

@@ -1,7 +1,7 @@
 namespace ZenreRex.Core.Pages.Workflow.Item
 {
     using Xamarin.Forms;
-    using SQL.SimpleStorage;
+    using static SQL.SimpleStorage;
     using Models.Workflow;
 
     /// <summary>

@@ -2,7 +2,7 @@ namespace ZenreRex.Core.Pages.Workflow.Item
 {
     using System;
     using Xamarin.Forms;
-    using ZenreRex.Core.SQL.SimpleStorage;
+    using static ZenreRex.Core.SQL.SimpleStorage;
     using Converter;
     using Syncfusion.DataSource.Extensions;
     using System.Linq;

@@ -6,7 +6,6 @@ using ZenreRex.Core.Controls;
 using ZenreRex.Core.Dependencies;
 using ZenreRex.Core.Extensions;
 using ZenreRex.Core.PageModels.Workflow.Item;
-using ZenreRex.Core.PageModels.Workflow.Task;
 using ZenreRex.Core.Resx;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -2,8 +2,7 @@ namespace ZenreRex.Core.Pages.Workflow.Item
 {
 	using Extensions;
 	using Resx;
-	using SQL.SimpleStorage;
-	using Services.Web;
+	using static SQL.SimpleStorage;
 
 	/// <summary>
 	/// Adds nothing to WFItemBasePage; all content and behaviour come from the base page.

@@ -5,13 +5,12 @@ namespace ZenreRex.Core.Pages.Workflow.Item
     using Extensions;
     using MR.Gestures;
     using Syncfusion.SfAutoComplete.XForms;
-    using ViewModels.Workflow.Item;
     using Resx;
     using Syncfusion.DataSource.Extensions;
     using System.Linq;
     using Controls;
     using Converter;
-    using SQL.SimpleStorage;
+    using static SQL.SimpleStorage;
 
     public class WFItemSubstituteDetailPage : NavigationBasePage
     {

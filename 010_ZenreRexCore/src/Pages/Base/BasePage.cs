@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace ZenreRex.Core.Pages.Base
+{
+    /// <summary>
+    /// Base of the pages; the derived pages build their content in FormLayout.
+    /// </summary>
+    public class BasePage : ContentPage
+    {
+        public StackLayout FormLayout { get; set; }
+    }
+}
