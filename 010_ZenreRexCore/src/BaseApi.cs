@@ -97,7 +97,7 @@ namespace ZenreRex.Core
             catch (Exception)
             {
                 // No answer in time, or none at all: the server can't be reached.
-                return new ApiResult(ApiStatusCode.TimeOut, new[] { new UIMessage(AppResources.MESSAGE_FAILED_TO_CONTECT) });
+                return new ApiResult(ApiStatusCode.TimeOut, new[] { new UIMessage(AppResources.PROBLEM_WITH_SERVER) });
             }
         }
 

@@ -7,6 +7,11 @@ namespace ZenreRex.Core.Pages.Base
     /// </summary>
     public class BasePage : ContentPage
     {
+        public BasePage()
+        {
+            this.SetBinding(TitleProperty, "Title");
+        }
+
         public StackLayout FormLayout { get; set; }
     }
 }
