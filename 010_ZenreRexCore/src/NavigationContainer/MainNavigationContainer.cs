@@ -31,8 +31,8 @@ namespace ZenreRex.Core.NavigationContainer
 
         public MainNavigationContainer(string name) : base(name)
         {
-            MessagingCenter.Subscribe<MsgRebuildMenu>(this, nameof(MsgRebuildMenu), m => Device.BeginInvokeOnMainThread(RebuildMenu));
-            MessagingCenter.Subscribe<MsgChangePage>(this, nameof(MsgChangePage), m => Device.BeginInvokeOnMainThread(() => ChangePage(m.page)));
+            MessagingCenter.Subscribe<MsgRebuildMenu>(this, nameof(MsgRebuildMenu), m => RebuildMenu());
+            MessagingCenter.Subscribe<MsgChangePage>(this, nameof(MsgChangePage), m => ChangePage(m.page));
         }
 
         static bool Allowed(Enum key, AccessFlag flag) => SimpleStorage.Access.IsAllowed(new AccessModel(key.ToString(), flag));
