@@ -1,5 +1,6 @@
 // Stand-in for ZXing.Net.Mobile.Forms, which no package registry serves: the camera scanner page.
-// The phone stand-in types the scanned text; Scan hands it on as a QR code result (ZXing.Net).
+// What the camera would see is typed into the page's entry; its button (or Scan) hands the text
+// on as a QR code result (ZXing.Net).
 using System.Collections.Generic;
 using Xamarin.Forms;
 using ZXing;
@@ -19,7 +20,10 @@ namespace ZXing.Net.Mobile.Forms
 
         public ZXingScannerPage(object options = null, View customOverlay = null)
         {
-            Content = customOverlay;
+            var seen = new Entry();
+            var scan = new Button { Text = "Scan" };
+            scan.Clicked += (s, e) => Scan(seen.Text ?? "");
+            Content = new StackLayout { Children = { customOverlay ?? new Grid(), seen, scan } };
             if (customOverlay is ZXingDefaultOverlay overlay)
                 Title = overlay.TopText;
         }

@@ -149,6 +149,8 @@ namespace ZenreRex.Core.PageModels.Settings {
             await CoreMethods.PushPageModel<SettingsManageDataPageModel>(true).ContinueWith(ErrorHandling.ContinuationAction);
         });
         public Command ChangePassword => new Command(async () => {
+            // The password page logs in again with this user and the new password.
+            SimpleStorage.User = SimpleStorage.CurrentUser.ApiUser;
             await CoreMethods.PushPageModel<PasswordChangePageModel>(false).ContinueWith(ErrorHandling.ContinuationAction);
         });
 
