@@ -50,6 +50,7 @@ namespace ZenreRex.Tests
         {
             if (SimpleStorage.IsLoggedIn && !SimpleStorage.OfflineModus && SimpleStorage.CurrentUser.ApiUser == user && Application.Current.MainPage is MainNavigationContainer)
             {
+                Host.Do(() => Messaging.RebuildMenu());
                 Open<object>(AppPage.Welcome, "WelcomePage");
                 return;
             }

@@ -149,7 +149,7 @@ namespace Phone
                     WriteList(list, text, indent);
                     return;
                 case Button button:
-                    text.AppendLine($"{Number(button)} {indent}({button.Text}){(button.IsEnabled ? "" : " (disabled)")}");
+                    text.AppendLine($"{Number(button)} {indent}({(string.IsNullOrEmpty(button.Text) ? (button.ImageSource as FileImageSource)?.File : button.Text)}){(button.IsEnabled ? "" : " (disabled)")}");
                     return;
                 case SearchBar search:
                     text.AppendLine($"{Number(search)} {indent}Search: {search.Text}");

@@ -29,6 +29,25 @@ namespace Syncfusion.ListView.XForms
             };
         }
 
+        /// <summary>SfListView's templates make views; the list's rows hold them in cells.</summary>
+        class ViewTemplate : DataTemplate
+        {
+            public ViewTemplate(DataTemplate template) : base(() =>
+            {
+                var content = template.CreateContent();
+                return content as Cell ?? new ViewCell { View = (View)content };
+            })
+            {
+            }
+        }
+
+        protected override void OnPropertyChanged(string propertyName = null)
+        {
+            base.OnPropertyChanged(propertyName);
+            if (propertyName == nameof(ItemTemplate) && ItemTemplate != null && !(ItemTemplate is ViewTemplate))
+                ItemTemplate = new ViewTemplate(ItemTemplate);
+        }
+
         public ICommand TapCommand { get => (ICommand)GetValue(TapCommandProperty); set => SetValue(TapCommandProperty, value); }
 
         public double ItemSize { get => RowHeight; set => RowHeight = (int)value; }
