@@ -51,9 +51,9 @@ namespace ZenreRex.Tests
         /// <summary>Lets the phone run: the main loop, then Appearing and Disappearing.</summary>
         public void Step(int quietMs = 150)
         {
-            Phone.Pump(quietMs);
+            Phone.Pump(quietMs, 1000);
             Screen.Sync();
-            Phone.Pump(quietMs);
+            Phone.Pump(quietMs, 1000);
         }
 
         public bool WaitFor(Func<bool> condition, int ms = 20000)

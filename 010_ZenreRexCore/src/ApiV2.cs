@@ -51,7 +51,8 @@ namespace ZenreRex.Core
             return result;
         }
 
-        Task<ApiResult> Send(string route, HttpMethod method, object body = null, string param = "") => Call<ApiResult>(route, method, param, body, false);
+        /// <summary>Sends a change; the answer holds the server's messages.</summary>
+        Task<ApiResult> Send(string route, HttpMethod method, object body = null, string param = "") => Call<ApiResult>(route, method, param, body, false, (r, c) => r.Message = deserialize<List<UIMessage>>(c));
 
         #region Login, access, passwords
 
@@ -190,6 +191,18 @@ namespace ZenreRex.Core
         {
             return Call<ApiResultDayInfo>($"bookings/{employeeID}/last", HttpMethod.Get, "", null, true, (r, c) => r.TimeRecords = deserialize<List<TimeRecordingModel>>(c));
         }
+
+        public Task<ApiResultDayInfo> GetDayBookings(int employeeID, DateTime date)
+        {
+            return Call<ApiResultDayInfo>($"bookings/{employeeID}", HttpMethod.Get, "?date=" + Day(date), null, true, (r, c) => r.TimeRecords = deserialize<List<TimeRecordingModel>>(c));
+        }
+
+        public Task<ApiResult> PostTimeRecord(TimeRecordingModel model, bool forceOnline = false)
+        {
+            return forceOnline || !IsOffline ? Send("bookings", HttpMethod.Post, model) : Task.FromResult(new ApiResult(ApiStatusCode.Offline));
+        }
+
+        public Task<ApiResult> ToggleTimeRecord(int timeRecordID) => Send($"bookings/{timeRecordID}/toggle", HttpMethod.Put);
 
         #endregion
 

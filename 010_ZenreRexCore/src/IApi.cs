@@ -64,6 +64,12 @@ namespace ZenreRex.Core
         Task<ApiResultTerminalAbsenceReasons> GetTerminalAbsenceReasonsIn();
         Task<ApiResultTerminalAbsenceReasons> GetTerminalAbsenceReasonsOut();
         Task<ApiResultDayInfo> GetLastBookings(int employeeID);
+        /// <summary>The bookings of the day.</summary>
+        Task<ApiResultDayInfo> GetDayBookings(int employeeID, DateTime date);
+        /// <summary>Books coming or going; forceOnline sends it while in offline mode.</summary>
+        Task<ApiResult> PostTimeRecord(TimeRecordingModel model, bool forceOnline = false);
+        /// <summary>Turns a booking's coming into going or back.</summary>
+        Task<ApiResult> ToggleTimeRecord(int timeRecordID);
 
         Task<ApiResultBool> GetKtrInHierarchie();
         Task<ApiResultFavoriteProjects> GetFavoriteProjects();

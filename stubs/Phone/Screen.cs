@@ -243,7 +243,7 @@ namespace Phone
             switch (element)
             {
                 case Button button:
-                    row.Append(" (" + button.Text + ")");
+                    row.Append(" (" + (string.IsNullOrEmpty(button.Text) ? (button.ImageSource as FileImageSource)?.File : button.Text) + ")");
                     break;
                 case Label label when !string.IsNullOrWhiteSpace(label.Text):
                     row.Append(' ').Append(label.Text);

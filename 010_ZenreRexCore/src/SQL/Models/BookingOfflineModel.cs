@@ -219,7 +219,7 @@ namespace ZenreRex.Core.SQL.Models
         {
             var query = DB.Database.Table<BookingOfflineModel>();
 
-            if (await query.CountAsync() < 0)
+            if (await query.CountAsync() > 0)
             {
                 if (!dateTime.HasValue)
                 {
