@@ -1,6 +1,7 @@
 // Stand-in for FreshMvvm's page model resolution, which no package registry serves.
 // A page model ...PageModels.X.FooPageModel (or ...ViewModel) gets the page ...Pages.X.FooPage.
 using System;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 
@@ -26,7 +27,9 @@ namespace FreshMvvm
                 .Replace("ViewModel", "Page");
             var pageType = Type.GetType(pageName)
                 ?? throw new InvalidOperationException($"No page {pageName.Split(',')[0]} for {modelType.Name}.");
-            var page = (Page)Activator.CreateInstance(pageType);
+            // A page may take optional arguments; it is built with their defaults.
+            var ctor = pageType.GetConstructors().First(c => c.GetParameters().All(p => p.IsOptional));
+            var page = (Page)ctor.Invoke(ctor.GetParameters().Select(p => p.DefaultValue).ToArray());
             Models.AddOrUpdate(page, pageModel);
             pageModel.WireEvents(page);
             pageModel.CurrentPage = page;

@@ -56,7 +56,7 @@ IResult Auth(HttpContext context, Func<User, IResult> handler)
 string Q(HttpContext c, string name) => c.Request.Query[name].ToString();
 int QInt(HttpContext c, string name) => int.TryParse(Q(c, name), out var v) ? v : 0;
 DateTime QDay(HttpContext c, string name) => DateTime.ParseExact(Q(c, name), "yyyy-MM-dd", CultureInfo.InvariantCulture);
-T Body<T>(HttpContext c) => JsonSerializer.Deserialize<T>(new StreamReader(c.Request.Body).ReadToEndAsync().Result, new JsonSerializerOptions { PropertyNameCaseInsensitive = true })!;
+T Body<T>(HttpContext c) => JsonSerializer.Deserialize<T>(new StreamReader(c.Request.Body).ReadToEndAsync().Result, new JsonSerializerOptions { PropertyNameCaseInsensitive = true, IncludeFields = true })!;
 string Base64(byte[] bytes) => Convert.ToBase64String(bytes);
 DateTime Wall(DateTime d) => DateTime.SpecifyKind(d, DateTimeKind.Unspecified);
 bool Workday(DateTime d) => d.DayOfWeek != DayOfWeek.Saturday && d.DayOfWeek != DayOfWeek.Sunday && !data.Holidays.Any(h => h.Date.Date == d.Date);
@@ -235,14 +235,14 @@ app.MapGet("/projects/favorites", (HttpContext c) => Auth(c, user => Results.Jso
     PersNr = user.EmployeeID, Taste = f.Taste, KtrInHierarchie = data.KtrInHierarchie,
     Projects = data.Projects.Where(p => p.ID == f.Project).ToList(), ProjectIsFavorite = true,
     CostCenters = data.CostCenters.Where(k => f.CostCenter == null ? k.ProjectID == f.Project : k.ID == f.CostCenter).Cast<CostCenterModel>().ToList(), CostCenterIsFavorite = f.CostCenter != null, CostCenterSelection = f.CostCenter == null,
-    CostGens = data.CostGens.Where(g => f.CostGen == null ? data.CostCenters.Any(k => k.ID == g.CostCenterID && k.ProjectID == f.Project) : g.ID == f.CostGen).Cast<CostGenModel>().ToList(), CostGenIsFavorite = f.CostGen != null, CostGenSelection = f.CostGen == null,
+    CostGens = data.CostGens.Where(g => f.CostGen == null ? data.CostCenters.Any(k => k.ID == g.CostCenterID && k.ProjectID == f.Project) : g.ID == f.CostGen).Select(g => g.Model).ToList(), CostGenIsFavorite = f.CostGen != null, CostGenSelection = f.CostGen == null,
     Activities = data.Activities.Where(a => f.Activity == null || a.ID == f.Activity).ToList(), ActivityIsFavorite = f.Activity != null, ActivitySelection = f.Activity == null
 }).ToList())));
 app.MapGet("/projects", (HttpContext c) => Auth(c, user => Results.Json(data.Projects.Where(p => p.IsActive(QDay(c, "date"))).ToList())));
 app.MapGet("/projects/{id:int}/costcenters", (int id, HttpContext c) => Auth(c, user =>
     Results.Json(data.CostCenters.Where(k => k.ProjectID == id && k.IsBuchbar()).Cast<CostCenterModel>().ToList())));
 app.MapGet("/costcenters/{id:int}/costgens", (int id, HttpContext c) => Auth(c, user =>
-    Results.Json(data.CostGens.Where(g => g.CostCenterID == id && g.IsBuchbar() && g.IsActive(QDay(c, "date"))).Cast<CostGenModel>().ToList())));
+    Results.Json(data.CostGens.Where(g => g.CostCenterID == id).Select(g => g.Model).Where(g => g.IsBuchbar() && g.IsActive(QDay(c, "date"))).ToList())));
 app.MapGet("/activities", (HttpContext c) => Auth(c, user => Results.Json(data.Activities)));
 app.MapPost("/projects/records", (HttpContext c) => Auth(c, user =>
 {

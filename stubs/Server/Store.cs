@@ -74,7 +74,17 @@ public class Reason : AbsenceReasonModel { public bool Vacation { get; set; } pu
 public class Holiday { public DateTime Date { get; set; } public string Name { get; set; } = ""; }
 public class Template { public int ID { get; set; } public string Title { get; set; } = ""; public int Type { get; set; } public int? Reason { get; set; } public bool SetSubstitutesWithApplication { get; set; } public List<string> Steps { get; set; } = new(); }
 public class CostCenter : CostCenterModel { public int ProjectID { get; set; } }
-public class CostGen : CostGenModel { public int CostCenterID { get; set; } }
+public class CostGen
+{
+    public int ID { get; set; }
+    public int CostCenterID { get; set; }
+    public string Kuerzel { get; set; } = "";
+    public string Bezeichnung { get; set; } = "";
+    public DateTime? Beginn { get; set; }
+    public DateTime? Ende { get; set; }
+    public bool Bebuchbar { get; set; }
+    public CostGenModel Model => new CostGenModel(ID, 0, Kuerzel, Bezeichnung, Beginn, Ende, Bebuchbar);
+}
 public class FavoriteProject { public int Taste { get; set; } public int Project { get; set; } public int? CostCenter { get; set; } public int? CostGen { get; set; } public int? Activity { get; set; } }
 public class DocumentTypeSeed { public int ID { get; set; } public string Description { get; set; } = ""; }
 public class Document { public string ID { get; set; } = ""; public int Type { get; set; } public int EmployeeID { get; set; } public string Description { get; set; } = ""; public DateTime CreatedDate { get; set; } public string Text { get; set; } = ""; public int? WorkflowID { get; set; } }

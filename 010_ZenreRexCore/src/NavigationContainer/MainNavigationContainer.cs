@@ -60,6 +60,8 @@ namespace ZenreRex.Core.NavigationContainer
                 Add(AppPage.Balances, AppResources.BALANCES);
             if (projects && (online || offline.Projects))
                 Add(AppPage.ProjectBooking, AppResources.PROJECT_RECORDING);
+            if (projects && online)
+                Add(AppPage.ProjectRebooking, AppResources.PROJECT_REBOOKING);
             if (online)
             {
                 Add(AppPage.Tasks, AppResources.TASKS);
@@ -112,6 +114,7 @@ namespace ZenreRex.Core.NavigationContainer
                     }
                 case AppPage.Balances: return AddPage<BalancesPageModel>(title);
                 case AppPage.ProjectBooking: return AddPage<ProjectBookingPageModel>(title);
+                case AppPage.ProjectRebooking: return AddPage<ProjectRebookingPageModel>(title);
                 case AppPage.Tasks: return AddPage<TasksPageModel>(title);
                 case AppPage.Documents: return AddPage<DocumentTypesPageModel>(title);
                 case AppPage.Settings: return AddPage<SettingsPageModel>(title);

@@ -52,7 +52,7 @@ namespace ZenreRex.Core.Pages.Projects
             var costGenLabel = Extensions.Form.Label(AppResources.COST_UNITS);
             // The label and its picker both bind to KtrInHierarchie so the cost unit row hides or
             // shows as one.
-            costGenLabel.SetBinding(Label.IsVisibleProperty, "KtrInHierarchie");
+            costGenLabel.SetBinding(Label.IsVisibleProperty, "DataModel.KtrInHierarchie");
             var costGenPicker = new ExtendedPicker
             {
                 DisplayProperty = "Bezeichnung",
@@ -61,7 +61,7 @@ namespace ZenreRex.Core.Pages.Projects
             };
             costGenPicker.SetBinding(ExtendedPicker.ItemsSourceProperty, "CostGenList");
             costGenPicker.SetBinding(ExtendedPicker.SelectedItemProperty, "SelectedCostGen", BindingMode.TwoWay);
-            costGenPicker.SetBinding(Picker.IsVisibleProperty, "KtrInHierarchie");
+            costGenPicker.SetBinding(Picker.IsVisibleProperty, "DataModel.KtrInHierarchie");
 
             var activityLabel = Extensions.Form.Label(AppResources.ACTIVITY);
             var activityPicker = new ExtendedPicker

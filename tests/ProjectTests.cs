@@ -1,0 +1,131 @@
+using System;
+using System.Linq;
+using NormeLin.ApiModel.Recording;
+using Xunit;
+using ZenreRex.Core;
+using ZenreRex.Core.PageModels.Projects;
+using ZenreRex.Core.Resx;
+using ZenreRex.Core.SQL;
+using ZenreRex.Core.SQL.Models;
+
+namespace ZenreRex.Tests
+{
+    /// <summary>Project bookings and rebooking against the server stand-in.</summary>
+    public class ProjectTests
+    {
+        static AppHost Host => AppHost.Instance;
+
+        static ProjectBookingPageModel Favourites()
+        {
+            Session.LoginAs("mueller", "geheim");
+            var page = Session.Open<ProjectBookingPageModel>(AppPage.ProjectBooking, "ProjectBookingPage");
+            Assert.True(Host.WaitFor(() => page.ItemsSource?.Count == 2));
+            return page;
+        }
+
+        [Fact]
+        public void FavouriteWithoutOpenChoicesIsBookedAtOnce()
+        {
+            var page = Favourites();
+            var first = page.ItemsSource.First(kv => kv.Value.Taste == 1);
+            Assert.Equal("Kundenprojekt Nord", first.Key.Project);
+            Host.Do(() => page.TappedCommand.Execute(first));
+            Assert.True(Host.WaitFor(() => Host.LastMessage == "Projekt Kundenprojekt Nord gebucht."));
+            Assert.Equal("ProjectBookingPage", Host.Page.GetType().Name);
+        }
+
+        [Fact]
+        public void FavouriteWithOpenChoicesAsksForThem()
+        {
+            var page = Favourites();
+            var second = page.ItemsSource.First(kv => kv.Value.Taste == 2);
+            Assert.Equal(-1, second.Key.ActivityID);
+            Host.Do(() => page.TappedCommand.Execute(second));
+            var add = Host.WaitForPage<ProjectBookingAddPageModel>("ProjectBookingAddPage");
+            Assert.Equal("Schulung", add.SelectedCostCenter.Bezeichnung);
+            Assert.True(add.IsMemo);
+            Assert.Equal(3, add.ActivityList.Count);
+            Host.Do(() => add.DoSave.Execute(null));
+            Assert.Equal(AppResources.PLEASE_SELECT, Host.LastMessage);
+            Host.Do(() => { add.SelectedActivity = add.ActivityList[0]; add.Memo = "Vorbereitung"; add.DoSave.Execute(null); });
+            Host.WaitForPage<ProjectBookingPageModel>("ProjectBookingPage");
+            Assert.Equal("Projekt Interne Schulung gebucht.", Host.LastMessage);
+        }
+
+        [Fact]
+        public void RunningProjectBookingIsEnded()
+        {
+            var page = Favourites();
+            Host.Do(() => page.DoEnd.Execute(null));
+            Assert.True(Host.WaitFor(() => Host.LastMessage == "Projektbuchung beendet."));
+        }
+
+        [Fact]
+        public void FreeChoiceFollowsTheHierarchy()
+        {
+            var page = Favourites();
+            Host.Do(() => page.DoStart.Execute(null));
+            var add = Host.WaitForPage<ProjectBookingAddPageModel>("ProjectBookingAddPage");
+            Assert.True(add.KtrInHierarchie);
+            Assert.True(Host.WaitFor(() => add.ProjectList?.Count == 2));
+            Host.Do(() => add.SelectedProject = add.ProjectList.First(p => p.Kuerzel == "P100"));
+            Assert.True(Host.WaitFor(() => add.CostCenterList?.Count == 2));
+            Host.Do(() => add.SelectedCostCenter = add.CostCenterList.First(k => k.Kuerzel == "K11"));
+            Assert.True(Host.WaitFor(() => add.CostGenList?.Count == 1));
+            Assert.Equal("T101", add.CostGenList[0].Kuerzel);
+            Host.Do(() => add.SelectedCostGen = add.CostGenList[0]);
+            Assert.True(Host.WaitFor(() => add.ActivityList?.Count == 3));
+            Host.Do(() => add.SelectedActivity = add.ActivityList.First(a => a.Kuerzel == "A2"));
+            Assert.True(add.IsMenge1 && add.IsMenge2 && !add.IsMemo);
+            Host.Do(() => { add.Menge1 = "2"; add.Menge2 = "3"; add.DoSave.Execute(null); });
+            Host.WaitForPage<ProjectBookingPageModel>("ProjectBookingPage");
+            Assert.Equal("Projekt Kundenprojekt Nord gebucht.", Host.LastMessage);
+        }
+
+        [Fact]
+        public void UnsentProjectBookingIsKeptOffline()
+        {
+            var page = Favourites();
+            SimpleStorage.OfflineModus = true;
+            try
+            {
+                Host.Do(() => page.TappedCommand.Execute(page.ItemsSource.First(kv => kv.Value.Taste == 1)));
+                Host.Answer(AppResources.SAVE_OFFLINE_BOOKING);
+                Assert.True(Host.WaitFor(() => ProjectBookingOfflineModel.GetAll(1).Result.Count == 1));
+            }
+            finally
+            {
+                SimpleStorage.OfflineModus = false;
+                foreach (var kept in ProjectBookingOfflineModel.GetAll(1).Result)
+                    kept.Delete().Wait();
+            }
+        }
+
+        [Fact]
+        public void WorkedTimeIsRebookedOntoProjects()
+        {
+            Session.LoginAs("mueller", "geheim");
+            var day = DateTime.Today.AddDays(-3);
+            foreach (var (kg, hour) in new[] { ("K", 8), ("G", 12) })
+                Assert.Equal(ApiStatusCode.Ok, Host.Phone.Run(() => Host.Api.PostTimeRecord(new TimeRecordingModel { EmployeeID = 1, KG = kg, DateAndTime = new DateTimeOffset(day.AddHours(hour)), SyncID = Guid.NewGuid() })).StatusCode);
+            var page = Session.Open<ProjectRebookingPageModel>(AppPage.ProjectRebooking, "ProjectRebookingPage");
+            Host.Do(() => page.Date = day);
+            Assert.True(Host.WaitFor(() => page.GesMinText == "4h 0min"));
+            Assert.Equal("4h 0min", page.FreeMinText);
+
+            Host.Do(() => page.AddBooking.Execute(null));
+            var add = Host.WaitForPage<ProjectRebookingAddPageModel>("ProjectRebookingAddPage");
+            Assert.True(Host.WaitFor(() => add.ProjectList?.Count == 2 && add.CostCenterList != null));
+            Host.Do(() => add.SelectedCostCenter = add.CostCenterList.First(k => k.Kuerzel == "K10"));
+            Assert.True(Host.WaitFor(() => add.CostGenList?.Any(g => g.Kuerzel == "T100") == true));
+            Host.Do(() => { add.Time = new TimeSpan(5, 0, 0); add.SaveBooking.Execute(null); });
+            Assert.Equal(AppResources.FREE_TIME_EXCEED, Host.LastMessage);
+            Host.Do(() => { add.Time = new TimeSpan(3, 0, 0); add.SaveBooking.Execute(null); });
+            Host.WaitForPage<ProjectRebookingPageModel>("ProjectRebookingPage");
+            Assert.Single(page.ItemsSource);
+            Assert.Equal("1h 0min", page.FreeMinText);
+            Host.Do(() => page.SaveBookingList.Execute(null));
+            Assert.True(Host.WaitFor(() => page.ItemsSource.Count == 0 && Host.LastMessage == AppResources.MESSAGE_SYNCHRONIZED));
+        }
+    }
+}
