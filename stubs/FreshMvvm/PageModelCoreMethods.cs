@@ -54,7 +54,7 @@ namespace FreshMvvm
         {
             foreach (var page in _page.Navigation.NavigationStack.Reverse().ToList())
             {
-                if (page != _page && page.GetModel() is T)
+                if (page.GetModel() is T)
                 {
                     _page.Navigation.RemovePage(page);
                     if (!removeAll)
