@@ -39,7 +39,11 @@ public class Seed
     public List<DocumentTypeSeed> DocumentTypes { get; set; } = new();
     public List<Document> Documents { get; set; } = new();
     public string DataSecurity { get; set; } = "";
+    /// <summary>Absences already approved when the server starts.</summary>
+    public List<SeedAbsence> Absences { get; set; } = new();
 }
+
+public class SeedAbsence { public int EmployeeID { get; set; } public int ReasonID { get; set; } public DateTime From { get; set; } public DateTime Until { get; set; } }
 
 public class User
 {
@@ -118,6 +122,8 @@ public class Store
         Data = JsonSerializer.Deserialize<Seed>(File.ReadAllText(seedFile), new JsonSerializerOptions { PropertyNameCaseInsensitive = true })!;
         foreach (var e in Data.Employees)
             e.Department = Data.Units.FirstOrDefault(u => u.Key == e.Unit);
+        foreach (var a in Data.Absences)
+            Applications.Add(new Application { ID = NextId(), WorkflowID = NextId(), Type = Workflows.Absence, ApplicantID = a.EmployeeID, CreatedBy = a.EmployeeID, Created = a.From, From = a.From, Until = a.Until, ReasonID = a.ReasonID, Status = "genehmigt" });
     }
 
     public T Locked<T>(Func<T> action) { lock (_lock) return action(); }

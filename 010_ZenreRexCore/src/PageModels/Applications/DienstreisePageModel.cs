@@ -210,7 +210,7 @@ namespace ZenreRex.Core.PageModels.Applications
                             // This page is popped before the workflow page is pushed, so the
                             // workflow page takes its place. FirstOrDefault passes null when no
                             // open task has this workflow ID.
-                            await CoreMethods.PopPageModel(true);
+                            await CoreMethods.PopPageModel((object)true);
                             await CoreMethods.PushPageModel<WorkflowItemsPageModel>(resultWorkflows.WorkFlowTasks.Where(x => x.WorkflowID == result.Value).FirstOrDefault())
                                 .ContinueWith(ErrorHandling.ContinuationAction);
                         }
@@ -218,7 +218,7 @@ namespace ZenreRex.Core.PageModels.Applications
                     }
                     else
                     {
-                        await CoreMethods.PopPageModel(true);
+                        await CoreMethods.PopPageModel((object)true);
                     }
                 }
             }
@@ -250,7 +250,7 @@ namespace ZenreRex.Core.PageModels.Applications
                                 HUD.DisplayServerResponse(result, true);
                             });
                             if (result.StatusCode == ApiStatusCode.Ok)
-                                await CoreMethods.PopPageModel(true);
+                                await CoreMethods.PopPageModel((object)true);
                         }
                         else if (selection == AppResources.OFFLINE_APPLICATION_SAVE)
                         {
@@ -262,7 +262,7 @@ namespace ZenreRex.Core.PageModels.Applications
                             {
                                 HUD.ShowToast(AppResources.OFFLINE_APPLICATION_SAVED, 3000);
                             });
-                            await CoreMethods.PopPageModel(true);
+                            await CoreMethods.PopPageModel((object)true);
                         }
                     }
                     else
@@ -332,7 +332,7 @@ namespace ZenreRex.Core.PageModels.Applications
         public async void LoadPlanData()
         {
             var result = await FreshIOC.Container.Resolve<IApi>()
-                            .GetPlanInfo(DataModel.EmployeeID, DataModel.Date);
+                            .GetPlanInfo(DataModel.EmployeeID, Date);
 
             // The span runs from the first plan entry's begin to the last entry's end. For
             // example, entries 08:00–12:00 and 13:00–17:00 give 08:00 to 17:00. A value that does

@@ -158,7 +158,7 @@ namespace ZenreRex.Core.PageModels.Applications
                 DatumBis = DateTime.SpecifyKind(Date.Date.Add(TimeTo), DateTimeKind.Utc),
                 workflowTemplateID = SelectedWorkFlow.ID,
                 Text = Comment,
-                SyncID = Guid.Empty
+                SyncID = Guid.NewGuid()
             };
 
             var result = await FreshIOC.Container.Resolve<IApi>().PostNachtragArbeitzeit(model, false);
@@ -178,7 +178,7 @@ namespace ZenreRex.Core.PageModels.Applications
                         {
                             // This page is popped before the workflow page is pushed, so the
                             // workflow page replaces it. When no task matches, null is passed.
-                            await CoreMethods.PopPageModel(true);
+                            await CoreMethods.PopPageModel((object)true);
                             await CoreMethods.PushPageModel<WorkflowItemsPageModel>(resultWorkflows.WorkFlowTasks.Where(x => x.WorkflowID == result.Value).FirstOrDefault())
                                 .ContinueWith(ErrorHandling.ContinuationAction);
                         }
@@ -186,7 +186,7 @@ namespace ZenreRex.Core.PageModels.Applications
                     }
                     else
                     {
-                        await CoreMethods.PopPageModel(true);
+                        await CoreMethods.PopPageModel((object)true);
                     }
                 }
             }
@@ -215,7 +215,7 @@ namespace ZenreRex.Core.PageModels.Applications
                                 HUD.DisplayServerResponse(result, true);
                             });
                             if (result.StatusCode == ApiStatusCode.Ok)
-                                await CoreMethods.PopPageModel(true);
+                                await CoreMethods.PopPageModel((object)true);
                         }
                         else if (selection == AppResources.OFFLINE_APPLICATION_SAVE)
                         {
@@ -227,7 +227,7 @@ namespace ZenreRex.Core.PageModels.Applications
                             {
                                 HUD.ShowToast(AppResources.OFFLINE_APPLICATION_SAVED, 3000);
                             });
-                            await CoreMethods.PopPageModel(true);
+                            await CoreMethods.PopPageModel((object)true);
                         }
                     }
                     else
@@ -257,13 +257,14 @@ namespace ZenreRex.Core.PageModels.Applications
                 _date = DataModel.Date;
 
                 LoadPlanData();
+                LoadWorkFlows();
             }
         }
 
         public async void LoadPlanData()
         {
             var result = await FreshIOC.Container.Resolve<IApi>()
-                            .GetPlanInfo(DataModel.EmployeeID, DataModel.Date);
+                            .GetPlanInfo(DataModel.EmployeeID, Date);
 
             // The times span from the first plan entry's begin to the last entry's end. For
             // example, 06:00–10:00 and 10:30–14:30 give 06:00 to 14:30.
