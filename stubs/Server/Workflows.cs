@@ -50,7 +50,7 @@ public static class Workflows
     {
         "Vertreter" => ItemType.ApplicationSubstitute,
         "Krankmeldung" => ItemType.NotificationOfIllness,
-        _ => ItemType.AntragBewerten
+        _ => ItemType.ApplicationLeavePerson
     };
 
     public static Application Create(Store store, Template template, ApplicationCreateModel model, int type, int createdBy)

@@ -56,7 +56,7 @@ namespace Syncfusion.DataSource.Extensions
     {
         public static List<object> ToList(this IEnumerable source)
         {
-            return source.Cast<object>().ToList();
+            return Enumerable.ToList(source.Cast<object>());
         }
     }
 }

@@ -17,7 +17,12 @@ namespace ZenreRex.Core.Pages.Workflow.Item
 	{
 		public WFItemCommandsPage()
 		{
+			// The remark joins the base page's details instead of replacing them; the command
+			// buttons follow it.
+			var details = Content;
 			InitializeComponent();
+			Content = details;
+			StackLayoutContent.Add(RemarkLayout);
 		}
 
 		protected override void OnAppearing()
