@@ -54,7 +54,6 @@ public class User
     public bool MustSetNew { get; set; }
     public bool Expired { get; set; }
     public bool ArchivMitPasswort { get; set; }
-    public string ArchivPasswort { get; set; } = "";
 }
 
 public class Employee : EmployeeModel
@@ -123,7 +122,8 @@ public class Store
         foreach (var e in Data.Employees)
             e.Department = Data.Units.FirstOrDefault(u => u.Key == e.Unit);
         foreach (var a in Data.Absences)
-            Applications.Add(new Application { ID = NextId(), WorkflowID = NextId(), Type = Workflows.Absence, ApplicantID = a.EmployeeID, CreatedBy = a.EmployeeID, Created = a.From, From = a.From, Until = a.Until, ReasonID = a.ReasonID, Status = "genehmigt" });
+            Applications.Add(new Application { ID = NextId(), WorkflowID = NextId(), Type = Workflows.Absence, ApplicantID = a.EmployeeID, CreatedBy = a.EmployeeID, Created = a.From, From = a.From, Until = a.Until, ReasonID = a.ReasonID, Status = "genehmigt",
+                Steps = { new Step { ID = NextId(), Kind = "Genehmigung", ExecutorID = Employee(a.EmployeeID)!.Manager, DoneAt = a.From, DoneBy = Employee(a.EmployeeID)!.Manager } } });
     }
 
     public T Locked<T>(Func<T> action) { lock (_lock) return action(); }
