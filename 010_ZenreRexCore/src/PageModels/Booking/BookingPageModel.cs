@@ -43,25 +43,31 @@ namespace ZenreRex.Core.PageModels.Booking
         public ICommand ShowGoingOptions => new Command(async () => await ShowOptions("G"));
         public ICommand RefreshCommand => new Command(async () => await LoadBookings());
 
+        public ICommand DoToggleBookingState => new Command<TimeRecordModel>(async item => { await ToggleState(item); await LoadBookings(); });
+        public ICommand DoToggleOfflineState => new Command<TimeRecordModel>(async item => { await SendKept(item); await LoadBookings(); });
+
+        /// <summary>A booking of the server as a row; its come/go state may change where it has no reason.</summary>
+        internal static TimeRecordModel Row(TimeRecordingModel r)
+        {
+            return new TimeRecordModel(r.ID, r.BookingDate.LocalDateTime.Date, r.Time, r.StatusText, r.KG + r.StatusBackgroundColor, r.IsRebooking) { IsKG = r.FehlgrundID == 0 };
+        }
+
         /// <summary>Turns coming into going (or back): on the server, or in the kept booking.</summary>
-        public ICommand DoToggleBookingState => new Command<TimeRecordModel>(async item =>
+        internal static async Task ToggleState(TimeRecordModel item)
         {
             if (item.IsOffline)
             {
                 var kept = await BookingOfflineModel.Get(item.ID);
                 kept.Status = (kept.Status.StartsWith("K") ? "G" : "K") + kept.Status.Substring(1);
                 await kept.Update();
+                return;
             }
-            else
-            {
-                HUD.Display();
-                HUD.DisplayServerResponse(await FreshIOC.Container.Resolve<IApi>().ToggleTimeRecord(item.ID), true);
-            }
-            await LoadBookings();
-        });
+            HUD.Display();
+            HUD.DisplayServerResponse(await FreshIOC.Container.Resolve<IApi>().ToggleTimeRecord(item.ID), true);
+        }
 
         /// <summary>Sends a kept booking; it leaves the device once the server has it.</summary>
-        public ICommand DoToggleOfflineState => new Command<TimeRecordModel>(async item =>
+        internal static async Task SendKept(TimeRecordModel item)
         {
             var kept = await BookingOfflineModel.Get(item.ID);
             if (kept == null)
@@ -71,8 +77,7 @@ namespace ZenreRex.Core.PageModels.Booking
             HUD.DisplayServerResponse(result, true);
             if (result.StatusCode == ApiStatusCode.Ok)
                 await kept.Delete();
-            await LoadBookings();
-        });
+        }
 
         public override void Init(object initData)
         {
@@ -145,10 +150,7 @@ namespace ZenreRex.Core.PageModels.Booking
             var rows = (await BookingOfflineModel.GetAll(SimpleStorage.CurrentUser.EmployeeID)).Select(b => b.ToTimeRecordingItem()).ToList();
             var result = await FreshIOC.Container.Resolve<IApi>().GetLastBookings(SimpleStorage.CurrentUser.EmployeeID);
             if (result.StatusCode == ApiStatusCode.Ok)
-                rows.AddRange(result.TimeRecords.Select(r => new TimeRecordModel(r.ID, r.BookingDate.LocalDateTime.Date, r.Time, r.StatusText, r.KG + r.StatusBackgroundColor, r.IsRebooking)
-                {
-                    IsKG = r.FehlgrundID == 0
-                }));
+                rows.AddRange(result.TimeRecords.Select(Row));
             ItemsSource = new ObservableCollection<TimeRecordModel>(rows);
             StatusText = rows.Count == 0 ? AppResources.NO_DATA_FOUND : $"{rows[0].DateTime:dd.MM.yyyy} {rows[0].Time} {rows[0].Title}";
             IsRefreshingProperty = false;

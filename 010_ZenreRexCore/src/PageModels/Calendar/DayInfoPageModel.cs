@@ -50,34 +50,8 @@ namespace ZenreRex.Core.PageModels.Calendar
         public ICommand RefreshCommand => new Command(async () => await LoadBookings());
         public ICommand PlanRefreshCommand => new Command(async () => await LoadPlan());
 
-        public ICommand DoToggleBookingState => new Command<TimeRecordModel>(async item =>
-        {
-            if (item.IsOffline)
-            {
-                var kept = await BookingOfflineModel.Get(item.ID);
-                kept.Status = (kept.Status.StartsWith("K") ? "G" : "K") + kept.Status.Substring(1);
-                await kept.Update();
-            }
-            else
-            {
-                HUD.Display();
-                HUD.DisplayServerResponse(await FreshIOC.Container.Resolve<IApi>().ToggleTimeRecord(item.ID), true);
-            }
-            await LoadBookings();
-        });
-
-        public ICommand DoToggleOfflineState => new Command<TimeRecordModel>(async item =>
-        {
-            var kept = await BookingOfflineModel.Get(item.ID);
-            if (kept == null)
-                return;
-            HUD.Display();
-            var result = await FreshIOC.Container.Resolve<IApi>().PostTimeRecord(kept.ToTimeRecordingModel(), true);
-            HUD.DisplayServerResponse(result, true);
-            if (result.StatusCode == ApiStatusCode.Ok)
-                await kept.Delete();
-            await LoadBookings();
-        });
+        public ICommand DoToggleBookingState => new Command<TimeRecordModel>(async item => { await Booking.BookingPageModel.ToggleState(item); await LoadBookings(); });
+        public ICommand DoToggleOfflineState => new Command<TimeRecordModel>(async item => { await Booking.BookingPageModel.SendKept(item); await LoadBookings(); });
 
         /// <summary>The applications the day's flags allow, offered as an action sheet.</summary>
         public ICommand ShowActions => new Command(async () =>
@@ -150,7 +124,7 @@ namespace ZenreRex.Core.PageModels.Calendar
                 rows.AddRange((await BookingOfflineModel.GetAll(DataModel.EmployeeID)).Where(b => b.DateAndTime.LocalDateTime.Date == DataModel.Date.Date).Select(b => b.ToTimeRecordingItem()));
             var result = await FreshIOC.Container.Resolve<IApi>().GetDayBookings(DataModel.EmployeeID, DataModel.Date);
             if (result.StatusCode == ApiStatusCode.Ok)
-                rows.AddRange(result.TimeRecords.Select(r => new TimeRecordModel(r.ID, r.BookingDate.LocalDateTime.Date, r.Time, r.StatusText, r.KG + r.StatusBackgroundColor, r.IsRebooking) { IsKG = r.FehlgrundID == 0 }));
+                rows.AddRange(result.TimeRecords.Select(Booking.BookingPageModel.Row));
             ItemsSource = new ObservableCollection<TimeRecordModel>(rows);
             IsRefreshingProperty = false;
         }
