@@ -81,12 +81,18 @@ namespace ZenreRex.Tests
             Step();
         }
 
-        /// <summary>Answers the next alert or action sheet with the choice.</summary>
+        /// <summary>Answers the next alert or action sheet that offers the choice; one left over from before is cancelled.</summary>
         public void Answer(string choice)
         {
-            Assert.True(WaitFor(() => Screen.PendingDialog != null), "no alert shown");
-            Phone.Post(() => Screen.AnswerDialog(choice));
-            Step();
+            while (true)
+            {
+                Assert.True(WaitFor(() => Screen.PendingDialog != null), "no alert offering " + choice);
+                bool offered = Screen.PendingDialog.Choices.Contains(choice);
+                Phone.Post(() => Screen.AnswerDialog(offered ? choice : ""));
+                Step();
+                if (offered)
+                    return;
+            }
         }
 
         public string LastMessage => Phone.Messages.LastOrDefault();
