@@ -40,7 +40,7 @@ namespace ZenreRex.Tests
         [Fact]
         public void AbsenceApplicationOpensItsWorkflow()
         {
-            var reasons = FromDay<AbsencePageModel>(NextMonday().AddDays(7), AppResources.APPLICATION_OF_ABSENCE, "AbsencePage");
+            var reasons = FromDay<AbsencePageModel>(NextMonday().AddDays(140), AppResources.APPLICATION_OF_ABSENCE, "AbsencePage");
             Assert.True(Host.WaitFor(() => reasons.ItemsSource?.Count == 4));
             Host.Do(() => reasons.TappedCommand.Execute(reasons.ItemsSource.First(r => r.Title == "Urlaub")));
             var detail = Host.WaitForPage<AbsenceDetailPageModel>("AbsenceDetailPage");
@@ -91,7 +91,7 @@ namespace ZenreRex.Tests
         [Fact]
         public void UnsentApplicationIsKeptOffline()
         {
-            var reasons = FromDay<AbsencePageModel>(NextMonday().AddDays(14), AppResources.APPLICATION_OF_ABSENCE, "AbsencePage");
+            var reasons = FromDay<AbsencePageModel>(NextMonday().AddDays(147), AppResources.APPLICATION_OF_ABSENCE, "AbsencePage");
             Assert.True(Host.WaitFor(() => reasons.ItemsSource?.Count == 4));
             Host.Do(() => reasons.TappedCommand.Execute(reasons.ItemsSource.First(r => r.Title == "Gleittag")));
             var detail = Host.WaitForPage<AbsenceDetailPageModel>("AbsenceDetailPage");

@@ -93,7 +93,13 @@ namespace ZenreRex.Tests
         {
             var month = Own<CalendarPageModel>(CalendarType.Default, "CalendarPage");
             Assert.True(Host.WaitFor(() => month.IsLoaded));
-            var day = month.Appointments.Keys.Where(d => d.DayOfWeek != DayOfWeek.Saturday && d.DayOfWeek != DayOfWeek.Sunday && d <= DateTime.Today).DefaultIfEmpty(month.Appointments.Keys.First()).Max();
+            Func<DateTime, bool> pastWorkday = d => d.DayOfWeek != DayOfWeek.Saturday && d.DayOfWeek != DayOfWeek.Sunday && d < DateTime.Today && !month.Feiertage.ContainsKey(d);
+            if (!month.Appointments.Keys.Any(pastWorkday))
+            {
+                Host.Do(() => ((CalendarPage)Host.Page).calendar.Move(-1));
+                Assert.True(Host.WaitFor(() => month.IsLoaded && month.Appointments.Keys.Any(pastWorkday)));
+            }
+            var day = month.Appointments.Keys.Where(pastWorkday).Max();
             Host.Do(() => month.Tapped.Execute(new CalendarTappedEventArgs { DateTime = day }));
             var info = Host.WaitForPage<DayInfoPageModel>("DayInfoPage");
             Assert.Equal(day, info.DataModel.Date);

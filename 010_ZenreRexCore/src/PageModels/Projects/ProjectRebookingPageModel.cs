@@ -88,10 +88,15 @@ namespace ZenreRex.Core.PageModels.Projects
 
         async Task LoadDay()
         {
+            var date = Date;
             var api = FreshIOC.Container.Resolve<IApi>();
             var ktr = await api.GetKtrInHierarchie();
             KtrInHierarchie = ktr.StatusCode == ApiStatusCode.Ok && ktr.Value;
-            var bookings = await api.GetDayBookings(SimpleStorage.CurrentUser.EmployeeID, Date);
+            var bookings = await api.GetDayBookings(SimpleStorage.CurrentUser.EmployeeID, date);
+            var plan = await api.GetPlanInfo(SimpleStorage.CurrentUser.EmployeeID, date);
+            // A load for a day chosen before the current one is dropped.
+            if (date != Date)
+                return;
             _totalMinutes = 0;
             DateTimeOffset? since = null;
             foreach (var b in (bookings.TimeRecords ?? Enumerable.Empty<TimeRecordingModel>()).OrderBy(b => b.DateAndTime))
@@ -104,7 +109,6 @@ namespace ZenreRex.Core.PageModels.Projects
                     since = null;
                 }
             }
-            var plan = await api.GetPlanInfo(SimpleStorage.CurrentUser.EmployeeID, Date);
             _planMinutes = plan.StatusCode == ApiStatusCode.Ok && plan.PlanInfo?.FirstOrDefault() is PlanInfoModel p && double.TryParse(p.Soll, NumberStyles.Float, CultureInfo.InvariantCulture, out var hours) ? (int)(hours * 60) : 0;
             RaisePropertyChanged(nameof(GesMinText));
             RaisePropertyChanged(nameof(PlanMinText));
