@@ -110,7 +110,7 @@ namespace ZenreRex.Tests
                 Assert.Equal(ApiStatusCode.Ok, Host.Phone.Run(() => Host.Api.PostTimeRecord(new TimeRecordingModel { EmployeeID = 1, KG = kg, DateAndTime = new DateTimeOffset(day.AddHours(hour)), SyncID = Guid.NewGuid() })).StatusCode);
             var page = Session.Open<ProjectRebookingPageModel>(AppPage.ProjectRebooking, "ProjectRebookingPage");
             Host.Do(() => page.Date = day);
-            Assert.True(Host.WaitFor(() => page.GesMinText == "4h 0min"));
+            Assert.True(Host.WaitFor(() => page.GesMinText == "4h 0min"), $"{page.GesMinText} on {page.Date:d} ({string.Join(" | ", Host.Phone.Messages.TakeLast(3))})");
             Assert.Equal("4h 0min", page.FreeMinText);
 
             Host.Do(() => page.AddBooking.Execute(null));
