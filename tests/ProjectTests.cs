@@ -105,7 +105,7 @@ namespace ZenreRex.Tests
         public void WorkedTimeIsRebookedOntoProjects()
         {
             Session.LoginAs("mueller", "geheim");
-            var day = DateTime.Today.AddDays(-3);
+            var day = DateTime.Today.AddDays(-17);
             foreach (var (kg, hour) in new[] { ("K", 8), ("G", 12) })
                 Assert.Equal(ApiStatusCode.Ok, Host.Phone.Run(() => Host.Api.PostTimeRecord(new TimeRecordingModel { EmployeeID = 1, KG = kg, DateAndTime = new DateTimeOffset(day.AddHours(hour)), SyncID = Guid.NewGuid() })).StatusCode);
             var page = Session.Open<ProjectRebookingPageModel>(AppPage.ProjectRebooking, "ProjectRebookingPage");

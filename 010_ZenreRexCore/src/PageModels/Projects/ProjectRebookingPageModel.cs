@@ -21,7 +21,7 @@ namespace ZenreRex.Core.PageModels.Projects
     class ProjectRebookingPageModel : MasterDetailBasePageModel
     {
         DateTime _date = DateTime.Today;
-        int _totalMinutes, _planMinutes;
+        int _totalMinutes, _planMinutes, _loads;
         bool _ktr;
         ObservableCollection<ProjectRecordingModel> _itemsSource = new ObservableCollection<ProjectRecordingModel>();
 
@@ -89,13 +89,14 @@ namespace ZenreRex.Core.PageModels.Projects
         async Task LoadDay()
         {
             var date = Date;
+            int load = ++_loads;
             var api = FreshIOC.Container.Resolve<IApi>();
             var ktr = await api.GetKtrInHierarchie();
             KtrInHierarchie = ktr.StatusCode == ApiStatusCode.Ok && ktr.Value;
             var bookings = await api.GetDayBookings(SimpleStorage.CurrentUser.EmployeeID, date);
             var plan = await api.GetPlanInfo(SimpleStorage.CurrentUser.EmployeeID, date);
-            // A load for a day chosen before the current one is dropped.
-            if (date != Date)
+            // Only the latest load counts; one for a day chosen before is dropped.
+            if (load != _loads)
                 return;
             _totalMinutes = 0;
             DateTimeOffset? since = null;
