@@ -90,7 +90,8 @@ public class CostGen
 }
 public class FavoriteProject { public int Taste { get; set; } public int Project { get; set; } public int? CostCenter { get; set; } public int? CostGen { get; set; } public int? Activity { get; set; } }
 public class DocumentTypeSeed { public int ID { get; set; } public string Description { get; set; } = ""; }
-public class Document { public string ID { get; set; } = ""; public int Type { get; set; } public int EmployeeID { get; set; } public string Description { get; set; } = ""; public DateTime CreatedDate { get; set; } public string Text { get; set; } = ""; public int? WorkflowID { get; set; } }
+/// <summary>A document; its date lies AgeInDays before the day the server runs.</summary>
+public class Document { public string ID { get; set; } = ""; public int Type { get; set; } public int EmployeeID { get; set; } public string Description { get; set; } = ""; public int AgeInDays { get; set; } public DateTime CreatedDate => DateTime.Today.AddDays(-AgeInDays); public string Text { get; set; } = ""; public int? WorkflowID { get; set; } }
 
 /// <summary>A clock booking: come ("K") or go ("G"), maybe with a reason.</summary>
 public class Booking
