@@ -95,6 +95,16 @@ namespace ZenreRex.Tests
             }
         }
 
+        /// <summary>Chooses the item in the shown picker that offers it, through the screen as the user does.</summary>
+        public void Pick(string item)
+        {
+            var line = Screen.Render().Split('\n').FirstOrDefault(l => l.Contains(" Picker") && l.Substring(l.LastIndexOf('[')).Trim('[', ']', ' ', '\r').Split(" | ").Contains(item));
+            Assert.True(line != null, "no picker offers " + item);
+            string error = null;
+            Do(() => error = Screen.Execute($"set {line.Trim().Split(' ')[0]} {item}"));
+            Assert.Null(error);
+        }
+
         public string LastMessage => Phone.Messages.LastOrDefault();
 
         public IApi Api => FreshIOC.Container.Resolve<IApi>();

@@ -47,7 +47,8 @@ namespace ZenreRex.Tests
             Assert.Equal(3, add.ActivityList.Count);
             Host.Do(() => add.DoSave.Execute(null));
             Assert.Equal(AppResources.PLEASE_SELECT, Host.LastMessage);
-            Host.Do(() => { add.SelectedActivity = add.ActivityList[0]; add.Memo = "Vorbereitung"; add.DoSave.Execute(null); });
+            Host.Pick(add.ActivityList[1].Bezeichnung);
+            Host.Do(() => { add.Memo = "Vorbereitung"; add.DoSave.Execute(null); });
             Host.WaitForPage<ProjectBookingPageModel>("ProjectBookingPage");
             Assert.Equal("Projekt Interne Schulung gebucht.", Host.LastMessage);
         }
@@ -68,14 +69,15 @@ namespace ZenreRex.Tests
             var add = Host.WaitForPage<ProjectBookingAddPageModel>("ProjectBookingAddPage");
             Assert.True(add.KtrInHierarchie);
             Assert.True(Host.WaitFor(() => add.ProjectList?.Count == 2));
-            Host.Do(() => add.SelectedProject = add.ProjectList.First(p => p.Kuerzel == "P100"));
+            Host.Pick("Kundenprojekt Nord");
             Assert.True(Host.WaitFor(() => add.CostCenterList?.Count == 2));
-            Host.Do(() => add.SelectedCostCenter = add.CostCenterList.First(k => k.Kuerzel == "K11"));
+            Host.Pick(add.CostCenterList.First(k => k.Kuerzel == "K11").Bezeichnung);
             Assert.True(Host.WaitFor(() => add.CostGenList?.Count == 1));
             Assert.Equal("T101", add.CostGenList[0].Kuerzel);
-            Host.Do(() => add.SelectedCostGen = add.CostGenList[0]);
+            Host.Pick(add.CostGenList[0].Bezeichnung);
             Assert.True(Host.WaitFor(() => add.ActivityList?.Count == 3));
-            Host.Do(() => add.SelectedActivity = add.ActivityList.First(a => a.Kuerzel == "A2"));
+            Host.Pick(add.ActivityList.First(a => a.Kuerzel == "A2").Bezeichnung);
+            Assert.Equal("A2", add.SelectedActivity.Kuerzel);
             Assert.True(add.IsMenge1 && add.IsMenge2 && !add.IsMemo);
             Host.Do(() => { add.Menge1 = "2"; add.Menge2 = "3"; add.DoSave.Execute(null); });
             Host.WaitForPage<ProjectBookingPageModel>("ProjectBookingPage");
@@ -116,8 +118,10 @@ namespace ZenreRex.Tests
             Host.Do(() => page.AddBooking.Execute(null));
             var add = Host.WaitForPage<ProjectRebookingAddPageModel>("ProjectRebookingAddPage");
             Assert.True(Host.WaitFor(() => add.ProjectList?.Count == 2 && add.CostCenterList != null));
-            Host.Do(() => add.SelectedCostCenter = add.CostCenterList.First(k => k.Kuerzel == "K10"));
-            Assert.True(Host.WaitFor(() => add.CostGenList?.Any(g => g.Kuerzel == "T100") == true));
+            Host.Pick("Interne Schulung");
+            Assert.True(Host.WaitFor(() => add.CostCenterList?.Any(k => k.Kuerzel == "K20") == true));
+            Host.Pick("Schulung");
+            Assert.True(Host.WaitFor(() => add.CostGenList?.Any(g => g.Kuerzel == "T200") == true));
             Host.Do(() => { add.Time = new TimeSpan(5, 0, 0); add.SaveBooking.Execute(null); });
             Assert.Equal(AppResources.FREE_TIME_EXCEED, Host.LastMessage);
             Host.Do(() => { add.Time = new TimeSpan(3, 0, 0); add.SaveBooking.Execute(null); });

@@ -25,7 +25,7 @@ namespace ZenreRex.Core.Controls
         public static new readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IList), typeof(ExtendedPicker),
             propertyChanged: (b, o, n) => ((ExtendedPicker)b).Refresh());
         public static new readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(ExtendedPicker), null, BindingMode.TwoWay,
-            propertyChanged: (b, o, n) => ((ExtendedPicker)b).Refresh());
+            propertyChanged: (b, o, n) => ((ExtendedPicker)b).Select());
 
         bool _refreshing;
 
@@ -41,6 +41,12 @@ namespace ZenreRex.Core.Controls
         public string DisplayProperty { get; set; }
         public new IList ItemsSource { get => (IList)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public new object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
+
+        void Select()
+        {
+            if (!_refreshing)
+                SelectedIndex = ItemsSource?.IndexOf(SelectedItem) ?? -1;
+        }
 
         void Refresh()
         {
