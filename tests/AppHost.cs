@@ -100,9 +100,16 @@ namespace ZenreRex.Tests
         {
             var line = Screen.Render().Split('\n').FirstOrDefault(l => l.Contains(" Picker") && l.Substring(l.LastIndexOf('[')).Trim('[', ']', ' ', '\r').Split(" | ").Contains(item));
             Assert.True(line != null, "no picker offers " + item);
+            Type($"set {line.Trim().Split(' ')[0]} {item}");
+        }
+
+        /// <summary>Types a command on the screen as it shows now.</summary>
+        public void Type(string command)
+        {
+            Screen.Render();
             string error = null;
-            Do(() => error = Screen.Execute($"set {line.Trim().Split(' ')[0]} {item}"));
-            Assert.Null(error);
+            Do(() => error = Screen.Execute(command));
+            Assert.True(error == null, command + ": " + error);
         }
 
         public string LastMessage => Phone.Messages.LastOrDefault();

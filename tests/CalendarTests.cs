@@ -43,14 +43,18 @@ namespace ZenreRex.Tests
         }
 
         [Fact]
-        public void CalendarListLoadsMoreDaysAtItsEnd()
+        public void CalendarListLoadsMoreDaysAtItsEnds()
         {
             var list = Own<CalendarListPageModel>(CalendarType.List, "CalendarListPage");
             int days = SimpleStorage.CalendarListDaysBefore + SimpleStorage.CalendarListDaysAfter + 1;
             Assert.True(Host.WaitFor(() => list.ItemsSource?.Count == days));
-            Host.Do(() => list.ItemVisibility.Execute(list.ItemsSource[5]));
-            Host.Do(() => list.ItemVisibility.Execute(list.ItemsSource.Last()));
+            Host.Step();
+            var first = list.ItemsSource[0].Date;
+            Host.Type("scroll 4 end");
             Assert.True(Host.WaitFor(() => list.ItemsSource.Count == days + SimpleStorage.CalendarListDaysAfter));
+            Host.Type("scroll 4 top");
+            Assert.True(Host.WaitFor(() => list.ItemsSource.Count == days + SimpleStorage.CalendarListDaysAfter + SimpleStorage.CalendarListDaysBefore));
+            Assert.Equal(first.AddDays(-SimpleStorage.CalendarListDaysBefore), list.ItemsSource[0].Date);
         }
 
         [Fact]

@@ -31,8 +31,8 @@ namespace Phone
             while (true)
             {
                 phone.Pump();
-                screen.Sync();
-                phone.Pump();
+                while (screen.Sync())
+                    phone.Pump();
                 var dialog = screen.PendingDialog;
                 if (dialog != null)
                 {

@@ -1,7 +1,8 @@
 // Part of the phone stand-in: the text screen. It shows the page on top as text, numbers what
-// can be used, and carries out the typed commands (tap, set, swipe, hold, back, menu) on the
-// real Xamarin.Forms objects. It answers alerts and action sheets from typed input and sends
-// Appearing and Disappearing as pages come and go, as a phone does.
+// can be used, and carries out the typed commands (tap, set, swipe, hold, scroll, back, menu) on
+// the real Xamarin.Forms objects. It answers alerts and action sheets from typed input and sends
+// Appearing and Disappearing as pages come and go, as a phone does. A list shows as many rows as
+// the screen's height holds and announces the rows that come into view (ItemAppearing).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,7 +27,18 @@ namespace Phone
 
         readonly List<object> _targets = new List<object>();
         readonly Queue<Dialog> _dialogs = new Queue<Dialog>();
+        readonly Dictionary<Xamarin.Forms.ListView, InView> _lists = new Dictionary<Xamarin.Forms.ListView, InView>();
         Page _shown;
+
+        /// <summary>The part of a list in view: its first row, where it was announced, and the items announced as shown.</summary>
+        class InView
+        {
+            public int Top, AnnouncedTop;
+            public List<object> Items = new List<object>();
+        }
+
+        /// <summary>The rows a list shows at once: the screen's height at 48 pixels a row.</summary>
+        static int RowsInView => Math.Max(1, ZenreRex.Core.App.ScreenHeight / 48);
 
         public Screen()
         {
@@ -82,21 +94,102 @@ namespace Phone
             }
         }
 
-        /// <summary>Lets the pages show alerts and sends Appearing and Disappearing where the shown page changed.</summary>
-        public void Sync()
+        /// <summary>
+        /// Lets the pages show alerts, sends Appearing and Disappearing where the shown page changed
+        /// and announces the list rows that came into view; true where it did either.
+        /// </summary>
+        public bool Sync()
         {
             var main = Application.Current?.MainPage;
             if (main == null)
-                return;
+                return false;
             foreach (var page in AllPages(main))
                 page.IsPlatformEnabled = true;
             var current = CurrentPage;
-            if (current != _shown)
+            bool changed = current != _shown;
+            if (changed)
             {
                 _shown?.SendDisappearing();
                 _shown = current;
                 _shown?.SendAppearing();
             }
+            if (current is ContentPage content)
+                foreach (var list in Lists(content.Content).ToList())
+                    changed |= Announce(list);
+            return changed;
+        }
+
+        static IEnumerable<Xamarin.Forms.ListView> Lists(Element element)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
+                yield break;
+            if (element is Xamarin.Forms.ListView list)
+                yield return list;
+            var children = element switch
+            {
+                ScrollView scroll => new Element[] { scroll.Content },
+                ContentView view => new Element[] { view.Content },
+                Layout<View> layout => layout.Children,
+                _ => Enumerable.Empty<Element>()
+            };
+            foreach (var child in children)
+                foreach (var inner in Lists(child))
+                    yield return inner;
+        }
+
+        InView ViewOf(Xamarin.Forms.ListView list)
+        {
+            if (!_lists.TryGetValue(list, out var view))
+            {
+                _lists[list] = view = new InView();
+                list.ScrollToRequested += (s, e) => ScrollTo(list, ((ITemplatedItemsListScrollToRequestedEventArgs)e).Item, e.Position);
+                list.IsPlatformEnabled = true;
+            }
+            return view;
+        }
+
+        static List<object> ItemsOf(Xamarin.Forms.ListView list) => list.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+
+        /// <summary>
+        /// Keeps the rows in view inside the list and announces those that came into view, in the
+        /// order they enter: from the bottom up where the view moved up, else from the top down.
+        /// </summary>
+        bool Announce(Xamarin.Forms.ListView list)
+        {
+            var view = ViewOf(list);
+            var items = ItemsOf(list);
+            view.Top = Math.Max(0, Math.Min(view.Top, items.Count - RowsInView));
+            var shown = items.Skip(view.Top).Take(RowsInView).ToList();
+            var before = view.Items;
+            var order = Enumerable.Range(0, shown.Count);
+            if (view.Top < view.AnnouncedTop)
+                order = order.Reverse();
+            view.Items = shown;
+            view.AnnouncedTop = view.Top;
+            bool announced = false;
+            foreach (int i in order.Where(i => !before.Contains(shown[i])).ToList())
+            {
+                list.SendCellAppearing(list.TemplatedItems[view.Top + i]);
+                announced = true;
+            }
+            return announced;
+        }
+
+        /// <summary>Moves the rows in view as the list's ScrollTo asks.</summary>
+        void ScrollTo(Xamarin.Forms.ListView list, object item, ScrollToPosition position)
+        {
+            var view = ViewOf(list);
+            int index = ItemsOf(list).IndexOf(item);
+            if (index < 0)
+                return;
+            view.Top = position switch
+            {
+                ScrollToPosition.Start => index,
+                ScrollToPosition.End => index - RowsInView + 1,
+                ScrollToPosition.Center => index - RowsInView / 2,
+                _ => index < view.Top ? index : index >= view.Top + RowsInView ? index - RowsInView + 1 : view.Top
+            };
+            Announce(list);
         }
 
         static IEnumerable<Page> AllPages(Page page)
@@ -211,19 +304,25 @@ namespace Phone
 
         void WriteList(Xamarin.Forms.ListView list, StringBuilder text, string indent)
         {
-            var items = list.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+            var items = ItemsOf(list);
+            int top = Math.Max(0, Math.Min(ViewOf(list).Top, items.Count - RowsInView)), end = Math.Min(items.Count, top + RowsInView);
             if (list.IsRefreshing)
                 text.AppendLine($"    {indent}(loading)");
-            for (int i = 0; i < items.Count; i++)
+            if (top > 0)
+                text.AppendLine($"    {indent}({top} rows above)");
+            for (int i = top; i < end; i++)
             {
                 var cell = list.TemplatedItems[i];
+                var number = Number(new Row(list, i, cell));
                 var row = new StringBuilder();
                 CellText(cell, row);
-                text.AppendLine($"{Number(new Row(list, i, cell))} {indent}- {row.ToString().Trim()}");
+                text.AppendLine($"{number} {indent}- {row.ToString().Trim()}");
             }
+            if (end < items.Count)
+                text.AppendLine($"    {indent}({items.Count - end} rows below)");
         }
 
-        static void CellText(Cell cell, StringBuilder row)
+        void CellText(Cell cell, StringBuilder row)
         {
             switch (cell)
             {
@@ -236,14 +335,14 @@ namespace Phone
             }
         }
 
-        static void Inline(Element element, StringBuilder row)
+        void Inline(Element element, StringBuilder row)
         {
             if (element is VisualElement visual && !visual.IsVisible)
                 return;
             switch (element)
             {
                 case Button button:
-                    row.Append(" (" + (string.IsNullOrEmpty(button.Text) ? (button.ImageSource as FileImageSource)?.File : button.Text) + ")");
+                    row.Append($"  {Number(button).Trim()} ({(string.IsNullOrEmpty(button.Text) ? (button.ImageSource as FileImageSource)?.File : button.Text)}){(button.IsEnabled ? "" : " (disabled)")}");
                     break;
                 case Label label when !string.IsNullOrWhiteSpace(label.Text):
                     row.Append(' ').Append(label.Text);
@@ -287,11 +386,17 @@ namespace Phone
                 case "tap":
                     return target == null ? "tap N" : Tap(target);
                 case "set":
-                    return target == null || parts.Length < 3 && !(target is Entry || target is Editor) ? "set N VALUE" : Set(target, parts.Length > 2 ? parts[2] : "");
+                    return target == null || parts.Length < 3 && !(target is Entry || target is Editor || target is SearchBar) ? "set N VALUE" : Set(target, parts.Length > 2 ? parts[2] : "");
                 case "swipe":
                     return target is Row swiped && parts.Length > 2 ? Swipe(swiped, parts[2]) : "swipe N left|right";
                 case "hold":
                     return target is Row held ? Hold(held) : "hold N";
+                case "scroll":
+                    if (!(target is Row scrolled) || parts.Length < 3 || parts[2] != "top" && parts[2] != "end")
+                        return "scroll N top|end";
+                    ViewOf(scrolled.List).Top = parts[2] == "top" ? 0 : int.MaxValue / 2;
+                    Announce(scrolled.List);
+                    return null;
                 case "back":
                     Back();
                     return null;
@@ -302,7 +407,7 @@ namespace Phone
                         return "no menu here";
                     return null;
                 default:
-                    return "commands: tap N, set N VALUE, swipe N left|right, hold N, back, menu, quit";
+                    return "commands: tap N, set N VALUE, swipe N left|right, hold N, scroll N top|end, back, menu, quit";
             }
         }
 
