@@ -103,6 +103,15 @@ namespace ZenreRex.Tests
             Type($"set {line.Trim().Split(' ')[0]} {item}");
         }
 
+        /// <summary>Taps the button inside the shown list row that holds the text.</summary>
+        public void TapInRow(string rowText, string button)
+        {
+            var row = Screen.Render().Split('\n').FirstOrDefault(l => l.Contains(rowText));
+            var number = row == null ? null : System.Text.RegularExpressions.Regex.Match(row, @"(\d+) \(" + button + @"\)");
+            Assert.True(number?.Success == true, $"no row with {rowText} and {button}");
+            Type("tap " + number.Groups[1].Value);
+        }
+
         /// <summary>Types a command on the screen as it shows now.</summary>
         public void Type(string command)
         {

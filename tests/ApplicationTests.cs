@@ -7,6 +7,7 @@ using ZenreRex.Core.Models.Calendar;
 using ZenreRex.Core.PageModels.Applications;
 using ZenreRex.Core.PageModels.Base;
 using ZenreRex.Core.PageModels.Calendar;
+using ZenreRex.Core.PageModels.Projects;
 using ZenreRex.Core.PageModels.Workflow;
 using ZenreRex.Core.Resx;
 using ZenreRex.Core.SQL;
@@ -22,6 +23,14 @@ namespace ZenreRex.Tests
         /// <summary>The day details of the own calendar, as a tap on the month calendar opens them, then the chosen action.</summary>
         static T FromDay<T>(DateTime day, string action, string page)
         {
+            DayDetails(day);
+            Host.Do(() => Host.Page.ToolbarItems.Single(t => t.Text == AppResources.ACTION).Command.Execute(null));
+            Host.Answer(action);
+            return Host.WaitForPage<T>(page);
+        }
+
+        static void DayDetails(DateTime day)
+        {
             Session.LoginAs("mueller", "geheim");
             var today = Host.Phone.Run(() => ((IApiV2)Host.Api).GetCalender(1, day, day)).Calendar[day];
             Host.Do(() => ((MasterDetailBasePageModel)Host.Model).CoreMethods.PushPageModel<DayInfoPageModel>(new CalendarModel(1, day)
@@ -30,9 +39,6 @@ namespace ZenreRex.Tests
                 FehlzeitLoeschbar = today.FehlzeitLoeschbar, DienstreiseAntrag = today.DienstreiseAntrag, NachtragArbeitszeit = today.NachtragArbeitszeit
             }));
             Host.WaitForPage<DayInfoPageModel>("DayInfoPage");
-            Host.Do(() => Host.Page.ToolbarItems.Single(t => t.Text == AppResources.ACTION).Command.Execute(null));
-            Host.Answer(action);
-            return Host.WaitForPage<T>(page);
         }
 
         static DateTime NextMonday() => DateTime.Today.AddDays(7 + ((int)DayOfWeek.Monday - (int)DateTime.Today.DayOfWeek + 7) % 7);
@@ -89,25 +95,47 @@ namespace ZenreRex.Tests
         }
 
         [Fact]
-        public void UnsentApplicationIsKeptOffline()
+        public void KeptApplicationAndProjectBookingAreSentFromTheDayDetails()
         {
-            var reasons = FromDay<AbsencePageModel>(NextMonday().AddDays(147), AppResources.APPLICATION_OF_ABSENCE, "AbsencePage");
-            Assert.True(Host.WaitFor(() => reasons.ItemsSource?.Count == 4));
-            Host.Do(() => reasons.TappedCommand.Execute(reasons.ItemsSource.First(r => r.Title == "Gleittag")));
-            var detail = Host.WaitForPage<AbsenceDetailPageModel>("AbsenceDetailPage");
-            Assert.True(Host.WaitFor(() => detail.SelectedWorkFlow?.ID == 1));
+            Session.LoginAs("mueller", "geheim");
+            var projects = Session.Open<ProjectBookingPageModel>(AppPage.ProjectBooking, "ProjectBookingPage");
+            Assert.True(Host.WaitFor(() => projects.ItemsSource?.Count == 2));
+            var day = NextMonday().AddDays(147);
             SimpleStorage.OfflineModus = true;
             try
             {
+                Host.Do(() => projects.TappedCommand.Execute(projects.ItemsSource.First(kv => kv.Value.Taste == 1)));
+                Host.Answer(AppResources.SAVE_OFFLINE_BOOKING);
+                Assert.True(Host.WaitFor(() => ProjectBookingOfflineModel.GetAll(1).Result.Count == 1));
+                SimpleStorage.OfflineModus = false;
+                var reasons = FromDay<AbsencePageModel>(day, AppResources.APPLICATION_OF_ABSENCE, "AbsencePage");
+                Assert.True(Host.WaitFor(() => reasons.ItemsSource?.Count == 4));
+                Host.Do(() => reasons.TappedCommand.Execute(reasons.ItemsSource.First(r => r.Title == "Gleittag")));
+                var detail = Host.WaitForPage<AbsenceDetailPageModel>("AbsenceDetailPage");
+                Assert.True(Host.WaitFor(() => detail.SelectedWorkFlow?.ID == 1));
+                SimpleStorage.OfflineModus = true;
                 Host.Do(() => detail.DoSend.Execute(null));
                 Host.Answer(AppResources.OFFLINE_APPLICATION_SAVE);
                 Assert.True(Host.WaitFor(() => ApplicationOfflineModel.GetAll(1).Result.Count == 1));
                 Host.WaitForPage<DayInfoPageModel>("DayInfoPage");
+                SimpleStorage.OfflineModus = false;
+
+                DayDetails(day);
+                Host.TapInRow(AppResources.APPLICATION_OF_ABSENCE + ": Gleittag", "iconoffline");
+                Assert.True(Host.WaitFor(() => ApplicationOfflineModel.GetAll(1).Result.Count == 0));
+                Assert.Contains(Host.Phone.Run(() => ((IApiV2)Host.Api).GetCalender(1, day, day)).Calendar[day].Calendar, e => e.Text == "Antrag: Gleittag");
+
+                DayDetails(DateTime.Today);
+                Host.TapInRow("Projektstart (1/", "iconoffline");
+                Assert.True(Host.WaitFor(() => ProjectBookingOfflineModel.GetAll(1).Result.Count == 0));
+                Assert.Equal("Projekt Kundenprojekt Nord gebucht.", Host.LastMessage);
             }
             finally
             {
                 SimpleStorage.OfflineModus = false;
                 foreach (var kept in ApplicationOfflineModel.GetAll(1).Result)
+                    kept.Delete().Wait();
+                foreach (var kept in ProjectBookingOfflineModel.GetAll(1).Result)
                     kept.Delete().Wait();
             }
         }

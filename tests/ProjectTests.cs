@@ -85,25 +85,6 @@ namespace ZenreRex.Tests
         }
 
         [Fact]
-        public void UnsentProjectBookingIsKeptOffline()
-        {
-            var page = Favourites();
-            SimpleStorage.OfflineModus = true;
-            try
-            {
-                Host.Do(() => page.TappedCommand.Execute(page.ItemsSource.First(kv => kv.Value.Taste == 1)));
-                Host.Answer(AppResources.SAVE_OFFLINE_BOOKING);
-                Assert.True(Host.WaitFor(() => ProjectBookingOfflineModel.GetAll(1).Result.Count == 1));
-            }
-            finally
-            {
-                SimpleStorage.OfflineModus = false;
-                foreach (var kept in ProjectBookingOfflineModel.GetAll(1).Result)
-                    kept.Delete().Wait();
-            }
-        }
-
-        [Fact]
         public void WorkedTimeIsRebookedOntoProjects()
         {
             Session.LoginAs("mueller", "geheim");

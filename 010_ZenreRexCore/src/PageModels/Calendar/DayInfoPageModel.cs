@@ -51,7 +51,7 @@ namespace ZenreRex.Core.PageModels.Calendar
         public ICommand PlanRefreshCommand => new Command(async () => await LoadPlan());
 
         public ICommand DoToggleBookingState => new Command<TimeRecordModel>(async item => { await Booking.BookingPageModel.ToggleState(item); await LoadBookings(); });
-        public ICommand DoToggleOfflineState => new Command<TimeRecordModel>(async item => { await Booking.BookingPageModel.SendKept(item); await LoadBookings(); });
+        public ICommand DoToggleOfflineState => new Command<TimeRecordModel>(async item => { await SendKept(item); LoadAll(); });
 
         /// <summary>The applications the day's flags allow, offered as an action sheet.</summary>
         public ICommand ShowActions => new Command(async () =>
@@ -116,12 +116,65 @@ namespace ZenreRex.Core.PageModels.Calendar
             IsCalendarRefreshingProperty = false;
         }
 
+        /// <summary>
+        /// Sends a kept record from its own table, told apart by the row's status: "A…" an
+        /// application, "W" a project booking, else a clock booking. It leaves the device once the
+        /// server has it.
+        /// </summary>
+        async Task SendKept(TimeRecordModel item)
+        {
+            var api = FreshIOC.Container.Resolve<IApi>();
+            if (item.Status.StartsWith("A"))
+            {
+                var kept = await ApplicationOfflineModel.Get(item.ID);
+                if (kept == null)
+                    return;
+                HUD.Display();
+                var model = kept.ToApplicationCreateModel();
+                ApiResult result;
+                switch (kept.Type)
+                {
+                    case OfflineApplicationType.Storno:
+                        result = await api.PostStorno(model, true);
+                        break;
+                    case OfflineApplicationType.Reisezeit:
+                        result = await api.PostReisezeit(model, true);
+                        break;
+                    case OfflineApplicationType.NachtragArbeitszeit:
+                        result = await api.PostNachtragArbeitzeit(model, true);
+                        break;
+                    default:
+                        result = await ((IApiV2)api).PostApplication(model, true);
+                        break;
+                }
+                HUD.DisplayServerResponse(result, true);
+                if (result.StatusCode == ApiStatusCode.Ok)
+                    await kept.Delete();
+            }
+            else if (item.Status == "W")
+            {
+                var kept = await ProjectBookingOfflineModel.Get(item.ID);
+                if (kept == null)
+                    return;
+                HUD.Display();
+                var result = await api.PostProjectRecord(kept.ToTimeRecordingModel(), true);
+                HUD.DisplayServerResponse(result, true);
+                if (result.StatusCode == ApiStatusCode.Ok)
+                    await kept.Delete();
+            }
+            else
+                await Booking.BookingPageModel.SendKept(item);
+        }
+
         async Task LoadBookings()
         {
             IsRefreshingProperty = true;
             var rows = new List<TimeRecordModel>();
             if (Own)
+            {
                 rows.AddRange((await BookingOfflineModel.GetAll(DataModel.EmployeeID)).Where(b => b.DateAndTime.LocalDateTime.Date == DataModel.Date.Date).Select(b => b.ToTimeRecordingItem()));
+                rows.AddRange((await ProjectBookingOfflineModel.GetAll(DataModel.EmployeeID)).Where(p => p.DateAndTime.LocalDateTime.Date == DataModel.Date.Date).Select(p => p.ToTimeRecordingItem()));
+            }
             var result = await FreshIOC.Container.Resolve<IApi>().GetDayBookings(DataModel.EmployeeID, DataModel.Date);
             if (result.StatusCode == ApiStatusCode.Ok)
                 rows.AddRange(result.TimeRecords.Select(Booking.BookingPageModel.Row));
