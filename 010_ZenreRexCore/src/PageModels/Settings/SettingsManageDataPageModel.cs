@@ -12,6 +12,7 @@ using ZenreRex.Core.SQL;
 using ZenreRex.Core.SQL.Models;
 using NormeLin.ApiModel.Access;
 using NormeLin.ApiModel.Projects;
+using NormeLin.Net.Common.Contract.Enums;
 using NormeLin.Net.Security.Contract.Enums;
 using Xamarin.Forms;
 
@@ -201,6 +202,15 @@ namespace ZenreRex.Core.PageModels.Settings {
                 }
                 if (ProjectsVisible && Projects)
                     await FreshIOC.Container.Resolve<IApi>().GetFavoriteProjects();
+                if (CalendarVisible && Calendar) {
+                    // The same requests as the calendar pages make when they open: the month
+                    // calendar of the current month and the calendar list around today.
+                    var month = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+                    await ((IApiV2)FreshIOC.Container.Resolve<IApi>()).GetCalender(SimpleStorage.CurrentUser.EmployeeID, month, month.AddMonths(1).AddDays(-1),
+                        new List<EintragsTyp>() { EintragsTyp.Urlaub, EintragsTyp.Fehlzeit, EintragsTyp.Arbeitszeit, EintragsTyp.Feiertag });
+                    await ((IApiV2)FreshIOC.Container.Resolve<IApi>()).GetCalenderList(SimpleStorage.CurrentUser.EmployeeID, DateTime.Today.AddDays(-SimpleStorage.CalendarListDaysBefore), DateTime.Today.AddDays(SimpleStorage.CalendarListDaysAfter),
+                        new List<EintragsTyp> { EintragsTyp.FehlzeitAntrag, EintragsTyp.Dienstplan, EintragsTyp.AntragDienstreise, EintragsTyp.NachtragArbeitszeit });
+                }
 
                 // The stored settings record only what was both permitted and selected, so a
                 // hidden option is never saved as on. EmployeesImage depends on EmployeeList
