@@ -69,13 +69,22 @@ namespace ZenreRex.Tests
         }
 
         [Fact]
-        public void FavouritesListShowsOnlyFavourites()
+        public void FavouritesListShowsOnlyFavouritesInTheChosenOrder()
         {
             Session.LoginAs("mueller", "geheim");
+            SimpleStorage.SortParameter = "Nachname";
+            SimpleStorage.SortAscending = true;
             var favorites = Session.Open<FavoritePageModel>(AppPage.Favorites, "FavoritePage");
             Assert.True(Host.WaitFor(() => favorites.StatusList?.Count > 0));
-            Assert.Equal(new[] { "Schmidt" }, favorites.StatusList.Select(p => p.Lastname));
-            Assert.True(favorites.StatusList[0].Favorit);
+            Assert.All(favorites.StatusList, p => Assert.True(p.Favorit));
+            string shown() => string.Join(" ", Host.Screen.Render().Split('\n').Where(l => l.Contains(" - ")).Select(l => l.Split(" - ")[1].Split(',')[0]));
+            Assert.Equal("Fischer Schmidt", shown());
+            Host.Do(() => favorites.SortButton.Execute(null));
+            Host.Answer("Vorname");
+            Assert.Equal("Schmidt Fischer", shown());
+            Host.Do(() => favorites.SortButton.Execute(null));
+            Host.Answer("Vorname");
+            Assert.Equal("Fischer Schmidt", shown());
         }
 
         [Fact]

@@ -1,5 +1,5 @@
 // Stand-in for Syncfusion.DataSource, which no package registry serves: the grouping and
-// sorting settings a list shows its items by.
+// sorting settings a list shows its items by; DisplayItems holds the source in that order.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,9 +30,9 @@ namespace Syncfusion.DataSource
         public ObservableCollection<GroupDescriptor> GroupDescriptors { get; } = new ObservableCollection<GroupDescriptor>();
         public ObservableCollection<SortDescriptor> SortDescriptors { get; } = new ObservableCollection<SortDescriptor>();
         public IEnumerable Source { get; set; }
-        public IList<object> DisplayItems { get; private set; } = new List<object>();
+        public ObservableCollection<object> DisplayItems { get; } = new ObservableCollection<object>();
 
-        /// <summary>Sorts the source by the sort descriptors into DisplayItems.</summary>
+        /// <summary>Sorts the source by the sort descriptors into DisplayItems; a list showing them follows.</summary>
         public void Refresh()
         {
             var items = Source?.Cast<object>() ?? Enumerable.Empty<object>();
@@ -45,7 +45,10 @@ namespace Syncfusion.DataSource
                     ? (ascending ? items.OrderBy(key) : items.OrderByDescending(key))
                     : (ascending ? sorted.ThenBy(key) : sorted.ThenByDescending(key));
             }
-            DisplayItems = (sorted ?? items).ToList();
+            var display = (sorted ?? items).ToList();
+            DisplayItems.Clear();
+            foreach (var item in display)
+                DisplayItems.Add(item);
         }
     }
 }

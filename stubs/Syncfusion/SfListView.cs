@@ -1,5 +1,7 @@
 // Stand-in for Syncfusion's SfListView (Syncfusion.SfListView.XForms), which no package registry
-// serves: a Xamarin.Forms ListView whose row taps also run TapCommand with the tapped item.
+// serves: a Xamarin.Forms ListView whose row taps also run TapCommand with the tapped item, and
+// which shows its items through its DataSource's sort descriptors where it has one.
+using System.Collections;
 using System.Windows.Input;
 using Xamarin.Forms;
 
@@ -49,6 +51,27 @@ namespace Syncfusion.ListView.XForms
         }
 
         public ICommand TapCommand { get => (ICommand)GetValue(TapCommandProperty); set => SetValue(TapCommandProperty, value); }
+
+        public static new readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(SfListView),
+            propertyChanged: (b, o, n) => ((SfListView)b).Show());
+        public static readonly BindableProperty DataSourceProperty = BindableProperty.Create(nameof(DataSource), typeof(Syncfusion.DataSource.DataSource), typeof(SfListView),
+            propertyChanged: (b, o, n) => ((SfListView)b).Show());
+
+        public new IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
+        public Syncfusion.DataSource.DataSource DataSource { get => (Syncfusion.DataSource.DataSource)GetValue(DataSourceProperty); set => SetValue(DataSourceProperty, value); }
+
+        /// <summary>The rows are the items, or the DataSource's display items sorted from them.</summary>
+        void Show()
+        {
+            if (DataSource == null)
+            {
+                base.ItemsSource = ItemsSource;
+                return;
+            }
+            DataSource.Source = ItemsSource;
+            DataSource.Refresh();
+            base.ItemsSource = DataSource.DisplayItems;
+        }
 
         public double ItemSize { get => RowHeight; set => RowHeight = (int)value; }
 

@@ -21,8 +21,9 @@ namespace ZenreRex.Core.Pages.Presence
             sort.SetBinding(Button.CommandProperty, "SortButton");
             FormLayout.Children.Add(new StackLayout { Orientation = StackOrientation.Horizontal, Children = { search.WithHorizontalOptions(LayoutOptions.FillAndExpand), sort } });
 
-            var list = new ListView { IsPullToRefreshEnabled = true, ItemTemplate = new DataTemplate(Row) };
-            list.SetBinding(ListView.ItemsSourceProperty, "StatusList");
+            var list = new Syncfusion.ListView.XForms.SfListView { IsPullToRefreshEnabled = true, ItemTemplate = new DataTemplate(Row) };
+            list.SetBinding(Syncfusion.ListView.XForms.SfListView.DataSourceProperty, "DataSource");
+            list.SetBinding(Syncfusion.ListView.XForms.SfListView.ItemsSourceProperty, "StatusList");
             list.SetBinding(ListView.IsRefreshingProperty, "IsRefreshingProperty");
             list.SetBinding(ListView.RefreshCommandProperty, "RefreshCommand");
             FormLayout.Children.Add(list);
