@@ -76,9 +76,17 @@ namespace ZenreRex.Tests
             var auto = ((ZenreRex.Core.Pages.Base.BasePage)Host.Page).FormLayout.Children.OfType<Syncfusion.SfAutoComplete.XForms.SfAutoComplete>().Single();
             Host.Do(() => auto.Text = "Clara");
             Assert.Equal(3, Convert.ToInt32(detail.SelectedValue));
-            Host.Do(() => { detail.Responsibility[0].IsSelected = true; detail.SaveBooking.Execute(null); });
+            string roleRow(int i) => Host.Screen.Render().Split('\n').Single(l => l.Contains(" - " + detail.Responsibility[i].Item.Title));
+            foreach (int i in new[] { 0, 1, 1 })
+                Host.Type("tap " + roleRow(i).Trim().Split(' ')[0]);
+            Assert.EndsWith("[x]", roleRow(0).TrimEnd());
+            Assert.EndsWith("[ ]", roleRow(1).TrimEnd());
+            string shownOn = detail.Responsibility[0].Item.Title, shownOff = detail.Responsibility[1].Item.Title;
+            Host.Do(() => detail.SaveBooking.Execute(null));
             Host.WaitForPage<WFItemSubstitutePageModel>("WFItemSubstitutePage");
             Assert.Equal("Clara Weber", substitutes.ItemsSource.Single().Substitute);
+            Assert.Contains(shownOn, Host.Screen.Render());
+            Assert.DoesNotContain(shownOff, Host.Screen.Render());
             Click("Senden");
             Host.WaitForPage<WorkflowItemsPageModel>("WorkflowItemsPage");
 
