@@ -123,33 +123,27 @@ namespace ZenreRex.Tests
         [Fact]
         public void BookingCarriesThePositionWhereRequired()
         {
-            var booking = BookingPage();
-            var user = SimpleStorage.CurrentUser;
-            user.BookingGeoPosRequired = true;
-            SimpleStorage.CurrentUser = user;
-            Plugin.Permissions.CrossPermissions.Current.UserGrants.Add(Plugin.Permissions.Abstractions.Permission.Location);
-            Plugin.Geolocator.CrossGeolocator.Current.Position = new Position { Latitude = 48.78, Longitude = 9.18, Accuracy = 5 };
-            SimpleStorage.OfflineModus = true;
+            Session.LoginAs("fischer", "chef");
+            Assert.True(SimpleStorage.CurrentUser.BookingGeoPosRequired);
+            Host.Do(() => ((MasterDetailBasePageModel)Host.Model).GoToBookingPage.Execute(null));
+            var booking = Host.WaitForPage<BookingPageModel>("BookingPage");
+            var grant = new[] { Plugin.Permissions.Abstractions.Permission.Location };
             try
             {
-                Host.Do(() => booking.DoComing.Execute(null));
-                Assert.True(Host.WaitFor(() => booking.ItemsSource.Any(r => r.IsOffline)));
-                var kept = BookingOfflineModel.GetAll(1).Result.Single();
-                Assert.Equal(48.78, kept.Latitude);
-                kept.Delete().Wait();
-
-                Plugin.Geolocator.CrossGeolocator.Current.Position = null;
-                Plugin.Geolocator.CrossGeolocator.Current.LastKnownPosition = null;
+                Host.Phone.SetDevice(true, null, null, grant);
                 Host.Do(() => booking.DoComing.Execute(null));
                 Host.Answer(AppResources.LOCATION_NO_POS_FOUND_NO);
                 Assert.True(Host.WaitFor(() => Host.LastMessage == AppResources.LOCATION_TO_OLD));
-                Assert.Empty(BookingOfflineModel.GetAll(1).Result);
+
+                Host.Phone.SetDevice(true, new Position { Latitude = 48.78, Longitude = 9.18, Accuracy = 5 }, null, grant);
+                Host.Do(() => booking.DoComing.Execute(null));
+                Assert.True(Host.WaitFor(() => Host.LastMessage?.StartsWith("Kommen um") == true));
+                var booked = Host.Phone.Run(() => Host.Api.GetLastBookings(4)).TimeRecords.First();
+                Assert.Equal((48.78, 9.18), (booked.La, booked.Lo));
             }
             finally
             {
-                SimpleStorage.OfflineModus = false;
-                user.BookingGeoPosRequired = false;
-                SimpleStorage.CurrentUser = user;
+                Host.Phone.SetDevice(true, null, null, grant);
             }
         }
 

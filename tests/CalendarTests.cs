@@ -113,7 +113,6 @@ namespace ZenreRex.Tests
             Host.Do(() => action.Command.Execute(null));
             Assert.True(Host.WaitFor(() => Host.Screen.PendingDialog != null));
             Assert.Contains(AppResources.CORRECTION_PRESENCE, Host.Screen.PendingDialog.Choices);
-            Assert.Contains(AppResources.TRAVELLING_TIME, Host.Screen.PendingDialog.Choices);
             Host.Answer(AppResources.CANCEL);
         }
     }

@@ -75,7 +75,7 @@ namespace ZenreRex.Tests
             Assert.True(Host.WaitFor(() => add.CostGenList?.Count == 1));
             Assert.Equal("T101", add.CostGenList[0].Kuerzel);
             Host.Pick(add.CostGenList[0].Bezeichnung);
-            Assert.True(Host.WaitFor(() => add.ActivityList?.Count == 3));
+            Assert.True(Host.WaitFor(() => add.ActivityList?.Count == 2));
             Host.Pick(add.ActivityList.First(a => a.Kuerzel == "A2").Bezeichnung);
             Assert.Equal("A2", add.SelectedActivity.Kuerzel);
             Assert.True(add.IsMenge1 && add.IsMenge2 && !add.IsMemo);

@@ -100,7 +100,7 @@ app.MapPost("/login", (HttpContext c) => store.Locked(() =>
     return Results.Json(new
     {
         Token = store.Token(user), EmployeeID = e.ID, UserName = e.Name, e.IsFemale, Locale = "de-DE",
-        BookingGeoPosRequired = false, user.ArchivMitPasswort, e.Dienstreise, DepartmentKey = e.Department?.Key, DepartmentName = e.Department?.Name
+        user.BookingGeoPosRequired, user.ArchivMitPasswort, e.Dienstreise, DepartmentKey = e.Department?.Key, DepartmentName = e.Department?.Name
     });
 }));
 app.MapGet("/access", (HttpContext c) => Auth(c, user => Results.Json(data.Roles[user.Role])));
@@ -147,7 +147,8 @@ app.MapGet("/employees/{id:int}/substitutions", (int id, HttpContext c) => Auth(
         .Select(e => new SubstituteModel { ID = e.ID, FirstName = e.Firstname, LastName = e.Lastname, Roles = data.Substitutes.First(s => s.EmployeeID == id && s.SubstituteID == e.ID).Roles }).ToList())));
 app.MapGet("/employees/{id:int}/contacts", (int id, HttpContext c) => Auth(c, user =>
     MayRead(user, id) ? Results.Json(data.Contacts.Where(k => k.EmployeeID == id).Cast<ContactModel>().ToList()) : Fail(403, "Keine Berechtigung.")));
-app.MapGet("/employees/{id:int}/responsibility", (int id, HttpContext c) => Auth(c, user => Results.Json(data.Roles2)));
+app.MapGet("/employees/{id:int}/responsibility", (int id, HttpContext c) => Auth(c, user =>
+    Results.Json(data.Roles2.TryGetValue(id.ToString(), out var roles) ? roles : new List<RoleModel>())));
 app.MapPut("/favorites/{id:int}", (int id, HttpContext c) => Auth(c, user =>
 {
     var favorites = store.FavoritesOf(user.EmployeeID);
@@ -172,7 +173,7 @@ TimeRecordingModel Record(Booking b)
     var reason = (b.KG == "K" ? data.TerminalReasonsIn : data.TerminalReasonsOut).FirstOrDefault(r => r.ID == b.ReasonID);
     return new TimeRecordingModel
     {
-        ID = b.ID, SyncID = b.SyncID, EmployeeID = b.EmployeeID, KG = b.KG, DateAndTime = b.DateAndTime, FehlgrundID = b.ReasonID, MemoText = b.Memo,
+        ID = b.ID, SyncID = b.SyncID, EmployeeID = b.EmployeeID, KG = b.KG, DateAndTime = b.DateAndTime, FehlgrundID = b.ReasonID, MemoText = b.Memo, La = b.La, Lo = b.Lo, Accuracy = b.Accuracy,
         BookingDate = b.DateAndTime, Time = b.DateAndTime.LocalDateTime.ToString("HH:mm"), StatusBackgroundColor = reason?.ColorBackground ?? "",
         StatusText = (b.KG == "K" ? "Kommen" : "Gehen") + (reason != null ? ": " + reason.Title : ""), Enabled = true
     };
@@ -189,9 +190,10 @@ app.MapPost("/bookings", (HttpContext c) => Auth(c, user =>
     if (record.KG != "K" && record.KG != "G")
         return Fail(400, "Unbekannte Buchungsart.");
     if (record.SyncID != Guid.Empty && store.Bookings.Any(b => b.SyncID == record.SyncID))
-        return Results.Json(new[] { new { Text = "Die Buchung liegt bereits vor." } });
+        return Fail(400, "Die Buchung liegt bereits vor.");
     var when = record.DateAndTime ?? DateTimeOffset.Now;
-    store.Bookings.Add(new Booking { ID = store.NextId(), EmployeeID = user.EmployeeID, KG = record.KG, DateAndTime = when, ReasonID = record.FehlgrundID, Memo = record.MemoText ?? "", SyncID = record.SyncID });
+    store.Bookings.Add(new Booking { ID = store.NextId(), EmployeeID = user.EmployeeID, KG = record.KG, DateAndTime = when, ReasonID = record.FehlgrundID, Memo = record.MemoText ?? "", SyncID = record.SyncID,
+        La = record.La, Lo = record.Lo, Accuracy = record.Accuracy });
     return Results.Json(new[] { new { Text = $"{(record.KG == "K" ? "Kommen" : "Gehen")} um {when.LocalDateTime:HH:mm} gebucht." } });
 }));
 app.MapPut("/bookings/{id:int}/toggle", (int id, HttpContext c) => Auth(c, user =>
@@ -236,14 +238,16 @@ app.MapGet("/projects/favorites", (HttpContext c) => Auth(c, user => Results.Jso
     Projects = data.Projects.Where(p => p.ID == f.Project).ToList(), ProjectIsFavorite = true,
     CostCenters = data.CostCenters.Where(k => f.CostCenter == null ? k.ProjectID == f.Project : k.ID == f.CostCenter).Cast<CostCenterModel>().ToList(), CostCenterIsFavorite = f.CostCenter != null, CostCenterSelection = f.CostCenter == null,
     CostGens = data.CostGens.Where(g => f.CostGen == null ? data.CostCenters.Any(k => k.ID == g.CostCenterID && k.ProjectID == f.Project) : g.ID == f.CostGen).Select(g => g.Model).ToList(), CostGenIsFavorite = f.CostGen != null, CostGenSelection = f.CostGen == null,
-    Activities = data.Activities.Where(a => f.Activity == null || a.ID == f.Activity).ToList(), ActivityIsFavorite = f.Activity != null, ActivitySelection = f.Activity == null
+    Activities = data.Activities.Where(a => f.Activity == null || a.ID == f.Activity).Cast<ActivityModel>().ToList(), ActivityIsFavorite = f.Activity != null, ActivitySelection = f.Activity == null
 }).ToList())));
 app.MapGet("/projects", (HttpContext c) => Auth(c, user => Results.Json(data.Projects.Where(p => p.IsActive(QDay(c, "date"))).ToList())));
 app.MapGet("/projects/{id:int}/costcenters", (int id, HttpContext c) => Auth(c, user =>
     Results.Json(data.CostCenters.Where(k => k.ProjectID == id && k.IsBuchbar()).Cast<CostCenterModel>().ToList())));
 app.MapGet("/costcenters/{id:int}/costgens", (int id, HttpContext c) => Auth(c, user =>
     Results.Json(data.CostGens.Where(g => g.CostCenterID == id).Select(g => g.Model).Where(g => g.IsBuchbar() && g.IsActive(QDay(c, "date"))).ToList())));
-app.MapGet("/activities", (HttpContext c) => Auth(c, user => Results.Json(data.Activities)));
+app.MapGet("/activities", (HttpContext c) => Auth(c, user => Results.Json(data.Activities
+    .Where(a => a.CostCenters.Contains(QInt(c, "costcenter")) && (a.Beginn == null || a.Beginn <= QDay(c, "date")) && (a.Ende == null || QDay(c, "date") <= a.Ende))
+    .Cast<ActivityModel>().ToList())));
 app.MapPost("/projects/records", (HttpContext c) => Auth(c, user =>
 {
     var record = Body<ProjectRecordingModel>(c);
@@ -252,7 +256,7 @@ app.MapPost("/projects/records", (HttpContext c) => Auth(c, user =>
     if (record.BookingTyp != ProjectRecordingModel.Typ.End && !data.Projects.Any(p => p.ID == record.ProjectID))
         return Fail(400, "Unbekanntes Projekt.");
     if (record.SyncID != Guid.Empty && store.ProjectRecords.Any(r => r.SyncID == record.SyncID))
-        return Results.Json(new[] { new { Text = "Die Buchung liegt bereits vor." } });
+        return Fail(400, "Die Buchung liegt bereits vor.");
     record.DateAndTime ??= DateTimeOffset.Now;
     store.ProjectRecords.Add(record);
     var project = data.Projects.FirstOrDefault(p => p.ID == record.ProjectID);
@@ -300,7 +304,8 @@ CalendarModel Day(User user, int employeeID, DateTime day, bool plan)
         TagesInfoBerechtigung = MayRead(user, employeeID),
         FehlzeitAntragHinzufuegen = own && !entries.Any(e => e.Typ == EintragsTyp.Fehlzeit || e.Typ == EintragsTyp.Urlaub || e.Typ == EintragsTyp.FehlzeitAntrag),
         FehlzeitLoeschbar = own && entries.Any(e => e.Typ == EintragsTyp.Fehlzeit || e.Typ == EintragsTyp.Urlaub),
-        DienstreiseAntrag = own && store.Employee(employeeID)!.Dienstreise.Count > 0,
+        DienstreiseAntrag = own && store.Applications.Any(a => a.ApplicantID == employeeID && a.Type == Workflows.Absence && a.Status == "genehmigt"
+            && a.From.Date <= day.Date && day.Date <= a.Until.Date && store.Employee(employeeID)!.Dienstreise.Contains(a.ReasonID)),
         NachtragArbeitszeit = own && day <= DateTime.Today
     };
 }
@@ -370,26 +375,29 @@ IResult Apply(HttpContext c, User user, int type)
     model.DatumBis = Wall(model.DatumBis);
     if (model.EmployeeID != user.EmployeeID)
         return Fail(403, "Anträge nur für sich selbst.");
-    if (model.SyncID != Guid.Empty && store.Applications.Any(a => a.ID == model.SyncID.GetHashCode()))
+    if (model.SyncID != Guid.Empty && store.Applications.Any(a => a.SyncID == model.SyncID))
         return Fail(400, "Der Antrag liegt bereits vor.");
     var template = data.Templates.FirstOrDefault(t => t.ID == model.workflowTemplateID && t.Type == type);
     if (template == null)
         return Fail(400, "Bitte wählen Sie einen Ablauf.");
     if (model.DatumBis < model.DatumVon)
         return Fail(400, "Das Ende liegt vor dem Beginn.");
-    int? cancels = null;
+    var cancels = new List<int>();
     if (type == Workflows.Storno)
     {
-        var record = store.Applications.FirstOrDefault(a => a.ID == model.AbsenceID && a.ApplicantID == user.EmployeeID && a.Status == "genehmigt");
-        if (record == null)
+        // Absence ID 0 cancels every approved absence of the applicant in the period.
+        var records = store.Applications.Where(a => a.ApplicantID == user.EmployeeID && a.Type == Workflows.Absence && a.Status == "genehmigt"
+            && (model.AbsenceID == 0 ? a.From.Date <= model.DatumBis.Date && model.DatumVon.Date <= a.Until.Date : a.ID == model.AbsenceID)).ToList();
+        if (records.Count == 0)
             return Fail(400, "Die Abwesenheit wurde nicht gefunden.");
-        cancels = record.ID;
-        model.AbsenceID = record.ReasonID;
+        cancels = records.Select(a => a.ID).ToList();
+        model.AbsenceID = records[0].ReasonID;
     }
     else if (type == Workflows.Absence && !data.AbsenceReasons.Any(r => r.ID == model.AbsenceID))
         return Fail(400, "Bitte wählen Sie einen Grund.");
     var application = Workflows.Create(store, template, model, type, user.EmployeeID);
     application.Cancels = cancels;
+    application.SyncID = model.SyncID;
     store.Applications.Add(application);
     return Results.Json(application.WorkflowID);
 }

@@ -29,11 +29,12 @@ public class Seed
     public List<Reason> AbsenceReasons { get; set; } = new();
     public List<Holiday> Holidays { get; set; } = new();
     public List<Template> Templates { get; set; } = new();
-    public List<RoleModel> Roles2 { get; set; } = new();
+    /// <summary>The roles each employee may hand to a substitute, by employee ID.</summary>
+    public Dictionary<string, List<RoleModel>> Roles2 { get; set; } = new();
     public List<ProjectModel> Projects { get; set; } = new();
     public List<CostCenter> CostCenters { get; set; } = new();
     public List<CostGen> CostGens { get; set; } = new();
-    public List<ActivityModel> Activities { get; set; } = new();
+    public List<Activity> Activities { get; set; } = new();
     public bool KtrInHierarchie { get; set; }
     public List<FavoriteProject> FavoriteProjects { get; set; } = new();
     public List<DocumentTypeSeed> DocumentTypes { get; set; } = new();
@@ -54,6 +55,7 @@ public class User
     public bool MustSetNew { get; set; }
     public bool Expired { get; set; }
     public bool ArchivMitPasswort { get; set; }
+    public bool BookingGeoPosRequired { get; set; }
 }
 
 public class Employee : EmployeeModel
@@ -88,6 +90,8 @@ public class CostGen
     public bool Bebuchbar { get; set; }
     public CostGenModel Model => new CostGenModel(ID, 0, Kuerzel, Bezeichnung, Beginn, Ende, Bebuchbar);
 }
+/// <summary>An activity, bookable on the linked cost centres while it is valid.</summary>
+public class Activity : ActivityModel { public List<int> CostCenters { get; set; } = new(); public DateTime? Beginn { get; set; } public DateTime? Ende { get; set; } }
 public class FavoriteProject { public int Taste { get; set; } public int Project { get; set; } public int? CostCenter { get; set; } public int? CostGen { get; set; } public int? Activity { get; set; } }
 public class DocumentTypeSeed { public int ID { get; set; } public string Description { get; set; } = ""; }
 /// <summary>A document; its date lies AgeInDays before the day the server runs.</summary>
@@ -103,6 +107,9 @@ public class Booking
     public int ReasonID { get; set; }
     public string Memo { get; set; } = "";
     public Guid SyncID { get; set; }
+    public double La { get; set; }
+    public double Lo { get; set; }
+    public double Accuracy { get; set; }
 }
 
 public class Store

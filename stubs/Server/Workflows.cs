@@ -35,8 +35,10 @@ public class Application
     public string Substitutes { get; set; } = "";
     public string SickNote { get; set; } = "";
     public List<Step> Steps { get; set; } = new();
-    /// <summary>For a cancellation: the application it cancels.</summary>
-    public int? Cancels { get; set; }
+    /// <summary>For a cancellation: the applications it cancels.</summary>
+    public List<int> Cancels { get; set; } = new();
+    /// <summary>The app's identity of the application; a second one with it is refused.</summary>
+    public Guid SyncID { get; set; }
 
     public bool Open => Status == "offen";
     public Step? Current => Open ? Steps.FirstOrDefault(s => s.DoneAt == null) : null;
@@ -148,12 +150,9 @@ public static class Workflows
     /// <summary>What an approved application changes.</summary>
     static void Apply(Store store, Application app)
     {
-        if (app.Type == Storno && app.Cancels != null)
-        {
-            var cancelled = store.Applications.FirstOrDefault(a => a.ID == app.Cancels);
-            if (cancelled != null)
+        if (app.Type == Storno)
+            foreach (var cancelled in store.Applications.Where(a => app.Cancels.Contains(a.ID)))
                 cancelled.Status = "storniert";
-        }
         if (app.Type == Nachtrag || app.Type == Reisezeit)
         {
             // The times of the day become bookings (a journey with the business-trip reason).
