@@ -31,14 +31,17 @@ namespace ZenreRex.Tests
             Assert.True(Host.WaitFor(() => month.IsLoaded));
             Assert.Equal(1, month.EmployeeID);
             var christmas = new DateTime(2026, 12, 25);
-            if (DateTime.Today.Month == 12 && DateTime.Today.Year == 2026)
-            {
-                Assert.Equal("1. Weihnachtstag", month.Feiertage[christmas].Text);
-                Assert.False(month.Appointments.ContainsKey(christmas));
-            }
             var calendar = ((CalendarPage)Host.Page).calendar;
+            int toSeedMonth = (christmas.Year - DateTime.Today.Year) * 12 + christmas.Month - DateTime.Today.Month;
+            if (toSeedMonth != 0)
+            {
+                Host.Do(() => calendar.Move(toSeedMonth));
+                Assert.True(Host.WaitFor(() => month.IsLoaded && month.SelectedDate.Month == 12 && month.SelectedDate.Year == 2026));
+            }
+            Assert.Equal("1. Weihnachtstag", month.Feiertage[christmas].Text);
+            Assert.False(month.Appointments.ContainsKey(christmas));
             Host.Do(() => calendar.Move(1));
-            Assert.True(Host.WaitFor(() => month.IsLoaded && month.SelectedDate.Month == DateTime.Today.AddMonths(1).Month));
+            Assert.True(Host.WaitFor(() => month.IsLoaded && month.SelectedDate.Month == 1));
             Assert.Equal(DateTime.DaysInMonth(month.SelectedDate.Year, month.SelectedDate.Month), month.Appointments.Count + month.Feiertage.Count(f => !month.Appointments.ContainsKey(f.Key)));
         }
 

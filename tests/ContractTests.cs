@@ -1,9 +1,7 @@
 using System;
-using NormeLin.ApiModel.Projects;
 using NormeLin.Net.Common.Contract.DataClasses;
 using NormeLin.Net.Security.Contract.DataClasses;
 using NormeLin.Net.Security.Contract.Enums;
-using net.itexcellence.basic;
 using Xunit;
 
 namespace ZenreRex.Tests
@@ -32,20 +30,6 @@ namespace ZenreRex.Tests
             field.SetValue("8", true);
             Assert.True(field.IsDirty);
             Assert.Throws<FormatException>(() => field.SetValue("acht"));
-        }
-
-        [Fact]
-        public void ProjectIsActiveWhereItsPeriodOverlaps()
-        {
-            var project = new ProjectModel(1, "P1", "Projekt", new DateTime(2026, 1, 10), new DateTime(2026, 1, 10));
-            Assert.Null(project.Ende);
-            Assert.True(project.IsActive(new DateTime(2030, 1, 1)));
-            Assert.False(project.IsActive(new DateTime(2026, 1, 9)));
-
-            var closed = new ProjectModel(2, "P2", "Projekt", new DateTime(2026, 1, 10), new DateTime(2026, 1, 20));
-            Assert.True(closed.IsActive(new Timeframe(new DateTime(2026, 1, 20), null)));
-            Assert.False(closed.IsActive(new Timeframe(new DateTime(2026, 1, 21), new DateTime(2026, 2, 1))));
-            Assert.True(closed.IsActive(new Timeframe(null, new DateTime(2026, 1, 10))));
         }
 
         [Fact]

@@ -22,7 +22,7 @@ namespace Plugin.Geolocator
     {
         /// <summary>The position the device reports; null when it finds none.</summary>
         public Position Position { get; set; }
-        public Position LastKnownPosition { get; set; }
+        public Position LastKnownPosition { get; private set; }
 
         public Task<Position> GetPositionAsync(TimeSpan timeout)
         {

@@ -8,7 +8,7 @@ namespace Plugin.Media.Abstractions
 {
     public enum PhotoSize
     {
-        Small, Medium, Large, Full, Custom, MaxWidthHeight
+        MaxWidthHeight
     }
 
     public class PickMediaOptions

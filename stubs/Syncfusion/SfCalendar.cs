@@ -21,7 +21,6 @@ namespace Syncfusion.SfCalendar.XForms
 
     public class MonthChangedEventArgs : EventArgs
     {
-        public DateTime PreviousValue { get; set; }
         public DateTime CurrentValue { get; set; }
     }
 
@@ -61,7 +60,6 @@ namespace Syncfusion.SfCalendar.XForms
         public event EventHandler<ViewModeChangedEventArgs> ViewModeChanged;
 
         public DateTime MoveToDate { get; set; } = DateTime.Today;
-        public ViewMode ViewMode { get; private set; } = ViewMode.Month;
         public CalendarEventCollection DataSource { get; set; } = new CalendarEventCollection();
 
         /// <summary>Shows the days of the month of MoveToDate with their events.</summary>
@@ -76,17 +74,8 @@ namespace Syncfusion.SfCalendar.XForms
         /// <summary>Moves the given number of months forward (or back).</summary>
         public void Move(int months)
         {
-            var previous = MoveToDate;
-            MoveToDate = new DateTime(previous.Year, previous.Month, 1).AddMonths(months);
-            MonthChanged?.Invoke(this, new MonthChangedEventArgs { PreviousValue = previous, CurrentValue = MoveToDate });
-            Refresh();
-        }
-
-        public void ShowMonthView(DateTime date)
-        {
-            ViewMode = ViewMode.Month;
-            MoveToDate = date;
-            ViewModeChanged?.Invoke(this, new ViewModeChangedEventArgs { ViewMode = ViewMode, DateTime = date });
+            MoveToDate = new DateTime(MoveToDate.Year, MoveToDate.Month, 1).AddMonths(months);
+            MonthChanged?.Invoke(this, new MonthChangedEventArgs { CurrentValue = MoveToDate });
             Refresh();
         }
     }

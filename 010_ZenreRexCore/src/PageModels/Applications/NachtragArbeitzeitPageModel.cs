@@ -158,7 +158,7 @@ namespace ZenreRex.Core.PageModels.Applications
                 DatumBis = DateTime.SpecifyKind(Date.Date.Add(TimeTo), DateTimeKind.Utc),
                 workflowTemplateID = SelectedWorkFlow.ID,
                 Text = Comment,
-                SyncID = Guid.NewGuid()
+                SyncID = Guid.Empty
             };
 
             var result = await FreshIOC.Container.Resolve<IApi>().PostNachtragArbeitzeit(model, false);

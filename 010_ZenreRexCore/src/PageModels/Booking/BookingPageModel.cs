@@ -28,14 +28,109 @@ namespace ZenreRex.Core.PageModels.Booking
         string _memo, _statusText;
         ObservableCollection<TimeRecordModel> _itemsSource = new ObservableCollection<TimeRecordModel>();
 
-        public bool DateTimeVisible { get => _dateTimeVisible; set { _dateTimeVisible = value; RaisePropertyChanged(); } }
-        public DateTime Date { get => _date; set { _date = value; RaisePropertyChanged(); } }
-        public TimeSpan Time { get => _time; set { _time = value; RaisePropertyChanged(); } }
-        public bool IsMemo { get => _isMemo; set { _isMemo = value; RaisePropertyChanged(); } }
-        public string Memo { get => _memo; set { _memo = value; RaisePropertyChanged(); } }
-        public string StatusText { get => _statusText; set { _statusText = value; RaisePropertyChanged(); } }
-        public ObservableCollection<TimeRecordModel> ItemsSource { get => _itemsSource; set { _itemsSource = value; RaisePropertyChanged(); } }
-        public bool IsRefreshingProperty { get => _isRefreshing; set { _isRefreshing = value; RaisePropertyChanged(); } }
+        public bool DateTimeVisible
+        {
+            get { return _dateTimeVisible; }
+            set
+            {
+                if (Equals(_dateTimeVisible, value)) return;
+
+                _dateTimeVisible = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public DateTime Date
+        {
+            get { return _date; }
+            set
+            {
+                if (Equals(_date, value)) return;
+
+                _date = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public TimeSpan Time
+        {
+            get { return _time; }
+            set
+            {
+                if (Equals(_time, value)) return;
+
+                _time = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public bool IsMemo
+        {
+            get { return _isMemo; }
+            set
+            {
+                if (Equals(_isMemo, value)) return;
+
+                _isMemo = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public string Memo
+        {
+            get { return _memo; }
+            set
+            {
+                if (Equals(_memo, value)) return;
+
+                _memo = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public string StatusText
+        {
+            get { return _statusText; }
+            set
+            {
+                if (Equals(_statusText, value)) return;
+
+                _statusText = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public ObservableCollection<TimeRecordModel> ItemsSource
+        {
+            get { return _itemsSource; }
+            set
+            {
+                if (Equals(_itemsSource, value)) return;
+
+                _itemsSource = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public bool IsRefreshingProperty
+        {
+            get { return _isRefreshing; }
+            set
+            {
+                if (Equals(_isRefreshing, value)) return;
+
+                _isRefreshing = value;
+
+                RaisePropertyChanged();
+            }
+        }
 
         public ICommand DoComing => new Command(async () => await Book("K", null));
         public ICommand DoGoing => new Command(async () => await Book("G", null));

@@ -20,7 +20,18 @@ namespace ZenreRex.Core.PageModels.Calendar
         ObservableCollection<string> _itemsSource = new ObservableCollection<string>();
 
         public int EmployeeID { get; private set; }
-        public ObservableCollection<string> ItemsSource { get => _itemsSource; set { _itemsSource = value; RaisePropertyChanged(); } }
+        public ObservableCollection<string> ItemsSource
+        {
+            get { return _itemsSource; }
+            set
+            {
+                if (Equals(_itemsSource, value)) return;
+
+                _itemsSource = value;
+
+                RaisePropertyChanged();
+            }
+        }
 
         public ICommand PreviousMonth => new Command(() => { _month = _month.AddMonths(-1); LoadData(); });
         public ICommand NextMonth => new Command(() => { _month = _month.AddMonths(1); LoadData(); });
@@ -36,7 +47,7 @@ namespace ZenreRex.Core.PageModels.Calendar
                 EmployeeID = employee.EmployeeID;
             }
             else
-                EmployeeID = initData is int id ? id : SimpleStorage.CurrentUser.EmployeeID;
+                EmployeeID = SimpleStorage.CurrentUser.EmployeeID;
             LoadData();
         }
 

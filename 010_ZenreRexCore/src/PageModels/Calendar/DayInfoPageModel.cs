@@ -39,12 +39,83 @@ namespace ZenreRex.Core.PageModels.Calendar
         public bool ShowZeiten => DataModel.TagesInfoBerechtigung;
         public bool ShowPlan => DataModel.TagesInfoBerechtigung;
 
-        public ObservableCollection<TimeRecordModel> CalendarItemsSource { get => _calendarItems; set { _calendarItems = value; RaisePropertyChanged(); } }
-        public bool IsCalendarRefreshingProperty { get => _calendarRefreshing; set { _calendarRefreshing = value; RaisePropertyChanged(); } }
-        public ObservableCollection<TimeRecordModel> ItemsSource { get => _items; set { _items = value; RaisePropertyChanged(); } }
-        public bool IsRefreshingProperty { get => _refreshing; set { _refreshing = value; RaisePropertyChanged(); } }
-        public ObservableCollection<PlanInfoModel> PlanItemsSource { get => _planItems; set { _planItems = value; RaisePropertyChanged(); } }
-        public bool IsPlanRefreshingProperty { get => _planRefreshing; set { _planRefreshing = value; RaisePropertyChanged(); } }
+        public ObservableCollection<TimeRecordModel> CalendarItemsSource
+        {
+            get { return _calendarItems; }
+            set
+            {
+                if (Equals(_calendarItems, value)) return;
+
+                _calendarItems = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public bool IsCalendarRefreshingProperty
+        {
+            get { return _calendarRefreshing; }
+            set
+            {
+                if (Equals(_calendarRefreshing, value)) return;
+
+                _calendarRefreshing = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public ObservableCollection<TimeRecordModel> ItemsSource
+        {
+            get { return _items; }
+            set
+            {
+                if (Equals(_items, value)) return;
+
+                _items = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public bool IsRefreshingProperty
+        {
+            get { return _refreshing; }
+            set
+            {
+                if (Equals(_refreshing, value)) return;
+
+                _refreshing = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public ObservableCollection<PlanInfoModel> PlanItemsSource
+        {
+            get { return _planItems; }
+            set
+            {
+                if (Equals(_planItems, value)) return;
+
+                _planItems = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public bool IsPlanRefreshingProperty
+        {
+            get { return _planRefreshing; }
+            set
+            {
+                if (Equals(_planRefreshing, value)) return;
+
+                _planRefreshing = value;
+
+                RaisePropertyChanged();
+            }
+        }
 
         public ICommand CalendarRefreshCommand => new Command(async () => await LoadCalendar());
         public ICommand RefreshCommand => new Command(async () => await LoadBookings());
@@ -86,7 +157,10 @@ namespace ZenreRex.Core.PageModels.Calendar
             LoadAll();
         }
 
-        /// <summary>An application page that closes with true has changed the day.</summary>
+        /// <summary>
+        /// Whatever a page hands back on closing reloads the day; the application pages hand back
+        /// true once they have sent or kept an application.
+        /// </summary>
         public override void ReverseInit(object returnedData)
         {
             base.ReverseInit(returnedData);

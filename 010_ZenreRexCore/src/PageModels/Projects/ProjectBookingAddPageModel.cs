@@ -41,35 +41,213 @@ namespace ZenreRex.Core.PageModels.Projects
 
         /// <summary>Date and time may be chosen only with the right to book afterwards.</summary>
         public bool TimeSelection => SimpleStorage.Access.IsAllowed(new AccessModel(FunctionAreaKey.FA_BOOKING__POST_BOOKING.ToString(), new AccessFlag { Create = true }));
-        public bool CurrentTimeToggled { get => _currentTime; set { _currentTime = value; RaisePropertyChanged(); RaisePropertyChanged(nameof(DateTimeVisible)); } }
-        public bool DateTimeVisible => !CurrentTimeToggled;
-        public DateTime Date { get => _date; set { _date = value; RaisePropertyChanged(); } }
-        public TimeSpan Time { get => _time; set { _time = value; RaisePropertyChanged(); } }
-        public bool KtrInHierarchie { get => _ktr; set { _ktr = value; RaisePropertyChanged(); } }
-        public bool IsMenge1 { get => _isMenge1; set { _isMenge1 = value; RaisePropertyChanged(); } }
-        public string Menge1 { get => _menge1; set { _menge1 = value; RaisePropertyChanged(); } }
-        public bool IsMenge2 { get => _isMenge2; set { _isMenge2 = value; RaisePropertyChanged(); } }
-        public string Menge2 { get => _menge2; set { _menge2 = value; RaisePropertyChanged(); } }
-        public bool IsMemo { get => _isMemo; set { _isMemo = value; RaisePropertyChanged(); } }
-        public string Memo { get => _memo; set { _memo = value; RaisePropertyChanged(); } }
+        public bool CurrentTimeToggled
+        {
+            get { return _currentTime; }
+            set
+            {
+                if (Equals(_currentTime, value)) return;
 
-        public ObservableCollection<ProjectModel> ProjectList { get => _projects; set { _projects = value; RaisePropertyChanged(); } }
-        public ObservableCollection<CostCenterModel> CostCenterList { get => _costCenters; set { _costCenters = value; RaisePropertyChanged(); } }
-        public ObservableCollection<CostGenModel> CostGenList { get => _costGens; set { _costGens = value; RaisePropertyChanged(); } }
-        public ObservableCollection<ActivityModel> ActivityList { get => _activities; set { _activities = value; RaisePropertyChanged(); } }
+                _currentTime = value;
+
+                RaisePropertyChanged();
+                RaisePropertyChanged(nameof(DateTimeVisible));
+            }
+        }
+        public bool DateTimeVisible => !CurrentTimeToggled;
+        public DateTime Date
+        {
+            get { return _date; }
+            set
+            {
+                if (Equals(_date, value)) return;
+
+                _date = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public TimeSpan Time
+        {
+            get { return _time; }
+            set
+            {
+                if (Equals(_time, value)) return;
+
+                _time = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public bool KtrInHierarchie
+        {
+            get { return _ktr; }
+            set
+            {
+                if (Equals(_ktr, value)) return;
+
+                _ktr = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public bool IsMenge1
+        {
+            get { return _isMenge1; }
+            set
+            {
+                if (Equals(_isMenge1, value)) return;
+
+                _isMenge1 = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public string Menge1
+        {
+            get { return _menge1; }
+            set
+            {
+                if (Equals(_menge1, value)) return;
+
+                _menge1 = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public bool IsMenge2
+        {
+            get { return _isMenge2; }
+            set
+            {
+                if (Equals(_isMenge2, value)) return;
+
+                _isMenge2 = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public string Menge2
+        {
+            get { return _menge2; }
+            set
+            {
+                if (Equals(_menge2, value)) return;
+
+                _menge2 = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public bool IsMemo
+        {
+            get { return _isMemo; }
+            set
+            {
+                if (Equals(_isMemo, value)) return;
+
+                _isMemo = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public string Memo
+        {
+            get { return _memo; }
+            set
+            {
+                if (Equals(_memo, value)) return;
+
+                _memo = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public ObservableCollection<ProjectModel> ProjectList
+        {
+            get { return _projects; }
+            set
+            {
+                if (Equals(_projects, value)) return;
+
+                _projects = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public ObservableCollection<CostCenterModel> CostCenterList
+        {
+            get { return _costCenters; }
+            set
+            {
+                if (Equals(_costCenters, value)) return;
+
+                _costCenters = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public ObservableCollection<CostGenModel> CostGenList
+        {
+            get { return _costGens; }
+            set
+            {
+                if (Equals(_costGens, value)) return;
+
+                _costGens = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public ObservableCollection<ActivityModel> ActivityList
+        {
+            get { return _activities; }
+            set
+            {
+                if (Equals(_activities, value)) return;
+
+                _activities = value;
+
+                RaisePropertyChanged();
+            }
+        }
 
         public ProjectModel SelectedProject
         {
-            get => _project;
-            set { _project = value; RaisePropertyChanged(); if (_free && value != null) LoadCostCenters(); }
+            get { return _project; }
+            set
+            {
+                if (Equals(_project, value)) return;
+
+                _project = value;
+
+                RaisePropertyChanged();
+                if (_free && value != null)
+                    LoadCostCenters();
+            }
         }
 
         public CostCenterModel SelectedCostCenter
         {
-            get => _costCenter;
+            get { return _costCenter; }
             set
             {
+                if (Equals(_costCenter, value)) return;
+
                 _costCenter = value;
+
                 RaisePropertyChanged();
                 UpdateInputs();
                 if (_free && value != null && KtrInHierarchie)
@@ -81,11 +259,32 @@ namespace ZenreRex.Core.PageModels.Projects
 
         public CostGenModel SelectedCostGen
         {
-            get => _costGen;
-            set { _costGen = value; RaisePropertyChanged(); if (_free && value != null) LoadActivities(); }
+            get { return _costGen; }
+            set
+            {
+                if (Equals(_costGen, value)) return;
+
+                _costGen = value;
+
+                RaisePropertyChanged();
+                if (_free && value != null)
+                    LoadActivities();
+            }
         }
 
-        public ActivityModel SelectedActivity { get => _activity; set { _activity = value; RaisePropertyChanged(); UpdateInputs(); } }
+        public ActivityModel SelectedActivity
+        {
+            get { return _activity; }
+            set
+            {
+                if (Equals(_activity, value)) return;
+
+                _activity = value;
+
+                RaisePropertyChanged();
+                UpdateInputs();
+            }
+        }
 
         public ICommand DoSave => new Command(async () => await Save());
         public ICommand DoCancel => new Command(async () => await CoreMethods.PopPageModel());

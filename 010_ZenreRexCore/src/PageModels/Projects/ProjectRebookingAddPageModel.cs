@@ -274,7 +274,7 @@ namespace ZenreRex.Core.PageModels.Projects
 
         private async void LoadCostCenters()
         {
-            var result = await FreshIOC.Container.Resolve<IApi>().GetCostCenters(SimpleStorage.CurrentUser.EmployeeID, SelectedProject?.ID ?? 0, DataModel.Date);
+            var result = await FreshIOC.Container.Resolve<IApi>().GetCostCenters(SimpleStorage.CurrentUser.EmployeeID, SelectedProject.ID, DataModel.Date);
             if (result.StatusCode == ApiStatusCode.Ok)
             {
                 // Each list starts with a default entry with ID 0. It is selected before the list
@@ -289,7 +289,7 @@ namespace ZenreRex.Core.PageModels.Projects
 
         private async void LoadCostGens()
         {
-            var result = await FreshIOC.Container.Resolve<IApi>().GetCostGens(SimpleStorage.CurrentUser.EmployeeID, SelectedCostCenter?.ID ?? 0, DataModel.Date);
+            var result = await FreshIOC.Container.Resolve<IApi>().GetCostGens(SimpleStorage.CurrentUser.EmployeeID, SelectedCostCenter.ID, DataModel.Date);
             if (result.StatusCode == ApiStatusCode.Ok)
             {
                 SelectedCostGen = new CostGenModel(0, "", "Standard-Kostenträger");
@@ -303,7 +303,7 @@ namespace ZenreRex.Core.PageModels.Projects
         {
             // When there is no hierarchy, SelectedCostGen stays at its initial model, so its
             // default ID is sent.
-            var result = await FreshIOC.Container.Resolve<IApi>().GetActivitys(SimpleStorage.CurrentUser.EmployeeID, SelectedCostCenter?.ID ?? 0, SelectedCostGen?.ID ?? 0, DataModel.Date);
+            var result = await FreshIOC.Container.Resolve<IApi>().GetActivitys(SimpleStorage.CurrentUser.EmployeeID, SelectedCostCenter.ID, SelectedCostGen.ID, DataModel.Date);
             if (result.StatusCode == ApiStatusCode.Ok)
             {
                 SelectedActivity = new ActivityModel(0, "", "Keine");

@@ -25,9 +25,46 @@ namespace ZenreRex.Core.PageModels.Projects
         bool _ktr;
         ObservableCollection<ProjectRecordingModel> _itemsSource = new ObservableCollection<ProjectRecordingModel>();
 
-        public DateTime Date { get => _date; set { _date = value; RaisePropertyChanged(); ItemsSource.Clear(); LoadDay(); } }
-        public ObservableCollection<ProjectRecordingModel> ItemsSource { get => _itemsSource; set { _itemsSource = value; RaisePropertyChanged(); } }
-        public bool KtrInHierarchie { get => _ktr; set { _ktr = value; RaisePropertyChanged(); } }
+        public DateTime Date
+        {
+            get { return _date; }
+            set
+            {
+                if (Equals(_date, value)) return;
+
+                _date = value;
+
+                RaisePropertyChanged();
+                ItemsSource.Clear();
+                LoadDay();
+            }
+        }
+
+        public ObservableCollection<ProjectRecordingModel> ItemsSource
+        {
+            get { return _itemsSource; }
+            set
+            {
+                if (Equals(_itemsSource, value)) return;
+
+                _itemsSource = value;
+
+                RaisePropertyChanged();
+            }
+        }
+
+        public bool KtrInHierarchie
+        {
+            get { return _ktr; }
+            set
+            {
+                if (Equals(_ktr, value)) return;
+
+                _ktr = value;
+
+                RaisePropertyChanged();
+            }
+        }
 
         /// <summary>Worked minutes of the day not yet put on a project.</summary>
         public int FreeMinutes => _totalMinutes - (int)ItemsSource.Sum(r => r.Minutes);

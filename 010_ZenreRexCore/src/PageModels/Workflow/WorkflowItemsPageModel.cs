@@ -154,7 +154,7 @@ namespace ZenreRex.Core.PageModels.Workflow
                     break;
                 // Types without a page in the app only show a message; the step stays in the list.
                 default:
-                    HUD.ShowToast("Aufgabe kann aktuell nur im Mitarbeiterportal bearbeitet werden.", 3000);
+                    HUD.Display("Aufgabe kann aktuell nur im Mitarbeiterportal bearbeitet werden.");
                     break;
             }
         });
