@@ -26,8 +26,8 @@ namespace NormeLin.ApiModel.Documents
         public int? ContextMonth { get; set; }
 
 		/// <summary>
-		/// Returns false for null, true for the same reference, otherwise compares IDs; GetHashCode
-		/// is not overridden here.
+		/// Returns false for null, true for the same reference, otherwise compares IDs; the hash
+		/// code and Equals(object) follow the ID as well.
 		/// </summary>
 		public bool Equals(DocumentInfo other)
 		{
@@ -39,5 +39,9 @@ namespace NormeLin.ApiModel.Documents
 
 			return this.ID == other.ID;
 		}
+
+		public override bool Equals(object obj) => Equals(obj as DocumentInfo);
+
+		public override int GetHashCode() => ID.GetHashCode();
 	}
 }

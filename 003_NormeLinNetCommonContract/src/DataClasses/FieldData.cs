@@ -43,13 +43,25 @@ namespace NormeLin.Net.Common.Contract.DataClasses
                 // type instead of null.
                 if ((string.IsNullOrEmpty(_Value) || _Value == null) && GetValueType().IsArray)
                     return (T)Convert.ChangeType(Array.CreateInstance(GetValueType().GetElementType(), 0), GetValueType());
+                // A cleared field reads as the type's default.
+                if (_Value == null)
+                    return default(T);
+                // The ';'-joined text of an array is split and each element converted back.
+                if (GetValueType().IsArray)
+                {
+                    var parts = _Value.Split(';');
+                    var array = Array.CreateInstance(GetValueType().GetElementType(), parts.Length);
+                    for (int i = 0; i < parts.Length; i++)
+                        array.SetValue(TypeDescriptor.GetConverter(GetValueType().GetElementType()).ConvertFromString(parts[i]), i);
+                    return (T)(object)array;
+                }
 
                 if (GetValueType().Equals(typeof(FileLoad)))
                     return (T)(object)new FileLoad(_Value);
-                // Only converters declared outside System.ComponentModel are used here; the
-                // framework's own converters, including those for primitives, fall through to
-                // JSON.
-                if (TypeDescriptor.GetConverter(typeof(T)).GetType().Namespace != "System.ComponentModel" && TypeDescriptor.GetConverter(typeof(T)).CanConvertFrom(typeof(string)))
+                // Types whose converter reads text (primitives, strings, dates, enums, Guids and
+                // own converters) are read with it, as SetValue and the setter write them; other
+                // classes are JSON.
+                if (TypeDescriptor.GetConverter(typeof(T)).CanConvertFrom(typeof(string)))
                     return (T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromString(_Value);
                 else
                 {
@@ -61,7 +73,10 @@ namespace NormeLin.Net.Common.Contract.DataClasses
                 string msg = "";
                 string previousvalue = _Value;
                 if (value == null) //das Feld wird geleert
-                    msg = null;
+                {
+                    _Value = null;
+                    return;
+                }
                 else if (GetValueType().IsArray) //Array von Werten
                 {
                     // Copying into object[] lets string.Join format value-type arrays too, e.g.
@@ -73,7 +88,13 @@ namespace NormeLin.Net.Common.Contract.DataClasses
                     CheckAndSetDirty(true, _Value, previousvalue);
                     return;
                 }
-                if (TypeDescriptor.GetConverter(typeof(T)).GetType().Namespace != "System.ComponentModel" && TypeDescriptor.GetConverter(typeof(T)).CanConvertTo(typeof(T)))
+                if (GetValueType().Equals(typeof(FileLoad))) // FileLoad hat sein eigenes Textformat
+                {
+                    _Value = ((FileLoad)(object)value).ToString();
+                    CheckAndSetDirty(true, _Value, previousvalue);
+                    return;
+                }
+                if (TypeDescriptor.GetConverter(typeof(T)).CanConvertFrom(typeof(string)) && TypeDescriptor.GetConverter(typeof(T)).CanConvertTo(typeof(string)))
                 {
                     _Value = TypeDescriptor.GetConverter(GetValueType()).ConvertToString(value);
                     CheckAndSetDirty(true, _Value, previousvalue);
@@ -108,13 +129,14 @@ namespace NormeLin.Net.Common.Contract.DataClasses
             else
                 try
                 {
-                    // Value types are parsed and formatted back, so bad input throws here and the
-                    // stored text is normalized; Convert uses the current culture for both steps.
+                    // Convertible value types are parsed and formatted back, so bad input throws here
+                    // and the stored text is normalized; Convert uses the current culture for both
+                    // steps. Enums, Guids and nullables go through their converter.
                     Type T = GetValueType();
                     TypeConverter c = TypeDescriptor.GetConverter(T);
                     if (GetValueType() == typeof(FileLoad))
                         _Value = new FileLoad(value).ToString();
-                    else if (GetValueType().IsValueType)
+                    else if (GetValueType().IsValueType && !GetValueType().IsEnum && typeof(IConvertible).IsAssignableFrom(GetValueType()))
                         _Value = Convert.ChangeType(value, GetValueType()).ToString();
                     else if (c != null && c.CanConvertFrom(value.GetType()))
                         _Value = c.ConvertFrom(value).ToString();

@@ -1,13 +1,12 @@
 namespace NormeLin.Net.Common.Contract.Enums;
 
 /// <summary>
-/// Ansprechpartner and Berufsschule both have the value 1, so converting 1 back to a name yields
-/// only one of them.
+/// Kinds of contact fields; each kind has its own value.
 /// </summary>
 public enum FeldKontakt {
 	Unbestimmt,
 	Ansprechpartner,
-	Berufsschule = 1,
+	Berufsschule = 2,
 	Notfallkontakt = 3,
 	MA_EXTERN = 4,
 }

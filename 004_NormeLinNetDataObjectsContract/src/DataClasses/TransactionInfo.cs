@@ -29,9 +29,9 @@ public struct TransactionInfo
 
     public override bool Equals(object obj)
     {
-        // Identity is the Guid alone, so two infos wrapping the same transaction are unequal; a
-        // non-TransactionInfo argument throws on the cast.
-        return Id.Equals(((TransactionInfo)obj).Id);
+        // Identity is the Guid alone, so two infos wrapping the same transaction are unequal;
+        // null or another type is unequal.
+        return obj is TransactionInfo other && Id.Equals(other.Id);
     }
 
     public override int GetHashCode()

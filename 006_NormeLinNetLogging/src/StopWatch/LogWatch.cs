@@ -32,7 +32,7 @@ namespace NormeLin.Net.Logging.StopWatch
         internal LogWatch(ILog logger, string name,
             long infoLevel, long warningLevel, long criticalLevel, bool traceSubWatches)
         {
-            _ID = _GlobalCounter = _GlobalCounter + 1;
+            _ID = System.Threading.Interlocked.Increment(ref _GlobalCounter);
 
             // The logger and thresholds are static, so each new watch replaces them for every
             // other LogWatch.
@@ -64,12 +64,16 @@ namespace NormeLin.Net.Logging.StopWatch
             if (sender.Name.Equals(Name))
                 return;
 
-            if (_SubWatchesStats.ContainsKey(sender.Name))
+            // Watches stop on other threads too, so the counts are changed and read under a lock.
+            lock (_SubWatchesStats)
             {
-                _SubWatchesStats[sender.Name]++;
+                if (_SubWatchesStats.ContainsKey(sender.Name))
+                {
+                    _SubWatchesStats[sender.Name]++;
+                }
+                else
+                    _SubWatchesStats[sender.Name] = 1;
             }
-            else
-                _SubWatchesStats[sender.Name] = 1;
         }
 
         private void StopAppeared()
@@ -180,14 +184,17 @@ namespace NormeLin.Net.Logging.StopWatch
 
         public string GetSubwatchTrace()
         {
-            if (_SubWatchesStats.Count > 0)
+            lock (_SubWatchesStats)
             {
-                StringBuilder sb = new StringBuilder(_SubWatchesStats.Count * 100);
-                sb.AppendLine("Subwatches:");
-                foreach (KeyValuePair<string, int> pair in _SubWatchesStats)
-                    sb.AppendFormat("\r\n{0} ({1})", pair.Key, pair.Value);
+                if (_SubWatchesStats.Count > 0)
+                {
+                    StringBuilder sb = new StringBuilder(_SubWatchesStats.Count * 100);
+                    sb.AppendLine("Subwatches:");
+                    foreach (KeyValuePair<string, int> pair in _SubWatchesStats)
+                        sb.AppendFormat("\r\n{0} ({1})", pair.Key, pair.Value);
 
-                return sb.ToString();
+                    return sb.ToString();
+                }
             }
 
             // Null formats as empty text, so the Stop line then ends after the milliseconds.

@@ -232,7 +232,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			if (value)
 			{
 				rights._Denied |= 1;
-				return rights.CanRead(false);
+				return rights.CanList(false);
 			}
 			else
 			{

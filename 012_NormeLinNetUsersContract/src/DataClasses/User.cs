@@ -396,9 +396,10 @@ namespace NormeLin.Net.Users.Contract.DataClasses
         {
             get
             {
-                // Requires MandantenID above 0, so Empty, GetSystemID() and any string without a
-                // tenant part, such as "12", report false.
-                return (_MitStammID < 1000000000 || _MitStammID == SUPPORT_ID || _MitStammID > -2) && _MandantenID > 0;
+                // Requires a staff ID from -1 to 999999999 (or the support ID) and MandantenID above
+                // 0, so Empty, GetSystemID() and any string without a tenant part, such as "12",
+                // report false.
+                return ((_MitStammID < 1000000000 && _MitStammID > -2) || _MitStammID == SUPPORT_ID) && _MandantenID > 0;
             }
         }
 

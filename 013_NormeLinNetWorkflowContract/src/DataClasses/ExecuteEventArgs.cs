@@ -19,7 +19,7 @@ namespace NormeLin.Net.Workflow.Contract.DataClasses
     public IDbTransaction Transaction {
       get { return _Transaction; }
       set {
-        if (_Transaction != null)
+        if (value != null)
           _Transaction = value;
         else
           throw new ApplicationException("Invalid new transaction");
@@ -28,7 +28,8 @@ namespace NormeLin.Net.Workflow.Contract.DataClasses
     public UIMessage UIMessage { get { return _UIMessage; } }
 
     public void AddContainerPrefix(string uiContainerMessage) {
-      _UIMessage.Text = uiContainerMessage + " " + _UIMessage.Text;
+      if (_UIMessage != null)
+        _UIMessage.Text = uiContainerMessage + " " + _UIMessage.Text;
     }
   }
 }
