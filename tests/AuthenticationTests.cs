@@ -68,8 +68,17 @@ namespace ZenreRex.Tests
             Assert.Equal("VT", SimpleStorage.CurrentUser.DepartmentKey);
             var menu = (MainNavigationContainer)Application.Current.MainPage;
             Assert.Contains(AppResources.TASKS, menu.PageNames);
+            Assert.DoesNotContain("geheim", SimpleStorage.CurrentUser.ToString());
             var welcome = (WelcomePageModel)Host.Model;
             Assert.True(Host.WaitFor(() => welcome.Image != null));
+            long Logo()
+            {
+                var bytes = new System.IO.MemoryStream();
+                ((StreamImageSource)welcome.Image).Stream(System.Threading.CancellationToken.None).Result.CopyTo(bytes);
+                return bytes.Length;
+            }
+            Assert.True(Logo() > 0);
+            Assert.True(Logo() > 0, "the logo loads again");
             Assert.Contains(((Xamarin.Forms.ContentPage)Host.Page).Content.LogicalChildren.OfType<Frame>().Select(f => f.Content).OfType<Label>(), l => l.Text == "Hallo Anna Müller");
         }
 
@@ -211,11 +220,16 @@ namespace ZenreRex.Tests
         public void LogoutLeadsBackToLogin()
         {
             Session.LoginAs("mueller", "geheim");
+            SimpleStorage.LastUnitFilter = new NormeLin.ApiModel.Units.OrgUnitModel { Key = "EK", Name = "EK" };
+            SimpleStorage.OfflineSettings = new ZenreRex.Core.Models.Settings.OfflineSettings { EmployeeList = true };
             var settings = Session.Open<SettingsPageModel>(AppPage.Settings, "SettingsPage");
             Host.Do(() => settings.Logout.Execute(null));
             Host.Answer(AppResources.YES);
             Host.WaitForPage<LoginPageModel>("LoginPage");
             Assert.False(SimpleStorage.IsLoggedIn);
+            Assert.False(SimpleStorage.OfflineSettings.EmployeeList);
+            Session.LoginAs("fischer", "chef");
+            Assert.Equal("IT", SimpleStorage.LastUnitFilter.Key);
         }
 
         [Fact]

@@ -26,13 +26,13 @@ namespace ZenreRex.Core
         public async Task<ApiResult> CheckSecurity(bool secure)
         {
             // The result is returned whatever its content; the parse below only decides whether
-            // messages are attached or the status is forced to Ok.
+            // messages are attached.
             var res = await CallApi(API_GET_SECURITY, HttpMethod.Get, "?secure=" + secure, null, false, false, true, null);
 
             try
             {
                 // A body that does not parse as a list of UIMessage lands in the catch and the
-                // call still counts as Ok.
+                // call keeps its own status.
                 var uiMessages = deserialize<System.Collections.Generic.List<UIMessage>>(res.Content);
                 if (uiMessages != null && uiMessages.Count > 0)
                 {
@@ -42,8 +42,8 @@ namespace ZenreRex.Core
             }
             catch (Exception)
             {
-                //if there are messages (e.g. technische meldung ASP finden) this is ok
-                res.StatusCode = ApiStatusCode.Ok;
+                // A body without messages (e.g. a technical page of the web server) adds none; a
+                // failed check stays failed.
             }
 
             return res;

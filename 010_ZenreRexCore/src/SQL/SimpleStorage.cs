@@ -511,8 +511,8 @@ namespace ZenreRex.Core.SQL
         }
 
         /// <summary>
-        /// Deletes per-user settings. Only the access and user fields are reset; the other cached
-        /// fields keep their values until the app restarts.
+        /// Deletes per-user settings and resets their cached fields, so the next user reads the
+        /// defaults.
         /// </summary>
         public static void Logout()
         {
@@ -521,19 +521,30 @@ namespace ZenreRex.Core.SQL
             // Server, API, colour set, sort and calendar type settings are not deleted here and
             // survive logout.
             StoreDelete("currentpage");
+            _currentPage = null;
             StoreDelete("currentuser");
             _currentUser = null;
             StoreDelete("imageswifionly");
+            _imagesWiFiOnly = null;
             StoreDelete("isloggedin");
+            _isLoggedIn = null;
             StoreDelete("geoposition");
             StoreDelete("lastunitfilter");
+            _lastUnitFilter = null;
             StoreDelete("loadimages");
+            _loadImages = null;
             StoreDelete("offlinemodus");
-            StoreDelete("offlineSimpleStorage");
+            _offlineModus = null;
+            StoreDelete("offlineSettings");
+            _offlineSettings = null;
             StoreDelete("absencereasonsin");
+            _terminalAbsenceReasonsIn = null;
             StoreDelete("absencereasonsout");
+            _terminalAbsenceReasonsOut = null;
             StoreDelete("calendarlistdaysbefore");
+            _calendarListDaysBefore = null;
             StoreDelete("calendarlistdaysafter");
+            _calendarListDaysAfter = null;
         }
     }
 }

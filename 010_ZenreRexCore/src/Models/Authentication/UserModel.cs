@@ -48,9 +48,7 @@ namespace ZenreRex.Core.Models.Authentication
         }
         public override string ToString()
         {
-            // The output includes ApiPass in plain text, so anywhere this string is written also
-            // receives the password.
-            return string.Format("[User: ApiUser={0}, ApiPass={1}, UserName={2}, UserImage={3}, DepartmentKey={4}, DepartmentName={5}, Locale={6}, EmployeeID={7}, BookingGeoPosRequired={8}]", this.ApiUser, this.ApiPass, UserName, UserImage, DepartmentKey, DepartmentName, Locale, EmployeeID, BookingGeoPosRequired);
+            return string.Format("[User: ApiUser={0}, ApiPass={1}, UserName={2}, UserImage={3}, DepartmentKey={4}, DepartmentName={5}, Locale={6}, EmployeeID={7}, BookingGeoPosRequired={8}]", this.ApiUser, string.IsNullOrEmpty(this.ApiPass) ? "" : "***", UserName, UserImage, DepartmentKey, DepartmentName, Locale, EmployeeID, BookingGeoPosRequired);
         }
     }
 }

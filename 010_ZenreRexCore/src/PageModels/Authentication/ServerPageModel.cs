@@ -53,7 +53,8 @@ namespace ZenreRex.Core.PageModels.Authentication
 			get
 			{
                 // The source is the typed value, then the stored URL, then empty; the scheme is
-                // cut off and Schema is set from it.
+                // cut off and Schema is set from it once: the host is kept without it, so a later
+                // choice of Schema stands.
                 string url;
 				if (_server != null)
 				{
@@ -70,12 +71,12 @@ namespace ZenreRex.Core.PageModels.Authentication
                 if (url.Length >= 7 && url.Substring(0, 7).ToLower() == "http://")
                 {
                     Schema = 0;
-                    return url.Substring(7).Trim();
+                    return _server = url.Substring(7).Trim();
                 }
                 if (url.Length >= 8 && url.Substring(0, 8).ToLower() == "https://")
                 {
                     Schema = 1;
-                    return url.Substring(8).Trim();
+                    return _server = url.Substring(8).Trim();
                 }
                 return url.Trim();
 			}
@@ -323,8 +324,10 @@ namespace ZenreRex.Core.PageModels.Authentication
                         SimpleStorage.CurrentServer = new ServerModel(url, entryPoint, Port, Secure, SUPPORTED_API.Unkonwn);
 					}
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					HUD.Dismiss();
+					await CoreMethods.DisplayAlert(AppResources.ATTENTION, ex.Message, AppResources.OK);
 				}
 			}
 			else

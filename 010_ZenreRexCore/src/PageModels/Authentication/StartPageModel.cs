@@ -71,10 +71,9 @@ namespace ZenreRex.Core.PageModels.Authentication
             var result = await FreshIOC.Container.Resolve<IApiCheck>().GetAppLogo(true);
             if (result != null && result.Length != 0)
             {
-                var imageStream = new MemoryStream(result);
-                // The lambda returns the same stream on every call, so if the image is read a
-                // second time it starts from wherever the first read stopped.
-                Image = ImageSource.FromStream(() => imageStream);
+                // The lambda returns a new stream on every call, so a second read of the image
+                // starts at the beginning.
+                Image = ImageSource.FromStream(() => new MemoryStream(result));
             }
             else 
                 Image = "placeholder";
@@ -107,12 +106,12 @@ namespace ZenreRex.Core.PageModels.Authentication
         {
             // base appearing
             base.ViewIsAppearing(sender, e);
-            // ViewIsAppearing fires again when the page comes back to the front. The flag makes
-            // the server and login sequence run only once, and only after it has finished.
+            // ViewIsAppearing fires again when the page comes back to the front. The flag is set
+            // as the server and login sequence starts, so it runs only once, also while it waits.
             if (!Inizialized)
             {
-                await SetServerAndUser();
                 Inizialized = true;
+                await SetServerAndUser();
             }
         }
         

@@ -241,7 +241,7 @@ namespace ZenreRex.Core.PageModels.Settings {
             var message = await CoreMethods.DisplayAlert("Cache leeren", "Offlinedaten wirklich löschen?", AppResources.YES, AppResources.NO);
             if (!message)
                 return;
-            OfflineCacheModel.ClearAll();
+            await OfflineCacheModel.ClearAll();
             SimpleStorage.OfflineSettings = new Models.Settings.OfflineSettings();
             var settings = SimpleStorage.OfflineSettings;
             BookingInfo = settings.BookingInfo;

@@ -55,18 +55,19 @@ namespace ZenreRex.Core.PageModels.Settings {
 
         /// <summary>
         /// The getter combines the online state with the stored Wi-Fi-only flag, but the setter
-        /// writes only the stored flag. After a set, the getter can still return false while the
-        /// page is offline.
+        /// writes only the stored flag, also while the page is offline. After a set, the getter
+        /// can still return false while the page is offline.
         /// </summary>
         public bool WlanVisible {
             get => StateOnline && SimpleStorage.ImagesWiFiOnly;
 
             set {
-                if (WlanVisible == value)
+                if (SimpleStorage.ImagesWiFiOnly == value)
                     return;
 
                 SimpleStorage.ImagesWiFiOnly = value;
                 RaisePropertyChanged("WlanVisible");
+                RaisePropertyChanged("ImagesWifiOnly");
             }
         }
 

@@ -35,10 +35,9 @@ namespace ZenreRex.Core.PageModels.Start
 
             if (bytes != null && bytes.Length != 0)
             {
-                // The same stream instance is returned on every load, so a second load starts at
-                // the stream's end position.
-                MemoryStream _imageStream = new MemoryStream(bytes);
-                this.Image = ImageSource.FromStream(() => { return _imageStream; });
+                // Every load gets a new stream over the bytes, so a second load starts at the
+                // beginning.
+                this.Image = ImageSource.FromStream(() => { return new MemoryStream(bytes); });
             }
             else
             {

@@ -37,9 +37,9 @@ namespace ZenreRex.Core.Pages.Settings
                 imageWifiSwitch.SetBinding(IsVisibleProperty, "WlanVisible");
 
                 var imageDayslabel = Form.Label(AppResources.NUMBER_OF_DAYS_IN_THE_CALENDAR_LIST);
-                // Initial text uses CalendarListDaysAfter even for the past label; the
-                // CalendarDaysBeforeText binding replaces it once a context is set.
-                var imageDaysTextBeforelabel = Form.Label(" - " + AppResources.PAST + " " + SimpleStorage.CalendarListDaysAfter);
+                // The CalendarDaysBeforeText binding replaces the initial text once a context is
+                // set.
+                var imageDaysTextBeforelabel = Form.Label(" - " + AppResources.PAST + " " + SimpleStorage.CalendarListDaysBefore);
                 imageDaysTextBeforelabel.SetBinding(Label.TextProperty, "CalendarDaysBeforeText");
                 // Past range is 10 to 90 days; the stored value must fall inside it, since Slider
                 // rejects a starting value outside its bounds.

@@ -274,9 +274,8 @@ namespace ZenreRex.Core.SQL.Models
         /// Alle lokal gespeicherte ApplicationModel eines Personaldatensatzes löschen
         /// </summary>
         /// <returns></returns>
-        public static async void ClearAll(int employeeId)
+        public static async Task ClearAll(int employeeId)
         {
-            // async void: callers cannot await completion or catch a failure of the delete.
             await DB.Database.Table<ApplicationOfflineModel>().Where(x => x.EmployeeId == employeeId).DeleteAsync();
         }
     }

@@ -245,10 +245,8 @@ namespace ZenreRex.Core.SQL.Models
         /// Alle lokal gespeicherten Buchungen eines Personaldatensatzes löschen
         /// </summary>
         /// <returns></returns>
-        public static async void ClearAll(int employeeId)
+        public static async Task ClearAll(int employeeId)
         {
-            // async void: the delete cannot be awaited, so data may still be there directly after
-            // this call.
             await DB.Database.Table<BookingOfflineModel>().Where(x => x.EmployeeId == employeeId).DeleteAsync();
         }
     }

@@ -79,11 +79,9 @@ namespace ZenreRex.Core.SQL.Models
         /// <summary>
         /// Alle Daten löschen
         /// </summary>
-        public static void ClearAll()
+        public static async Task ClearAll()
         {
-            // The delete task is not awaited, so the table may not be empty when this method
-            // returns, and errors are not observed.
-            DB.Database.DeleteAllAsync<CacheModel>();
+            await DB.Database.DeleteAllAsync<CacheModel>();
         }
     }
 }

@@ -78,10 +78,9 @@ namespace ZenreRex.Core.SQL.Models
         /// <summary>
         /// Alle Daten löschen
         /// </summary>
-        public static void ClearAll()
+        public static async Task ClearAll()
         {
-            // Fire-and-forget delete: completion and errors are not observed by the caller.
-            DB.Database.DeleteAllAsync<OfflineCacheModel>();
+            await DB.Database.DeleteAllAsync<OfflineCacheModel>();
         }
     }
 }

@@ -214,9 +214,8 @@ namespace ZenreRex.Core.SQL.Models
         /// Alle lokal gespeicherten Projektbuchungen eines Personaldatensatzes löschen
         /// </summary>
         /// <returns></returns>
-        public static async void ClearAll(int employeeId)
+        public static async Task ClearAll(int employeeId)
         {
-            // async void: the caller cannot wait for the delete or see its errors.
             await DB.Database.Table<ProjectBookingOfflineModel>().Where(x => x.EmployeeId == employeeId).DeleteAsync();
         }
     }
