@@ -64,6 +64,16 @@ namespace ZenreRex.Tests
             var storno = FromDay<AbsenceStornoPageModel>(new DateTime(2027, 1, 12), AppResources.CANCEL_ABSENCE, "AbsenceStornoPage");
             Assert.True(Host.WaitFor(() => storno.AbsenceRecordVisible && storno.SelectedAbsenceRecord?.Reason.Title == "Urlaub"));
             Assert.True(Host.WaitFor(() => storno.SelectedWorkFlow?.ID == 3));
+            // A period without absences drops the selection, and sending asks for one.
+            Host.Do(() => storno.DateFrom = new DateTime(2027, 3, 1));
+            Host.Do(() => storno.DateTo = new DateTime(2027, 3, 1));
+            Assert.True(Host.WaitFor(() => !storno.AbsenceRecordVisible && storno.SelectedAbsenceRecord == null));
+            Host.Do(() => storno.DoSend.Execute(null));
+            Assert.Equal(AppResources.NO_DATA_FOUND, Host.LastMessage);
+            Assert.Equal("AbsenceStornoPage", Host.Page.GetType().Name);
+            Host.Do(() => storno.DateTo = new DateTime(2027, 1, 12));
+            Host.Do(() => storno.DateFrom = new DateTime(2027, 1, 12));
+            Assert.True(Host.WaitFor(() => storno.SelectedAbsenceRecord?.Reason.Title == "Urlaub" && storno.SelectedWorkFlow?.ID == 3));
             Host.Do(() => { storno.Comment = "verschoben"; storno.DoSend.Execute(null); });
             Assert.True(Host.WaitFor(() => Host.Page?.GetType().Name == "WorkflowItemsPage" || Host.Page?.GetType().Name == "DayInfoPage"));
             var tasks = Host.Phone.Run(() => Host.Api.GetCurrentOpenTasks());
@@ -76,6 +86,13 @@ namespace ZenreRex.Tests
             var trip = FromDay<DienstreisePageModel>(new DateTime(2026, 12, 10), AppResources.TRAVELLING_TIME, "DienstreisePage");
             Assert.True(Host.WaitFor(() => trip.SelectedAbsenceRecord?.Reason.Title == "Dienstreise" && trip.SelectedWorkFlow?.ID == 4));
             Assert.True(Host.WaitFor(() => trip.TimeFrom == new TimeSpan(8, 0, 0)));
+            // A day without the trip drops its reason, and sending asks for one.
+            Host.Do(() => trip.Date = new DateTime(2026, 12, 11));
+            Assert.True(Host.WaitFor(() => trip.SelectedAbsenceRecord == null));
+            Host.Do(() => trip.DoSend.Execute(null));
+            Assert.Equal(AppResources.NO_DATA_FOUND, Host.LastMessage);
+            Host.Do(() => trip.Date = new DateTime(2026, 12, 10));
+            Assert.True(Host.WaitFor(() => trip.SelectedAbsenceRecord?.Reason.Title == "Dienstreise" && trip.SelectedWorkFlow?.ID == 4));
             Host.Do(() => trip.DoSend.Execute(null));
             Assert.True(Host.WaitFor(() => Host.Page?.GetType().Name == "WorkflowItemsPage"));
             Assert.Contains(Host.Phone.Run(() => Host.Api.GetCurrentOpenTasks()).WorkFlowTasks, t => t.Title == "Reisezeit");

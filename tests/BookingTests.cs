@@ -135,11 +135,21 @@ namespace ZenreRex.Tests
                 Host.Answer(AppResources.LOCATION_NO_POS_FOUND_NO);
                 Assert.True(Host.WaitFor(() => Host.LastMessage == AppResources.LOCATION_TO_OLD));
 
-                Host.Phone.SetDevice(true, new Position { Latitude = 48.78, Longitude = 9.18, Accuracy = 5 }, null, grant);
+                var fix = new Position { Latitude = 48.78, Longitude = 9.18, Accuracy = 5 };
+                Host.Phone.SetDevice(true, fix, null, grant);
                 Host.Do(() => booking.DoComing.Execute(null));
                 Assert.True(Host.WaitFor(() => Host.LastMessage?.StartsWith("Kommen um") == true));
-                var booked = Host.Phone.Run(() => Host.Api.GetLastBookings(4)).TimeRecords.First();
-                Assert.Equal((48.78, 9.18), (booked.La, booked.Lo));
+                var booked = Host.Phone.Run(() => Host.Api.GetLastBookings(4)).TimeRecords;
+                Assert.Equal((48.78, 9.18), (booked.First().La, booked.First().Lo));
+
+                // No fix now, and the last one is ten minutes old: nothing is booked.
+                fix.Timestamp = DateTimeOffset.UtcNow.AddMinutes(-10);
+                Host.Phone.SetDevice(true, null, null, grant);
+                Host.Do(() => booking.DoGoing.Execute(null));
+                Host.Answer(AppResources.LOCATION_NO_POS_FOUND_NO);
+                Assert.True(Host.WaitFor(() => Host.LastMessage == AppResources.LOCATION_TO_OLD));
+                Host.Step();
+                Assert.Equal(booked.Count(), Host.Phone.Run(() => Host.Api.GetLastBookings(4)).TimeRecords.Count());
             }
             finally
             {

@@ -43,6 +43,9 @@ namespace ZenreRex.Tests
             Host.Do(() => calendar.Move(1));
             Assert.True(Host.WaitFor(() => month.IsLoaded && month.SelectedDate.Month == 1));
             Assert.Equal(DateTime.DaysInMonth(month.SelectedDate.Year, month.SelectedDate.Month), month.Appointments.Count + month.Feiertage.Count(f => !month.Appointments.ContainsKey(f.Key)));
+            // The month announced again is already loaded.
+            Host.Do(() => calendar.Move(0));
+            Assert.True(Host.WaitFor(() => month.IsLoaded, 3000));
         }
 
         [Fact]

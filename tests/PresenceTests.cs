@@ -41,6 +41,14 @@ namespace ZenreRex.Tests
             Assert.Equal("Abwesend", Row(board, "Schmidt").Status);
             Assert.Equal(Color.FromHex("#95A5A6"), Row(board, "Schmidt").StatusColor);
             Assert.Equal(AppResources.FILTER + ": VT", board.FilterLabelText);
+
+            // A reload keeps the name search of the view.
+            Host.Do(() => board.SearchBarText = "schm");
+            var shown = board.StatusList;
+            Host.Do(() => board.RefreshCommand.Execute(null));
+            Assert.True(Host.WaitFor(() => board.StatusList != shown && !board.IsRefreshingProperty));
+            Assert.Equal(new[] { "Schmidt" }, board.StatusList.Select(p => p.Lastname));
+            Host.Do(() => board.SearchBarText = "");
         }
 
         [Fact]

@@ -95,6 +95,8 @@ namespace ZenreRex.Tests
             OpenItem<WFItemCommandsPageModel>(items, i => i.IsExecutable, "WFItemCommandsPage");
             var page = (WFItemCommandsPage)Host.Page;
             Assert.True(Host.WaitFor(() => page.StackLayoutContent.OfType<Button>().Count() == 2));
+            Host.Do(() => { ((IPageController)page).SendDisappearing(); ((IPageController)page).SendAppearing(); });
+            Assert.Equal(2, page.StackLayoutContent.OfType<Button>().Count());
             Assert.Contains(page.StackLayoutContent, v => v is StackLayout s && s.Children.OfType<Editor>().Any(e => e.IsVisible));
             Assert.True(((StackLayout)page.Content.LogicalChildren.OfType<ScrollView>().Single().Content).Children.Count > 1);
             Host.Do(() => page.FindByName<Editor>("EditRemark").Text = "Gute Erholung");

@@ -40,11 +40,11 @@ namespace ZenreRex.Core.Utils
                     HUD.Display(AppResources.DETERMINE_CURRENT_GEODATA);
 
                     // Waits up to one minute for a fix; the continuation runs on success, fault,
-                    // timeout or cancellation alike.
+                    // timeout or cancellation alike, and shows the HUD and alerts on the main thread.
                     await CrossGeolocator.Current.GetPositionAsync(TimeSpan.FromMinutes(1)).
                         ContinueWith(async (task) =>
                         {
-                            HUD.Dismiss();
+                            await Device.InvokeOnMainThreadAsync(HUD.Dismiss);
                             // Any status other than RanToCompletion, including a faulted or
                             // cancelled task, counts as no position.
                             if (task.Status == System.Threading.Tasks.TaskStatus.RanToCompletion)
@@ -54,11 +54,11 @@ namespace ZenreRex.Core.Utils
                             }
                             else
                             {
-                                if (await currentPage.DisplayAlert(
+                                if (await Device.InvokeOnMainThreadAsync(() => currentPage.DisplayAlert(
                                    AppResources.LOCATION_NO_POS_FOUND_TITLE,
                                    AppResources.LOCATION_NO_POS_FOUND_RETRY,
                                    AppResources.LOCATION_NO_POS_FOUND_YES,
-                                   AppResources.LOCATION_NO_POS_FOUND_NO))
+                                   AppResources.LOCATION_NO_POS_FOUND_NO)))
                                 {
                                     retry = true;
                                     // Leaves myPos unchanged and lets the loop request a new fix.
@@ -72,9 +72,9 @@ namespace ZenreRex.Core.Utils
                                 myPos = await CrossGeolocator.Current.GetLastKnownLocationAsync();
                                 if (myPos == null || (DateTime.UtcNow.Subtract(myPos.Timestamp.DateTime).TotalSeconds > 300))
                                 {
-                                    // An outdated last-known position is still left in myPos and
-                                    // returned.
-                                    HUD.DisplayError(AppResources.LOCATION_TO_OLD, 3000);
+                                    // An outdated last-known position is not returned.
+                                    myPos = null;
+                                    await Device.InvokeOnMainThreadAsync(() => HUD.DisplayError(AppResources.LOCATION_TO_OLD, 3000));
                                     return;
                                 }
                             }

@@ -94,8 +94,11 @@ namespace ZenreRex.Core.PageModels.Applications
             }
             else
             {
-                // When the list is null or empty, both pickers are hidden. SelectedAbsenceRecord
-                // and SelectedWorkFlow keep whatever they held before.
+                // When the list is null or empty, both pickers are hidden and the selection of an
+                // earlier period is dropped, so it is not sent with the new dates.
+                _selectedAbsenceRecord = null;
+                RaisePropertyChanged(nameof(SelectedAbsenceRecord));
+                SelectedWorkFlow = new WFTemplateModel();
                 AbsenceRecordVisible = false;
                 WorkFlowsVisible = false;
             }
@@ -290,6 +293,11 @@ namespace ZenreRex.Core.PageModels.Applications
         /// <value>The do send.</value>
         public ICommand DoSend => new Command(async () =>
         {
+            if (SelectedAbsenceRecord == null)
+            {
+                HUD.DisplayError(AppResources.NO_DATA_FOUND);
+                return;
+            }
             HUD.Display("");
             var model = new ApplicationCreateModel
             {
@@ -338,6 +346,9 @@ namespace ZenreRex.Core.PageModels.Applications
                             await CoreMethods.PopPageModel((object)true, false, false);
                         }
                     }
+                    else
+                        // The cancellation was sent; the sheet closes so it is not sent twice.
+                        await CoreMethods.PopPageModel((object)true, false, false);
                 }
                 else
                 {

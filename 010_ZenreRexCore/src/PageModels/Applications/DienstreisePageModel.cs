@@ -178,6 +178,11 @@ namespace ZenreRex.Core.PageModels.Applications
         /// </summary>
         public ICommand DoSend => new Command(async () =>
         {
+            if (SelectedAbsenceRecord == null)
+            {
+                HUD.DisplayError(AppResources.NO_DATA_FOUND);
+                return;
+            }
             HUD.Display("");
 
             ApplicationCreateModel model = new ApplicationCreateModel()
@@ -221,6 +226,9 @@ namespace ZenreRex.Core.PageModels.Applications
                         await CoreMethods.PopPageModel((object)true);
                     }
                 }
+                else
+                    // The application was sent; the page closes so it is not sent twice.
+                    await CoreMethods.PopPageModel((object)true);
             }
             else
             {
@@ -303,8 +311,8 @@ namespace ZenreRex.Core.PageModels.Applications
 
             HUD.DisplayServerResponse(result, false);
 
-            // When the server returns no recordings, the reason list stays hidden and no workflows
-            // are loaded.
+            // When the server returns no recordings, the reason list is hidden, no workflows are
+            // loaded and the reason of an earlier day is dropped.
             if (result.AbsenceRecordings?.Count() > 0)
             {
                 var list = result.AbsenceRecordings
@@ -326,6 +334,12 @@ namespace ZenreRex.Core.PageModels.Applications
                 AbsenceRecordVisible = true;
 
                 LoadWorkFlows();
+            }
+            else
+            {
+                _selectedAbsenceRecord = null;
+                RaisePropertyChanged(nameof(SelectedAbsenceRecord));
+                AbsenceRecordVisible = false;
             }
         }
 

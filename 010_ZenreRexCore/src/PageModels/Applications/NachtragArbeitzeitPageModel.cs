@@ -189,6 +189,9 @@ namespace ZenreRex.Core.PageModels.Applications
                         await CoreMethods.PopPageModel((object)true);
                     }
                 }
+                else
+                    // The application was sent; the page closes so it is not sent twice.
+                    await CoreMethods.PopPageModel((object)true);
             }
             else
             {

@@ -53,16 +53,16 @@ namespace ZenreRex.Core.PageModels.Balances
 		}
 
         /// <summary>
-        /// A new Command is built on every read; the refresh flag is cleared as soon as LoadData
-        /// starts, not when its awaits finish.
+        /// A new Command is built on every read; the refresh flag is cleared when LoadData has
+        /// finished.
         /// </summary>
         public ICommand RefreshCommand
         {
             get
             {
-                return new Command(() =>
+                return new Command(async () =>
                 {
-                    LoadData();
+                    await LoadData();
                     IsRefreshingProperty = false;
                 });
             }
@@ -76,7 +76,7 @@ namespace ZenreRex.Core.PageModels.Balances
 		}
 
         //// LOAD DATA
-        async void LoadData()
+        async System.Threading.Tasks.Task LoadData()
         {
             // Items are collected in a fresh list and assigned once at the end, so the view sees
             // one complete change instead of item-by-item updates.

@@ -288,19 +288,24 @@ namespace ZenreRex.Core.PageModels.Calendar
             {
                 // LoadedDate starts at DateTime.MinValue, so the first call always fetches. After
                 // that, a fetch is skipped only when SelectedDate equals the last successfully
-                // loaded date exactly.
-                if (SelectedDate != LoadedDate)
+                // loaded date exactly; its data is then shown as loaded.
+                if (SelectedDate == LoadedDate)
+                    IsLoaded = true;
+                else
                 {
                     HUD.Display("");
+                    var requested = SelectedDate;
                     var filter = new List<EintragsTyp>() { EintragsTyp.Urlaub, EintragsTyp.Fehlzeit, EintragsTyp.Arbeitszeit, EintragsTyp.Feiertag };
 
                     // The range covers the whole month of SelectedDate: from the 1st, to the 1st
                     // of the next month minus one day. For example, 17 April requests 1 April to
                     // 30 April.
-                    var response = await ((IApiV2)FreshIOC.Container.Resolve<IApi>()).GetCalender(EmployeeID, new DateTime(SelectedDate.Date.Year, SelectedDate.Date.Month, 1),
-                        new DateTime(SelectedDate.Date.Year, SelectedDate.Date.Month, 1).AddMonths(1).AddDays(-1), filter);
+                    var response = await ((IApiV2)FreshIOC.Container.Resolve<IApi>()).GetCalender(EmployeeID, new DateTime(requested.Date.Year, requested.Date.Month, 1),
+                        new DateTime(requested.Date.Year, requested.Date.Month, 1).AddMonths(1).AddDays(-1), filter);
 
-                    if (response.StatusCode == ApiStatusCode.Ok)
+                    // A response for a month that is no longer selected is dropped; the fetch of
+                    // the selected month fills the calendar.
+                    if (response.StatusCode == ApiStatusCode.Ok && requested == SelectedDate)
                     {
                         // Holidays are kept apart from the other entries, so a day holding only a
                         // holiday has no key in Appointments and Tapped ignores it.

@@ -186,10 +186,10 @@ namespace ZenreRex.Core.PageModels.Documents
             }
 
             ObservableCollection<DocumentModel> list = new ObservableCollection<DocumentModel>();
-            if (loadType == LoadType.More)
+            if (loadType == LoadType.More && ItemsSource != null)
             {
-                // Paging appends older results behind a copy of the current list; other loads
-                // start empty.
+                // Paging appends older results behind a copy of the current list; other loads,
+                // and paging after a failed first load, start empty.
                 list = new ObservableCollection<DocumentModel>(ItemsSource);
             }
 

@@ -371,9 +371,10 @@ namespace ZenreRex.Core.PageModels.Presence
 				var employee = PresenceModel.FromEmployeeModel(res.Employee);
 
 				// Started without awaiting, so the photo loads alongside the status request below.
-				LoadImage(employeeID, employee.BildZeitpunkt);
+				LoadImage(employeeID, employee.BildZeitpunkt, employee.IsFemale);
 
-				Title = employee.Firstname.Substring(0, 1) + ". " + employee.Lastname;
+				// Without a first name the title is the last name alone.
+				Title = (string.IsNullOrEmpty(employee.Firstname) ? "" : employee.Firstname.Substring(0, 1) + ". ") + employee.Lastname;
 
 				Favorite = employee.IsFavorite;
 
@@ -407,7 +408,7 @@ namespace ZenreRex.Core.PageModels.Presence
 			}
 		}
 
-		private async Task LoadImage(int employeeID, DateTime? bildZeitpunkt)
+		private async Task LoadImage(int employeeID, DateTime? bildZeitpunkt, bool isFemale)
 		{
 			byte[] image = new byte[] { };
 
@@ -419,7 +420,7 @@ namespace ZenreRex.Core.PageModels.Presence
 				if ((image?.Length ?? 0) > 0)
 					EmployeeImage = ImageSource.FromStream(() => { return new MemoryStream(image); });
 				else
-					EmployeeImage = EmployeePresence.IsFemale ? "businesswoman" : "businessman";
+					EmployeeImage = isFemale ? "businesswoman" : "businessman";
 
 			}
 			catch (Exception)

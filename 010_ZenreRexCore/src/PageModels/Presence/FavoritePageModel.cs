@@ -146,7 +146,7 @@ namespace ZenreRex.Core.PageModels.Presence
 				{
 						// Filters the full server list held in PresenceItems, not the current
 						// StatusList, so removing characters widens the results again.
-						List<StatusModel> items = PresenceItems
+						List<StatusModel> items = (PresenceItems ?? Enumerable.Empty<StatusModel>())
 							.Where(entry => entry.Firstname.ToLower().Contains(value.ToLower()) || entry.Lastname.ToLower().Contains(value.ToLower()))
 							.ToList();
 

@@ -392,13 +392,13 @@ namespace ZenreRex.Core.PageModels.Presence
                         // "Maria" and "Hofmann".
                         if (StateView)
                         {
-                            var innerList = PresenceItems.Where(entry => entry.Firstname.ToLower().Contains(value.ToLower()) || entry.Lastname.ToLower().Contains(value.ToLower())).ToList();
+                            var innerList = (PresenceItems ?? Enumerable.Empty<StatusModel>()).Where(entry => entry.Firstname.ToLower().Contains(value.ToLower()) || entry.Lastname.ToLower().Contains(value.ToLower())).ToList();
                             StatusList = new ObservableCollection<PresenceModel>(innerList.Select(status => PresenceModel.FromStatusModel(status)));
                         }
                         else
                         {
                             // In Filter the same text filters units by name instead.
-                            var units = UnitItems.Where(unit => unit.Name.ToLower().Contains(value.ToLower())).ToList();
+                            var units = (UnitItems ?? Enumerable.Empty<OrgUnitModel>()).Where(unit => unit.Name.ToLower().Contains(value.ToLower())).ToList();
                             UnitList = new ObservableCollection<OrgUnitModel>(units);
                         }
                     }
@@ -508,10 +508,10 @@ namespace ZenreRex.Core.PageModels.Presence
         {
             get
             {
-                return new Command(() =>
+                return new Command(async () =>
                 {
                     IsRefreshingProperty = true;
-                    LoadStatusData();
+                    await LoadStatusData();
                     IsRefreshingProperty = false;
                 });
             }
@@ -726,7 +726,7 @@ namespace ZenreRex.Core.PageModels.Presence
         /// the chosen unit. PresenceItems is reset to an empty collection before the status check,
         /// so a failed call leaves later searches working on no rows rather than stale ones.
         /// </summary>
-        async void LoadStatusData()
+        async Task LoadStatusData()
         {
             HUD.Display("");
             var response = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).GetStatusList(((SimpleStorage.OfflineModus || !CrossConnectivity.Current.IsConnected) && SimpleStorage.OfflineSettings.EmployeeList ? "AK" : SimpleStorage.LastUnitFilter.Key), 0, false);
@@ -738,9 +738,10 @@ namespace ZenreRex.Core.PageModels.Presence
             {
                 PresenceItems = response.StatusList;
 
-                // The saved PresenceFilter is applied, not SearchBarText. While the unit list is
-                // open, SearchBarText holds the unit search.
-                var innerList = PresenceItems.Where(entry => entry.Firstname.ToLower().Contains(PresenceFilter.ToLower()) || entry.Lastname.ToLower().Contains(PresenceFilter.ToLower())).ToList();
+                // The name search is applied: SearchBarText in the view, the saved PresenceFilter
+                // while the unit list is open, where SearchBarText holds the unit search.
+                var filter = StateView ? SearchBarText : PresenceFilter;
+                var innerList = PresenceItems.Where(entry => entry.Firstname.ToLower().Contains(filter.ToLower()) || entry.Lastname.ToLower().Contains(filter.ToLower())).ToList();
                 StatusList = new ObservableCollection<PresenceModel>(innerList.Select(status => PresenceModel.FromStatusModel(status)));
 
                 ApplySorting();

@@ -153,11 +153,10 @@ namespace ZenreRex.Core.PageModels.Projects
         {
             get
             {
-                return new Command(() =>
+                return new Command(async () =>
                 {
-                    LoadData();
-                    // LoadData is async void and is not awaited, so this clears the spinner before
-                    // loading finishes.
+                    // The spinner is cleared when loading has finished.
+                    await LoadData();
                     IsRefreshingProperty = false;
                 });
             }
@@ -176,7 +175,7 @@ namespace ZenreRex.Core.PageModels.Projects
                         // needs an amount or memo. A cost unit only counts as open when it is part
                         // of the hierarchy. Otherwise the booking is sent straight away without
                         // further input.
-                        if (item.Key.ProjectID == -1 || item.Key.CostCenterID == -1 || (item.Value.KtrInHierarchie && item.Key.CostGenID == -1) || item.Key.ActivityID == -1 || (item.Key.IsMenge1 || item.Key.IsMenge2 || item.Key.IsMemo))
+                        if (item.Key.ProjectID == -1 || item.Key.CostCenterID == -1 || (KtrInHierarchie && item.Key.CostGenID == -1) || item.Key.ActivityID == -1 || (item.Key.IsMenge1 || item.Key.IsMenge2 || item.Key.IsMemo))
                         {
                             // The flag is copied from the page onto the favourite so the add page
                             // knows whether to ask for a cost unit.
@@ -270,7 +269,7 @@ namespace ZenreRex.Core.PageModels.Projects
             LoadData();
         }
 
-        public async void LoadData()
+        public async System.Threading.Tasks.Task LoadData()
         {
             // Shows a loading indicator, which is closed by DisplayServerResponse below.
             HUD.Display("");

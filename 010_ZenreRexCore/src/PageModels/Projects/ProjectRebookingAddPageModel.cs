@@ -145,7 +145,7 @@ namespace ZenreRex.Core.PageModels.Projects
             }
         }
 
-        private ActivityModel _activity;
+        private ActivityModel _activity = new ActivityModel();
 
         public ActivityModel SelectedActivity
         {

@@ -315,7 +315,7 @@ namespace ZenreRex.Core.PageModels.Workflow
 
         /// <summary>
         /// Requires Document.WorkflowID to have a value; Init only calls this when it is above
-        /// zero. An empty result leaves the previous list as it was.
+        /// zero. An empty result empties the list, so a finished step is no longer offered.
         /// </summary>
         async void LoadDocuWorkflowItemsData()
         {
@@ -325,8 +325,7 @@ namespace ZenreRex.Core.PageModels.Workflow
 
             if (response.StatusCode == ApiStatusCode.Ok)
             {
-                if (response.WorkFlowItems != null && response.WorkFlowItems.Count() > 0)
-                    WorkflowItemsSource = new ObservableCollection<WFItemModel>(response.WorkFlowItems);
+                WorkflowItemsSource = new ObservableCollection<WFItemModel>(response.WorkFlowItems ?? Enumerable.Empty<WFItemModel>());
             }
         }
     }

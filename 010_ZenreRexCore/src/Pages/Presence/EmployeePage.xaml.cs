@@ -159,7 +159,7 @@ namespace ZenreRex.Core.Pages.Presence
             detailsGrid.Children.Add(CreateActionButton("BubbleImage", "ContextMenuBusinessPhone", 2, 1));
 
             detailsGrid.Children.Add(CreateCaption(AppResources.MOBILE, 2));
-            detailsGrid.Children.Add(CreateValue("EmployeePresence.BusinessMobile", 2, 2));
+            detailsGrid.Children.Add(CreateValue("EmployeePresence.BusinessMobile", 2, 1));
             detailsGrid.Children.Add(CreateActionButton("BubbleImage", "ContextMenuBusinessMobile", 2, 2));
 
             detailsGrid.Children.Add(CreateCaption(AppResources.EMAIL, 3));

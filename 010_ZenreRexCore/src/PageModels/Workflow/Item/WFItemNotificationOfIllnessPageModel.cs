@@ -27,10 +27,11 @@ namespace ZenreRex.Core.PageModels.Workflow.Item
     internal class WFItemNotificationOfIllnessPageModel : WFItemBasePageModel
     {
         /// <summary>
-        /// Only the last command button built in Init is kept here, so only that one gets enabled
-        /// once a photo is attached.
+        /// The last command button built in Init; all of them are kept in _commandButtons and
+        /// enabled once a photo is attached.
         /// </summary>
         private CustomButton _BtnSend;
+        private readonly System.Collections.Generic.List<CustomButton> _commandButtons = new System.Collections.Generic.List<CustomButton>();
 
         #region Properties
 
@@ -94,34 +95,43 @@ namespace ZenreRex.Core.PageModels.Workflow.Item
 
                     HUD.Display();
 
-                    var file = await CrossMedia.Current.TakePhotoAsync(new Plugin.Media.Abstractions.StoreCameraMediaOptions {
-                        Directory = "NormeLin mobil",
-                        Name = "AU",
-                        MaxWidthHeight = 2048,
-                        PhotoSize = PhotoSize.MaxWidthHeight
-                    });
-
-                    // A null file means the user cancelled the camera, so the HUD is closed and
-                    // the send button state is left unchanged.
-                    if (file == null)
+                    try
                     {
+                        var file = await CrossMedia.Current.TakePhotoAsync(new Plugin.Media.Abstractions.StoreCameraMediaOptions {
+                            Directory = "NormeLin mobil",
+                            Name = "AU",
+                            MaxWidthHeight = 2048,
+                            PhotoSize = PhotoSize.MaxWidthHeight
+                        });
+
+                        // A null file means the user cancelled the camera, so the HUD is closed and
+                        // the send button state is left unchanged.
+                        if (file == null)
+                        {
+                            HUD.Dismiss();
+                            return;
+                        }
+
+                        // The factory calls GetStream each time the image loads, so every load gets a
+                        // fresh stream from the file.
+                        ImageSource = ImageSource.FromStream(() => {
+                            return file.GetStream();
+                        });
+
+                        // The bytes must be copied before the send button is enabled, because
+                        // CommandClick only sends once File is set.
+                        await CopyFileToByteArray(file);
+
+                        _commandButtons.ForEach(b => b.IsEnabled = true);
+
                         HUD.Dismiss();
-                        return;
                     }
-
-                    // The factory calls GetStream each time the image loads, so every load gets a
-                    // fresh stream from the file.
-                    ImageSource = ImageSource.FromStream(() => {
-                        return file.GetStream();
-                    });
-
-                    // The bytes must be copied before the send button is enabled, because
-                    // CommandClick only sends once File is set.
-                    await CopyFileToByteArray(file);
-
-                    _BtnSend.IsEnabled = true;
-
-                    HUD.Dismiss();
+                    catch (Exception ex)
+                    {
+                        // A denied permission or an unreadable photo ends the attempt with its message.
+                        HUD.Dismiss();
+                        await CoreMethods.DisplayAlert(Resx.AppResources.ATTENTION, ex.Message, Resx.AppResources.OK);
+                    }
                 });
             }
         }
@@ -134,8 +144,9 @@ namespace ZenreRex.Core.PageModels.Workflow.Item
             var ms = new MemoryStream();
             File = new FileLoad();
             File.FileName = file.Path;
-            File.ContentType = "image/png";
-            file.GetStream().CopyTo(ms);
+            File.ContentType = "image/jpeg";
+            using (var stream = file.GetStream())
+                stream.CopyTo(ms);
             File.Data = ms.ToArray();
         }
 
@@ -151,26 +162,34 @@ namespace ZenreRex.Core.PageModels.Workflow.Item
 
                     HUD.Display();
 
-                    var file = await CrossMedia.Current.PickPhotoAsync(new PickMediaOptions {
-                        MaxWidthHeight = 2048,
-                        PhotoSize = PhotoSize.MaxWidthHeight
-                    });
-                    // A null file means the user cancelled the picker.
-                    if (file == null)
+                    try
+                    {
+                        var file = await CrossMedia.Current.PickPhotoAsync(new PickMediaOptions {
+                            MaxWidthHeight = 2048,
+                            PhotoSize = PhotoSize.MaxWidthHeight
+                        });
+                        // A null file means the user cancelled the picker.
+                        if (file == null)
+                        {
+                            HUD.Dismiss();
+                            return;
+                        }
+
+                        ImageSource = ImageSource.FromStream(() => {
+                            return file.GetStream();
+                        });
+
+                        await CopyFileToByteArray(file);
+
+                        _commandButtons.ForEach(b => b.IsEnabled = true);
+
+                        HUD.Dismiss();
+                    }
+                    catch (Exception ex)
                     {
                         HUD.Dismiss();
-                        return;
+                        await CoreMethods.DisplayAlert(Resx.AppResources.ATTENTION, ex.Message, Resx.AppResources.OK);
                     }
-
-                    ImageSource = ImageSource.FromStream(() => {
-                        return file.GetStream();
-                    });
-
-                    await CopyFileToByteArray(file);
-
-                    _BtnSend.IsEnabled = true;
-
-                    HUD.Dismiss();
                 });
             }
         }
@@ -225,8 +244,8 @@ namespace ZenreRex.Core.PageModels.Workflow.Item
 
                 ((WFItemBasePage)CurrentPage).StackLayoutContent.Add(ZenreRex.Core.Extensions.Form.Spacer(20));
 
-                // Every command button starts disabled and waits for a photo; only the last one is
-                // enabled later through _BtnSend.
+                // Every command button starts disabled and waits for a photo; all of them are
+                // enabled later through _commandButtons.
                 foreach (var cmd in DataModel.Commands)
                 {
                     _BtnSend = ZenreRex.Core.Extensions.Form.Button(cmd.Label);
@@ -234,6 +253,7 @@ namespace ZenreRex.Core.PageModels.Workflow.Item
                     ((Xamarin.Forms.Button)_BtnSend).TextColor = cmd.Color.FromHexApi();
                     ((Xamarin.Forms.Button)_BtnSend).Clicked += CommandClick;
                     _BtnSend.IsEnabled = false;
+                    _commandButtons.Add(_BtnSend);
 
                     ((WFItemBasePage)CurrentPage).StackLayoutContent.Add(_BtnSend);
                 }
@@ -274,11 +294,13 @@ namespace ZenreRex.Core.PageModels.Workflow.Item
                 }
                 else
                 {
+                    HUD.Dismiss();
                     await CoreMethods.DisplayAlert(Resx.AppResources.ATTENTION, Resx.AppResources.NO_NOTIFICATION_OF_ILLNESS_AVAILABLE, Resx.AppResources.OK);
                 }
             }
             catch (Exception ex)
             {
+                HUD.Dismiss();
                 await CoreMethods.DisplayAlert(Resx.AppResources.ATTENTION, ex.Message, Resx.AppResources.OK);
             }
         }

@@ -49,6 +49,9 @@ namespace ZenreRex.Core.Pages.Workflow.Item
 
 			foreach (var data_i in data.DataModel.Commands)
             {
+				// A page that appears again keeps the buttons it already shows.
+				if (StackLayoutContent.Any(v => v is Button && v.ClassId == data_i.Key))
+					continue;
 
 				var execute = Form.Button(data_i.Label);
 				// The button's ClassId carries the command key; CommandClick reads it back as
@@ -70,7 +73,7 @@ namespace ZenreRex.Core.Pages.Workflow.Item
 			HUD.Display();
 			Button button = sender as Button;
 			TaskExecuteModel datax = new TaskExecuteModel();
-			if (EditRemark != null) 
+			if (EditRemark.IsVisible)
 				datax.TaskUserData = new System.Collections.Generic.List<TaskNewDataModel>
                 {
 					new TaskNewDataModel{Key = EditRemark.ClassId, Value=EditRemark.Text}
