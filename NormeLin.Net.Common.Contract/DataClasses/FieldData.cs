@@ -41,7 +41,7 @@ namespace NormeLin.Net.Common.Contract.DataClasses
             {
                 // An empty or missing text for an array type yields an empty array of the element
                 // type instead of null.
-                if ((string.IsNullOrEmpty(_Value) || _Value == null) && GetValueType().IsArray)
+                if (string.IsNullOrEmpty(_Value) && GetValueType().IsArray)
                     return (T)Convert.ChangeType(Array.CreateInstance(GetValueType().GetElementType(), 0), GetValueType());
                 // A cleared field reads as the type's default.
                 if (_Value == null)
@@ -70,7 +70,6 @@ namespace NormeLin.Net.Common.Contract.DataClasses
             }
             set
             {
-                string msg = "";
                 string previousvalue = _Value;
                 if (value == null) //das Feld wird geleert
                 {
@@ -81,7 +80,7 @@ namespace NormeLin.Net.Common.Contract.DataClasses
                 {
                     // Copying into object[] lets string.Join format value-type arrays too, e.g.
                     // {1,2,3} becomes "1;2;3".
-                    object[] arr = Array.CreateInstance(typeof(object), ((Array)(object)value).Length) as object[];
+                    object[] arr = new object[((Array)(object)value).Length];
                     Array.Copy((Array)(object)value, arr, arr.Length);
                     _Value = string.Join(";", arr);
                     // Assigning through Value always requests dirty marking, unlike SetValue.
@@ -119,7 +118,6 @@ namespace NormeLin.Net.Common.Contract.DataClasses
         /// <param name="setdirty">Soll die IsDirty Property auf true gesetzt werden wenn sich beim setzen etwas ändert? Default false</param>
         public override void SetValue(string value, bool setdirty = false)
         {
-            string msg = "";
             string previousvalue = _Value;
             // Null or empty text clears the stored value.
             if (string.IsNullOrEmpty(value))
@@ -132,14 +130,13 @@ namespace NormeLin.Net.Common.Contract.DataClasses
                     // Convertible value types are parsed and formatted back, so bad input throws here
                     // and the stored text is normalized; Convert uses the current culture for both
                     // steps. Enums, Guids and nullables go through their converter.
-                    Type T = GetValueType();
-                    TypeConverter c = TypeDescriptor.GetConverter(T);
+                    TypeConverter converter = TypeDescriptor.GetConverter(GetValueType());
                     if (GetValueType() == typeof(FileLoad))
                         _Value = new FileLoad(value).ToString();
                     else if (GetValueType().IsValueType && !GetValueType().IsEnum && typeof(IConvertible).IsAssignableFrom(GetValueType()))
                         _Value = Convert.ChangeType(value, GetValueType()).ToString();
-                    else if (c != null && c.CanConvertFrom(value.GetType()))
-                        _Value = c.ConvertFrom(value).ToString();
+                    else if (converter != null && converter.CanConvertFrom(value.GetType()))
+                        _Value = converter.ConvertFrom(value).ToString();
                     else
                         _Value = value;
                 }
@@ -147,14 +144,12 @@ namespace NormeLin.Net.Common.Contract.DataClasses
                 {
                     // Only cast failures are logged before being rethrown; other conversion errors
                     // propagate unlogged.
-                    Logging.NLogLogger l = new Logging.NLogLogger();
-                    l.Log(Logging.Contract.Enums.LogLevel.Error, ex.Message);
+                    new Logging.NLogLogger().Log(Logging.Contract.Enums.LogLevel.Error, ex.Message);
                     throw ex;
                 }
-            
-                msg = _Value;
+
             // The stored text changes regardless of setdirty; the flag only controls marking.
-            CheckAndSetDirty(setdirty, msg, previousvalue);
+            CheckAndSetDirty(setdirty, _Value, previousvalue);
         }
 
         /// <summary>

@@ -17,5 +17,5 @@ public interface ISPBase2 {
 	/// <summary>
 	/// Takes the same optional transaction as Save.
 	/// </summary>
-	void Delete( NormeLin.Net.Security.Contract.Interfaces.IUserBase user, IDbTransaction transaction = null );
+	void Delete( IUserBase user, IDbTransaction transaction = null );
 }
