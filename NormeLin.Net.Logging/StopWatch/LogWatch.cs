@@ -16,7 +16,7 @@ namespace NormeLin.Net.Logging.StopWatch
     public class LogWatch : IWatch
     {
         private static int _GlobalCounter = 0;
-        private static ILog _Logger = LogManager.GetLog(typeof(NormeLin.Net.Logging.StopWatch.LogWatch));
+        private static ILog _Logger = LogManager.GetLog(typeof(LogWatch));
 
         private static long _MSInfo = 100;
         private static long _MSWarning = 500;
@@ -47,7 +47,7 @@ namespace NormeLin.Net.Logging.StopWatch
             // Only subscribed watches collect the stops of other watches that happen while they
             // are running.
             if (traceSubWatches)
-                SubWatchStop += new WatchStopAppeared(Watch_SubWatchAppeared);
+                SubWatchStop += Watch_SubWatchAppeared;
         }
 
         private delegate void WatchStopAppeared(IWatch sender);

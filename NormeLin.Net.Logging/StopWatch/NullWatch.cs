@@ -1,19 +1,21 @@
+using NormeLin.Net.Logging.Contract.StopWatch;
+
 namespace NormeLin.Net.Logging.StopWatch
 {
     /// <summary>
     /// Do-nothing watch handed out when no logger is configured; every Start overload returns this
     /// same instance so chained calls still work and nothing is measured or written.
     /// </summary>
-    public class NullWatch : NormeLin.Net.Logging.Contract.StopWatch.IWatch
+    public class NullWatch : IWatch
     {
         #region  IWatch Members   ============================================================================
         public string Name { get { return "NullWatch"; } }
         public void Print(string step) { }
         public void Restart() { }
         public void Restart(string action) { }
-        public NormeLin.Net.Logging.Contract.StopWatch.IWatch Start() { return this; }
-        public NormeLin.Net.Logging.Contract.StopWatch.IWatch Start(string action) { return this; }
-        public NormeLin.Net.Logging.Contract.StopWatch.IWatch Start(string actionFormatString, object arg) { return this; }
+        public IWatch Start() { return this; }
+        public IWatch Start(string action) { return this; }
+        public IWatch Start(string actionFormatString, object arg) { return this; }
         public void Stop() { }
         public void Stop(string action) { }
         /// <summary>

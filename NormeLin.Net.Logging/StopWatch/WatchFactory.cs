@@ -16,7 +16,7 @@ namespace NormeLin.Net.Logging.StopWatch
         {
              
             // Overwritten at once by RefreshSettings, which clears it because the name is null.
-            _Logger = LogManager.GetLog(typeof(LogWatch), (string)null);
+            _Logger = LogManager.GetLog(typeof(LogWatch));
             RefreshSettings();
         }
 
