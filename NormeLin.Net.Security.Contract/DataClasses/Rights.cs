@@ -102,7 +102,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		public Rights Allowed(int value)
 		{
 			// FOR fullAccess performance!
-			if ((value & 4) == 4) value |= 2; // Implizite Einbeziehung
+			if ((value & (int)RightsCode.Modify) == (int)RightsCode.Modify) value |= (int)RightsCode.Details; // Implizite Einbeziehung
 			var rights = Clone();
 			rights._Allowed = value;
 			rights._Denied &= ~value;
@@ -188,7 +188,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		{
 			// True only when the bit is allowed and not denied. The same two-part test is used for
 			// every single right.
-			return (_Denied & 1) != 1 && (_Allowed & 1) == 1;
+			return (_Denied & (int)RightsCode.List) != (int)RightsCode.List && (_Allowed & (int)RightsCode.List) == (int)RightsCode.List;
 		}
 
 		/// <summary>
@@ -201,12 +201,12 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Allowed |= 1;
-				rights._Denied &= ~1;
+				rights._Allowed |= (int)RightsCode.List;
+				rights._Denied &= ~(int)RightsCode.List;
 			}
 			else
 			{
-				rights._Allowed &= ~1;
+				rights._Allowed &= ~(int)RightsCode.List;
 			}
 
 			return rights;
@@ -218,7 +218,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		/// <returns>Die Eigenschaftsinformation.</returns>
 		public bool DenyList()
 		{
-			return (_Denied & 1) == 1;
+			return (_Denied & (int)RightsCode.List) == (int)RightsCode.List;
 		}
 
 		/// <summary>
@@ -231,12 +231,12 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Denied |= 1;
+				rights._Denied |= (int)RightsCode.List;
 				return rights.CanList(false);
 			}
 			else
 			{
-				rights._Denied &= ~1;
+				rights._Denied &= ~(int)RightsCode.List;
 			}
 
 			return rights;
@@ -248,7 +248,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		/// <returns>Die Eigenschaftsinformation.</returns>
 		public bool CanRead()
 		{
-			return (_Denied & 2) != 2 && (_Allowed & 2) == 2;
+			return (_Denied & (int)RightsCode.Details) != (int)RightsCode.Details && (_Allowed & (int)RightsCode.Details) == (int)RightsCode.Details;
 		}
 
 		/// <summary>
@@ -261,12 +261,12 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Allowed |= 2;
-				rights._Denied &= ~2;
+				rights._Allowed |= (int)RightsCode.Details;
+				rights._Denied &= ~(int)RightsCode.Details;
 			}
 			else
 			{
-				rights._Allowed &= ~2;
+				rights._Allowed &= ~(int)RightsCode.Details;
 			}
 
 			return rights;
@@ -287,7 +287,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		/// <returns>Die Eigenschaftsinformation.</returns>
 		public bool DenyRead()
 		{
-			return (_Denied & 2) == 2;
+			return (_Denied & (int)RightsCode.Details) == (int)RightsCode.Details;
 		}
 
 		/// <summary>
@@ -300,12 +300,12 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Denied |= 2;
+				rights._Denied |= (int)RightsCode.Details;
 				return rights.CanRead(false);
 			}
 			else
 			{
-				rights._Denied &= ~2;
+				rights._Denied &= ~(int)RightsCode.Details;
 			}
 
 			return rights;
@@ -317,7 +317,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		/// <returns>Die Eigenschaftsinformation.</returns>
 		public bool CanModify()
 		{
-			return (_Denied & 4) != 4 && (_Allowed & 4) == 4;
+			return (_Denied & (int)RightsCode.Modify) != (int)RightsCode.Modify && (_Allowed & (int)RightsCode.Modify) == (int)RightsCode.Modify;
 		}
 
 		/// <summary>
@@ -332,13 +332,13 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			// CanRead(true).
 			if (value)
 			{
-				rights._Allowed |= 2 + 4; // Implizite Einbeziehung
-				rights._Denied &= ~2 - 4; // Implizite Einbeziehung 
+				rights._Allowed |= (int)RightsCode.DetailsModify; // Implizite Einbeziehung
+				rights._Denied &= ~(int)RightsCode.Details - (int)RightsCode.Modify; // Implizite Einbeziehung 
 				rights = rights.CanRead(true);
 			}
 			else
 			{
-				rights._Allowed &= ~4;
+				rights._Allowed &= ~(int)RightsCode.Modify;
 			}
 
 			return rights;
@@ -350,7 +350,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		/// <returns>Die Eigenschaftsinformation.</returns>
 		public bool DenyModify()
 		{
-			return (_Denied & 4) == 4;
+			return (_Denied & (int)RightsCode.Modify) == (int)RightsCode.Modify;
 		}
 
 		/// <summary>
@@ -363,12 +363,12 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Denied |= 4;
+				rights._Denied |= (int)RightsCode.Modify;
 				return rights.CanModify(false);
 			}
 			else
 			{
-				rights._Denied &= ~4;
+				rights._Denied &= ~(int)RightsCode.Modify;
 			}
 
 			return rights;
@@ -380,7 +380,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		/// <returns>Die Eigenschaftsinformation.</returns>
 		public bool CanCreate()
 		{
-			return (_Denied & 8) != 8 && (_Allowed & 8) == 8;
+			return (_Denied & (int)RightsCode.Create) != (int)RightsCode.Create && (_Allowed & (int)RightsCode.Create) == (int)RightsCode.Create;
 		}
 
 		/// <summary>
@@ -393,12 +393,12 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Allowed |= 8;
-				rights._Denied &= ~8;
+				rights._Allowed |= (int)RightsCode.Create;
+				rights._Denied &= ~(int)RightsCode.Create;
 			}
 			else
 			{
-				rights._Allowed &= ~8;
+				rights._Allowed &= ~(int)RightsCode.Create;
 			}
 
 			return rights;
@@ -410,7 +410,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		/// <returns>Die Eigenschaftsinformation.</returns>
 		public bool DenyCreate()
 		{
-			return (_Denied & 8) == 8;
+			return (_Denied & (int)RightsCode.Create) == (int)RightsCode.Create;
 		}
 
 		/// <summary>
@@ -423,12 +423,12 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Denied |= 8;
+				rights._Denied |= (int)RightsCode.Create;
 				return rights.CanCreate(false);
 			}
 			else
 			{
-				rights._Denied &= ~8;
+				rights._Denied &= ~(int)RightsCode.Create;
 			}
 
 			return rights;
@@ -440,7 +440,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		/// <returns>Die Eigenschaftsinformation.</returns>
 		public bool CanDelete()
 		{
-			return (_Denied & 16) != 16 && (_Allowed & 16) == 16;
+			return (_Denied & (int)RightsCode.Delete) != (int)RightsCode.Delete && (_Allowed & (int)RightsCode.Delete) == (int)RightsCode.Delete;
 		}
 
 		/// <summary>
@@ -453,12 +453,12 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Allowed |= 16;
-				rights._Denied &= ~16;
+				rights._Allowed |= (int)RightsCode.Delete;
+				rights._Denied &= ~(int)RightsCode.Delete;
 			}
 			else
 			{
-				rights._Allowed &= ~16;
+				rights._Allowed &= ~(int)RightsCode.Delete;
 			}
 
 			return rights;
@@ -470,7 +470,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		/// <returns>Die Eigenschaftsinformation.</returns>
 		public bool DenyDelete()
 		{
-			return (_Denied & 16) == 16;
+			return (_Denied & (int)RightsCode.Delete) == (int)RightsCode.Delete;
 		}
 
 		/// <summary>
@@ -483,12 +483,12 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Denied |= 16;
+				rights._Denied |= (int)RightsCode.Delete;
 				return rights.CanDelete(false);
 			}
 			else
 			{
-				rights._Denied &= ~16;
+				rights._Denied &= ~(int)RightsCode.Delete;
 			}
 
 			return rights;
@@ -500,7 +500,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		/// <returns>Die Eigenschaftsinformation.</returns>
 		public bool CanExecute()
 		{
-			return (_Denied & 32) != 32 && (_Allowed & 32) == 32;
+			return (_Denied & (int)RightsCode.Execute) != (int)RightsCode.Execute && (_Allowed & (int)RightsCode.Execute) == (int)RightsCode.Execute;
 		}
 
 		/// <summary>
@@ -513,12 +513,12 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Allowed |= 32;
-				rights._Denied &= ~32;
+				rights._Allowed |= (int)RightsCode.Execute;
+				rights._Denied &= ~(int)RightsCode.Execute;
 			}
 			else
 			{
-				rights._Allowed &= ~32;
+				rights._Allowed &= ~(int)RightsCode.Execute;
 			}
 
 			return rights;
@@ -530,7 +530,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		/// <returns>Die Eigenschaftsinformation.</returns>
 		public bool DenyExecute()
 		{
-			return (_Denied & 32) == 32;
+			return (_Denied & (int)RightsCode.Execute) == (int)RightsCode.Execute;
 		}
 
 		/// <summary>
@@ -543,12 +543,12 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Denied |= 32;
+				rights._Denied |= (int)RightsCode.Execute;
 				return rights.CanExecute(false);
 			}
 			else
 			{
-				rights._Denied &= ~32;
+				rights._Denied &= ~(int)RightsCode.Execute;
 			}
 
 			return rights;
@@ -562,7 +562,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		{
 			// Requires the whole denied value to be zero, including bits outside the six rights,
 			// as well as all six allowed bits.
-			return _Denied == 0 && (_Allowed & 63) == 63;
+			return _Denied == 0 && (_Allowed & (int)RightsCode.FullAccess) == (int)RightsCode.FullAccess;
 		}
 
 		/// <summary>
@@ -575,7 +575,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Allowed = 63;
+				rights._Allowed = (int)RightsCode.FullAccess;
 				rights._Denied = 0;
 			}
 			else
@@ -593,7 +593,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		public bool DenyFullAccess()
 		{
 			// True only when all six bits are denied. A partial denial returns false.
-			return (_Denied & 63) == 63;
+			return (_Denied & (int)RightsCode.FullAccess) == (int)RightsCode.FullAccess;
 		}
 
 		/// <summary>
@@ -606,12 +606,12 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 			var rights = Clone();
 			if (value)
 			{
-				rights._Denied |= 63;
+				rights._Denied |= (int)RightsCode.FullAccess;
 				return rights.HasFullAccess(false);
 			}
 			else
 			{
-				rights._Denied &= ~63;
+				rights._Denied &= ~(int)RightsCode.FullAccess;
 			}
 
 			return rights;
@@ -625,7 +625,7 @@ namespace NormeLin.Net.Security.Contract.DataClasses
 		{
 			// Looks at Modify, Create and Delete (28) only; Execute does not count. For example,
 			// allowed 4 with denied 0 gives true, and allowed 32 gives false.
-			return (~_Denied & _Allowed & (4 + 8 + 16)) > 0;
+			return (~_Denied & _Allowed & (int)RightsCode.WriteDelete) > 0;
 		}
 		#endregion
 
