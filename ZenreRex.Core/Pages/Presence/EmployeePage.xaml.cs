@@ -11,11 +11,6 @@ namespace ZenreRex.Core.Pages.Presence
     [XamlFilePath("Pages/Presence/EmployeePage.xaml")]
     public partial class EmployeePage : Base.NavigationBasePage
     {
-        /// <summary>
-        /// The page itself, used as an explicit binding source so "BindingContext.ColorSet..."
-        /// paths resolve against the page's view model from any nested element.
-        /// </summary>
-        private EmployeePage Employee;
         private SfListView substitutesList;
         private SfListView contactList;
 
@@ -34,8 +29,6 @@ namespace ZenreRex.Core.Pages.Presence
             var gridRowVisibilityConverter = new GridRowVisibilityConverter();
             Resources = new ResourceDictionary();
             Resources.Add("gridRowVisibilityConverter", gridRowVisibilityConverter);
-
-            Employee = this;
 
             var mainGrid = new Grid
             {
@@ -112,7 +105,7 @@ namespace ZenreRex.Core.Pages.Presence
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 Padding = new Thickness(10, 0, 10, 0)
             };
-            scrollView.SetBinding(VisualElement.BackgroundColorProperty, new Binding("BindingContext.ColorSet.Background", source: Employee));
+            scrollView.SetBinding(VisualElement.BackgroundColorProperty, new Binding("BindingContext.ColorSet.Background", source: this));
             Grid.SetColumn(scrollView, 1);
             Grid.SetRow(scrollView, 2);
 
@@ -264,7 +257,7 @@ namespace ZenreRex.Core.Pages.Presence
         private StackLayout CreateSeparator(string colorPath)
         {
             var separator = new StackLayout { HeightRequest = 1 };
-            separator.SetBinding(VisualElement.BackgroundColorProperty, new Binding(colorPath, source: Employee));
+            separator.SetBinding(VisualElement.BackgroundColorProperty, new Binding(colorPath, source: this));
             return separator;
         }
 
@@ -280,7 +273,7 @@ namespace ZenreRex.Core.Pages.Presence
                 FontAttributes = FontAttributes.Bold,
                 FontSize = 17
             };
-            label.SetBinding(Label.TextColorProperty, new Binding("BindingContext.ColorSet.HighlightText", source: Employee));
+            label.SetBinding(Label.TextColorProperty, new Binding("BindingContext.ColorSet.HighlightText", source: this));
             Grid.SetColumn(label, 0);
             Grid.SetRow(label, row);
             Grid.SetColumnSpan(label, columnSpan);
