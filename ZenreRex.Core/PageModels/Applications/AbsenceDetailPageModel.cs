@@ -272,7 +272,7 @@ namespace ZenreRex.Core.PageModels.Applications
         /// </summary>
         private async void LoadWorkFlows()
         {
-            var response = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).GetWorkFlowTemplates(NormeLin.Net.Application.Contract.Enums.AntragTyp.FehlzeitZeitWF, DataModel.EmployeeID, DataModel.Absence.ID);
+            var response = await FreshIOC.Container.Resolve<IApi>().GetWorkFlowTemplates(NormeLin.Net.Application.Contract.Enums.AntragTyp.FehlzeitZeitWF, DataModel.EmployeeID, DataModel.Absence.ID);
             HUD.DisplayServerResponse(response, false);
             if (response.StatusCode == ApiStatusCode.Ok)
             {

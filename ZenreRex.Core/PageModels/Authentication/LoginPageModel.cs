@@ -144,12 +144,12 @@ namespace ZenreRex.Core.PageModels.Authentication
 			if (CrossConnectivity.Current.IsConnected)
 			{
 				HUD.Display();
-				ApiResult loginResult = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).Login(new UserModel(User, Pass, "", true, "", "", 0, false));
+				ApiResult loginResult = await FreshIOC.Container.Resolve<IApi>().Login(new UserModel(User, Pass, "", true, "", "", 0, false));
 				HUD.DisplayServerResponse(loginResult);
 
 				if (loginResult.StatusCode == ApiStatusCode.Ok)
 				{
-					ApiResult accessResult = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).GetAccess();
+					ApiResult accessResult = await FreshIOC.Container.Resolve<IApi>().GetAccess();
 					HUD.DisplayServerResponse(accessResult);
 
 					if (accessResult.StatusCode == ApiStatusCode.Ok)

@@ -170,7 +170,7 @@ namespace ZenreRex.Core.PageModels.Authentication
 				{
 					// Logging in again with the new password confirms it and renews the session
 					// before the page closes.
-					ApiResult loginResult = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).Login(new UserModel(SimpleStorage.User, NewPass, "", true, "", "", 0, false));
+					ApiResult loginResult = await FreshIOC.Container.Resolve<IApi>().Login(new UserModel(SimpleStorage.User, NewPass, "", true, "", "", 0, false));
 					HUD.DisplayServerResponse(loginResult);
 
 					if (loginResult.StatusCode == ApiStatusCode.Ok)

@@ -162,7 +162,7 @@ namespace ZenreRex.Core.PageModels.Authentication
                 Status = AppResources.LOGIN;
                 // Login uses the IApiV1 interface, so the registered IApi has to implement it.
                 // Otherwise the cast throws here.
-                var responseLogin = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).Login(SimpleStorage.CurrentUser, !CrossConnectivity.Current.IsConnected || SimpleStorage.OfflineModus);
+                var responseLogin = await FreshIOC.Container.Resolve<IApi>().Login(SimpleStorage.CurrentUser, !CrossConnectivity.Current.IsConnected || SimpleStorage.OfflineModus);
                 //if the login returns timeout show a alert and try again
                 if (responseLogin.StatusCode == ApiStatusCode.TimeOut)
                 {
@@ -178,7 +178,7 @@ namespace ZenreRex.Core.PageModels.Authentication
                 }
 
                 Status = AppResources.PERMISSIONS;
-                var accessResponse = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).GetAccess(false, false);
+                var accessResponse = await FreshIOC.Container.Resolve<IApi>().GetAccess(false, false);
                 //and if user has a valid access, push the main container
                 if (SimpleStorage.Access.Count > 0)
                 {

@@ -151,7 +151,7 @@ namespace ZenreRex.Core.PageModels.Calendar {
         public ICommand SwipedCommand => new Command(async s => {
             // Swipe-to-apply needs API level 2 or higher, the same rule as the absence entry in
             // ShowUserActions.
-            if((int)SimpleStorage.CurrentApi < 2)
+            if(SimpleStorage.CurrentApi < SUPPORTED_API.V2)
                 return;
 
             if (s == null)
@@ -371,7 +371,7 @@ namespace ZenreRex.Core.PageModels.Calendar {
 
             usrActions.Add(AppResources.DAY_INFO);
 
-            if ((int)SimpleStorage.CurrentApi >= 2 && item.FehlzeitAntragHinzufuegen)
+            if (SimpleStorage.CurrentApi >= SUPPORTED_API.V2 && item.FehlzeitAntragHinzufuegen)
                 usrActions.Add(AppResources.APPLICATION_OF_ABSENCE);
 
             var action = await CoreMethods.DisplayActionSheet(AppResources.ACTION, AppResources.CANCEL, null, usrActions.ToArray());

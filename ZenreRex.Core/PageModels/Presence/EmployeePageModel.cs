@@ -44,7 +44,7 @@ namespace ZenreRex.Core.PageModels.Presence
 			}
 		}
 
-		private ImageSource _EmployeeImage = (ImageSource)"placeholder";
+		private ImageSource _EmployeeImage = "placeholder";
 		public ImageSource EmployeeImage
 		{
 			get { return _EmployeeImage; }
@@ -381,7 +381,7 @@ namespace ZenreRex.Core.PageModels.Presence
 				// Only the first status entry is used. Missing texts become empty strings, and if
 				// the status call fails or returns nothing, the fields keep the values from
 				// FromEmployeeModel.
-				var employeeStatusResult = await ((IApiV1)FreshMvvm.FreshIOC.Container.Resolve<IApi>()).GetStatusList("", employeeID);
+				var employeeStatusResult = await FreshMvvm.FreshIOC.Container.Resolve<IApi>().GetStatusList("", employeeID);
 
 				if (employeeStatusResult.StatusCode == ApiStatusCode.Ok &&
 					employeeStatusResult.StatusList?.Count() > 0)
@@ -439,7 +439,7 @@ namespace ZenreRex.Core.PageModels.Presence
 
 			// Api levels below 2 use GetSubstitutes with employee models; later levels use
 			// GetSubstitutions with substitute models.
-			if ((int)SimpleStorage.CurrentApi < 2)
+			if (SimpleStorage.CurrentApi < SUPPORTED_API.V2)
 			{
 				var substitutesResult = await FreshMvvm.FreshIOC.Container.Resolve<IApi>().GetSubstitutes(employeeID);
 				if (substitutesResult.StatusCode == ApiStatusCode.Ok)

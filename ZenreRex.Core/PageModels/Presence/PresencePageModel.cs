@@ -700,7 +700,7 @@ namespace ZenreRex.Core.PageModels.Presence
         /// </summary>
         void UpdatePresence(int id, string property, object value)
         {
-            var result =  ((System.Collections.IEnumerable)StatusList).Cast<PresenceModel>().Where(i => i.ID == id);
+            var result =  StatusList.Where(i => i.ID == id);
 
             if (result.Any()) {
                 PresenceModel presenceModel = result.FirstOrDefault();
@@ -729,7 +729,7 @@ namespace ZenreRex.Core.PageModels.Presence
         async Task LoadStatusData()
         {
             HUD.Display("");
-            var response = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).GetStatusList(((SimpleStorage.OfflineModus || !CrossConnectivity.Current.IsConnected) && SimpleStorage.OfflineSettings.EmployeeList ? "AK" : SimpleStorage.LastUnitFilter.Key), 0, false);
+            var response = await FreshIOC.Container.Resolve<IApi>().GetStatusList(((SimpleStorage.OfflineModus || !CrossConnectivity.Current.IsConnected) && SimpleStorage.OfflineSettings.EmployeeList ? "AK" : SimpleStorage.LastUnitFilter.Key), 0, false);
             HUD.DisplayServerResponse(response);
 
             PresenceItems = new ObservableCollection<StatusModel>();

@@ -381,7 +381,7 @@ namespace ZenreRex.Core.PageModels.Projects
                 BookingTyp = ProjectRecordingModel.Typ.Normal
             };
             HUD.Display();
-            var result = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).PostProjectRecord(model);
+            var result = await FreshIOC.Container.Resolve<IApi>().PostProjectRecord(model);
             if (result.StatusCode == ApiStatusCode.Offline || result.StatusCode == ApiStatusCode.TimeOut)
             {
                 await new ProjectBookingOfflineModel(model, SelectedCostCenter.Kuerzel, SelectedCostGen?.Kuerzel, SelectedActivity?.Kuerzel).Insert();

@@ -98,7 +98,7 @@ namespace ZenreRex.Core.PageModels.Projects
                         BookingTyp = ProjectRecordingModel.Typ.End
                     };
 
-                    var response = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).PostProjectRecord(recordModel, false);
+                    var response = await FreshIOC.Container.Resolve<IApi>().PostProjectRecord(recordModel, false);
                     // Unlike a normal booking, any status other than Ok leads to the offline
                     // choice here. This happens only on API version 2 or later; older APIs just
                     // show the response.
@@ -117,7 +117,7 @@ namespace ZenreRex.Core.PageModels.Projects
 
                             if (result == AppResources.SEND)
                             {
-                                response = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).PostProjectRecord(recordModel, true);
+                                response = await FreshIOC.Container.Resolve<IApi>().PostProjectRecord(recordModel, true);
                                 HUD.DisplayServerResponse(response, true);
                             }
                             else if (result == AppResources.SAVE_OFFLINE_BOOKING)
@@ -198,7 +198,7 @@ namespace ZenreRex.Core.PageModels.Projects
                                 SyncID = Guid.NewGuid(),
                                 BookingTyp = ProjectRecordingModel.Typ.Normal
                             };
-                            var result = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).PostProjectRecord(model, false);
+                            var result = await FreshIOC.Container.Resolve<IApi>().PostProjectRecord(model, false);
                             if (SimpleStorage.CurrentApi >= SUPPORTED_API.V2)
                             {
                                 // Only these statuses are treated as an unreachable server and
@@ -222,7 +222,7 @@ namespace ZenreRex.Core.PageModels.Projects
 
                                         if (response == AppResources.SEND)
                                         {
-                                            result = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).PostProjectRecord(model, true);
+                                            result = await FreshIOC.Container.Resolve<IApi>().PostProjectRecord(model, true);
                                             HUD.DisplayServerResponse(result, true);
                                         }
                                         else if (response == AppResources.SAVE_OFFLINE_BOOKING)

@@ -90,7 +90,7 @@ namespace ZenreRex.Core.PageModels.Projects
             HUD.Display();
             foreach (var record in ItemsSource.ToList())
             {
-                var result = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).PostProjectRecord(record);
+                var result = await FreshIOC.Container.Resolve<IApi>().PostProjectRecord(record);
                 if (result.StatusCode != ApiStatusCode.Ok)
                 {
                     HUD.DisplayServerResponse(result);

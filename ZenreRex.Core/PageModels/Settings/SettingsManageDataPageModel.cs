@@ -175,7 +175,7 @@ namespace ZenreRex.Core.PageModels.Settings {
                 if (EmployeeListVisible && EmployeeList) {
                     // "AK" with 0 and false fetches the list whose entries drive the per-employee
                     // downloads. The unfiltered call with true further down is a separate request.
-                    ApiResultStatusList employees = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).GetStatusList("AK", 0, false);
+                    ApiResultStatusList employees = await FreshIOC.Container.Resolve<IApi>().GetStatusList("AK", 0, false);
                     var i = 0;
                     foreach (var employee in employees.StatusList) {
                         // Progress runs from 0 to below 80 percent across the employee loop. For
@@ -193,7 +193,7 @@ namespace ZenreRex.Core.PageModels.Settings {
                                 await FreshIOC.Container.Resolve<IApi>().GetUserImage(employee.MitarbeiterID, emp.Employee.BildZeitpunkt.GetValueOrDefault());
                         i++;
                     }
-                    await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).GetStatusList("", 0, true);
+                    await FreshIOC.Container.Resolve<IApi>().GetStatusList("", 0, true);
                     await FreshIOC.Container.Resolve<IApi>().GetUnitList("FUNC_SP");
                 }
                 if (BalancesVisible && Balances) {

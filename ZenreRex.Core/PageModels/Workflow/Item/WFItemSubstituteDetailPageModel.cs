@@ -165,7 +165,7 @@ namespace ZenreRex.Core.PageModels.Workflow.Item
         {
             var status = "AK";
 
-            var approvals = await ((IApiV1)FreshIOC.Container.Resolve<IApi>()).GetStatusList(status, 0, false);
+            var approvals = await FreshIOC.Container.Resolve<IApi>().GetStatusList(status, 0, false);
 
             if (approvals.StatusCode == ApiStatusCode.Ok && approvals.StatusList?.Count() > 0)
             {
