@@ -8,9 +8,9 @@ namespace ZenreRex.Core
     /// </summary>
     public class ErrorHandling
     {
-        public static void ContinuationAction(Task obj)
+        public static void ContinuationAction(Task task)
         {
-            if (obj.IsFaulted)
+            if (task.IsFaulted)
             {
             }
         }

@@ -27,9 +27,9 @@ namespace ZenreRex.Core.Extensions
 			return source.Substring(0, maxLength);
 		}
 
-		public static bool IsAllowed(this List<AccessModel> stringArray, AccessModel access)
+		public static bool IsAllowed(this List<AccessModel> accessList, AccessModel access)
 		{
-			AccessModel existing = stringArray.Find(s => s.Key.Equals(access.Key));
+			AccessModel existing = accessList.Find(s => s.Key.Equals(access.Key));
 			// Access is granted when the stored entry and the requested entry share at least one
 			// permission flag. A missing key, or no overlap, returns false.
 			if (existing != null && (existing.Flag.Create && access.Flag.Create || existing.Flag.Delete && access.Flag.Delete
@@ -39,10 +39,10 @@ namespace ZenreRex.Core.Extensions
 			return false;
 		}
 
-        public static string GetSetting(this IEnumerable<ApplicationSetting> SimpleStorage, int id)
+        public static string GetSetting(this IEnumerable<ApplicationSetting> settings, int id)
         {
 
-            foreach (ApplicationSetting item in SimpleStorage)
+            foreach (ApplicationSetting item in settings)
             {
                 if (item.ID == id)
                     return item.Value;

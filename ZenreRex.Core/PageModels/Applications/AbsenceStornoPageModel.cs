@@ -71,15 +71,15 @@ namespace ZenreRex.Core.PageModels.Applications
                     }
                 };
 
-                var l = new List<AbsenceRecordingModel> {SelectedAbsenceRecord};
-                l.AddRange(response.AbsenceRecordings.Select(x =>
+                var records = new List<AbsenceRecordingModel> {SelectedAbsenceRecord};
+                records.AddRange(response.AbsenceRecordings.Select(x =>
                 {
                     // The part of day is appended to the reason title only for processed records
                     // with a non-empty PartOfDay. For example, "Vacation" becomes "Vacation AM".
                     x.Reason.Title += x.IsProcessed && !string.IsNullOrEmpty(x.PartOfDay) ? " " + x.PartOfDay : "";
                     return x;
                 }));
-                AbsenceRecordList = new System.Collections.ObjectModel.ObservableCollection<AbsenceRecordingModel>(l);
+                AbsenceRecordList = new System.Collections.ObjectModel.ObservableCollection<AbsenceRecordingModel>(records);
                 AbsenceRecordVisible = true;
                 LoadWorkFlows();
             }
@@ -318,12 +318,12 @@ namespace ZenreRex.Core.PageModels.Applications
                 if (response.StatusCode == ApiStatusCode.Ok && response.Value > 0)
                 {
                     HUD.DisplayServerResponse(response, true);
-                    var r = await FreshIOC.Container.Resolve<IApi>().GetCurrentOpenTasks();
-                    HUD.DisplayServerResponse(r, false);
+                    var tasks = await FreshIOC.Container.Resolve<IApi>().GetCurrentOpenTasks();
+                    HUD.DisplayServerResponse(tasks, false);
 
-                    if (r.StatusCode == ApiStatusCode.Ok)
+                    if (tasks.StatusCode == ApiStatusCode.Ok)
                     {
-                        if (r.WorkFlowTasks?.Count() > 0)
+                        if (tasks.WorkFlowTasks?.Count() > 0)
                         {
                             try
                             {
@@ -331,9 +331,9 @@ namespace ZenreRex.Core.PageModels.Applications
                                 await CoreMethods.PopPageModel((object)true, false, false);
                                 // FirstOrDefault yields null when no open task has that workflow
                                 // ID, and null is then passed as the init data.
-                                await CoreMethods.PushPageModel<WorkflowItemsPageModel>(r.WorkFlowTasks
+                                await CoreMethods.PushPageModel<WorkflowItemsPageModel>(tasks.WorkFlowTasks
                                     .Where(x => x.WorkflowID == response.Value).FirstOrDefault())
-                                    .ContinueWith((t) => ErrorHandling.ContinuationAction(t));
+                                    .ContinueWith(ErrorHandling.ContinuationAction);
                             }
                             catch (Exception)
                             {
@@ -383,10 +383,10 @@ namespace ZenreRex.Core.PageModels.Applications
                                 response = await FreshIOC.Container.Resolve<IApi>().PostStorno(model, true);
                                 // The HUD is updated on the main thread because this code may
                                 // continue on a worker thread after the await.
-                                Xamarin.Forms.Device.BeginInvokeOnMainThread(new Action(() =>
+                                Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                                         {
                                             HUD.DisplayServerResponse(response, true);
-                                        }));
+                                        });
                                 if (response.StatusCode == ApiStatusCode.Ok)
                                 {
                                     // Removes sheet from navigation
@@ -398,14 +398,14 @@ namespace ZenreRex.Core.PageModels.Applications
                             {
                                 // The reason title and colour are stored with the request so the
                                 // offline entry can be shown without the server.
-                                var m = new ApplicationOfflineModel(OfflineApplicationType.Storno, model, SelectedAbsenceRecord.Reason.Title, SelectedAbsenceRecord.Reason.Color);
-                                m.Insert();
+                                var offlineApplication = new ApplicationOfflineModel(OfflineApplicationType.Storno, model, SelectedAbsenceRecord.Reason.Title, SelectedAbsenceRecord.Reason.Color);
+                                offlineApplication.Insert();
 
-                                Xamarin.Forms.Device.BeginInvokeOnMainThread(new Action(() =>
+                                Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
                                 {
                                     // The toast stays visible for 3000 ms.
                                     HUD.ShowToast(AppResources.OFFLINE_APPLICATION_SAVED, 3000);
-                                }));
+                                });
                                 // Removes sheet from navigation
                                 await CoreMethods.PopPageModel((object)true, false, false);
                             }
@@ -424,7 +424,7 @@ namespace ZenreRex.Core.PageModels.Applications
                 // recorded twice. It is reported as BadRequest with a fixed German message.
                 var message = new List<UIMessage>();
                 message.Add(new UIMessage("Abgebrochen, um eine doppelte Erfassung zu verhindern."));
-                HUD.DisplayServerResponse(new ApiResult(ApiStatusCode.BadRequest, new List<UIMessage>(message)), false);
+                HUD.DisplayServerResponse(new ApiResult(ApiStatusCode.BadRequest, message), false);
             }
         });
         #endregion
