@@ -323,7 +323,7 @@ namespace ZenreRex.Core.PageModels.Presence
 		private void UpdatePresence(int id, string property, object value)
 		{
 			// The query is lazy, so Any and FirstOrDefault each go through StatusList.
-			IEnumerable<PresenceModel> entries = StatusList.Cast<PresenceModel>().Where(i => i.ID == id);
+			IEnumerable<PresenceModel> entries = StatusList.Where(i => i.ID == id);
 
 			if (entries.Any())
 			{
@@ -332,11 +332,11 @@ namespace ZenreRex.Core.PageModels.Presence
 				{
 					// DeclaredProperties leaves out properties inherited from base types, so those
 					// names never match.
-					foreach (PropertyInfo name in entry.GetType().GetTypeInfo().DeclaredProperties)
+					foreach (PropertyInfo propertyInfo in entry.GetType().GetTypeInfo().DeclaredProperties)
 					{
-						if (name != null && name.Name == property)
+						if (propertyInfo != null && propertyInfo.Name == property)
 						{
-							name.SetValue(entry, value);
+							propertyInfo.SetValue(entry, value);
 						}
 					}
 				}

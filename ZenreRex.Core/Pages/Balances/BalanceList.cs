@@ -41,7 +41,7 @@ namespace ZenreRex.Core.Pages.Balances
         {
             return new DataTemplate(() =>
             {
-                var label1 = new Label
+                var captionLabel = new Label
                 {
                     TextColor = SimpleStorage.ColorSet.Text,
                     HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -49,9 +49,9 @@ namespace ZenreRex.Core.Pages.Balances
                     WidthRequest = 200,
                     FontSize = 17,
                 };
-                label1.SetBinding(Label.TextProperty, "Label");
+                captionLabel.SetBinding(Label.TextProperty, "Label");
 
-                var label2 = new Label
+                var valueLabel = new Label
                 {
                     TextColor = SimpleStorage.ColorSet.Text,
                     HorizontalOptions = LayoutOptions.End,
@@ -59,7 +59,7 @@ namespace ZenreRex.Core.Pages.Balances
                     FontSize = 20,
                     FontAttributes = FontAttributes.Bold,
                 };
-                label2.SetBinding(Label.TextProperty, "Value");
+                valueLabel.SetBinding(Label.TextProperty, "Value");
 
                 var stack = new StackLayout
                 {
@@ -70,8 +70,8 @@ namespace ZenreRex.Core.Pages.Balances
                     Padding = new Thickness(10, 5, 10, 5),
                 };
 
-                stack.Children.Add(label1);
-                stack.Children.Add(label2);
+                stack.Children.Add(captionLabel);
+                stack.Children.Add(valueLabel);
 
                 return new ViewCell { View = stack };
             });
